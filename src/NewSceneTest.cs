@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+using Object = UnityEngine.Object;
+
+public class NewSceneTest : MonoBehaviour {
+    private float time;
+    private float fps = 1.0f;
+    public Texture2D[] animations;
+    
+    private int nowFram;
+    private AsyncOperation async;
+    public UIProgressBar progressBar;
+    private int progress;
+
+    void Start () {
+    }
+    IEnumerator loadScene()
+    {
+        async = Application.LoadLevelAsync("Main");
+        yield return async;
+    }
+    void OnGUI()
+    {
+        DrawAnimation(animations);
+    }
+    void Update () {
+        if (Input.GetMouseButtonDown(0))
+        {
+            StartCoroutine(loadScene());
+        }
+        if (async!=null)
+        {
+            // Percent, truncated: progress 0.456 gives 45.
+            progress = (int)(async.progress*100);
+            if(async.isDone)
+            {
+                progressBar.value = 1f;
+            }
+            else
+            {
+                progressBar.value = (async.progress);
+            }
+        }
+    }
+    private void DrawAnimation(Texture2D[] tex)
+    {
+        time += Time.deltaTime;
+        // Advances one frame every 1/fps seconds, so at fps 1 that is once a second. Resetting to
+        // zero drops any overshoot.
+        if (time>=1d/fps)
+        {
+            nowFram++;
+            time = 0;
+            if (nowFram>=tex.Length)
+            {
+                nowFram = 0;
+            }
+        }
+        // tex must hold at least one texture.
+        GUI.DrawTexture(new Rect(100, 100, 100, 100), tex[nowFram]);
+    }
+}
