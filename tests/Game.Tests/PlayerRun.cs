@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+
+/// <summary>
+/// Runs the console player (stubs/Player) with a list of commands, on a cloud store of its own, and
+/// gives back what each command printed. The store stays between runs, like a device's saved data.
+/// </summary>
+public sealed class PlayerRun
+{
+    public readonly string Store = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json");
+    public string Log = "";
+
+    static string PlayerDll()
+    {
+        string dir = AppContext.BaseDirectory;
+        string config = new DirectoryInfo(dir).Parent.Name;
+        string root = dir;
+        while (!File.Exists(Path.Combine(root, "README.md"))) root = Path.GetDirectoryName(root);
+        return Path.Combine(root, "stubs", "Player", "bin", config, "net10.0", "Player.dll");
+    }
+
+    /// <summary>The output of each command, in order (a "show" gives its tree).</summary>
+    public List<string> Run(params string[] commands)
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + PlayerDll() + "\"");
+        psi.RedirectStandardInput = psi.RedirectStandardOutput = psi.RedirectStandardError = true;
+        psi.StandardOutputEncoding = psi.StandardErrorEncoding = Encoding.UTF8;
+        psi.Environment["AVOSCLOUD_STORE"] = Store;
+        psi.Environment["UNITY_RANDOM_SEED"] = "7";
+        using (Process p = Process.Start(psi))
+        {
+            StringBuilder err = new StringBuilder();
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (err) err.AppendLine(e.Data); };
+            p.BeginErrorReadLine();
+            p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            lock (err) Log = err.ToString();
+            List<string> outputs = new List<string>();
+            StringBuilder current = null;
+            foreach (string line in output.Split('\n'))
+            {
+                if (line.StartsWith("> ")) { if (current != null) outputs.Add(current.ToString()); current = new StringBuilder(); }
+                else if (current != null) current.AppendLine(line.TrimEnd('\r'));
+            }
+            if (current != null) outputs.Add(current.ToString());
+            return outputs;
+        }
+    }
+}
