@@ -180,7 +180,7 @@ public class MainScene : MonoBehaviour
                 case SceneManager.Status.STATUS_START:
                     // The battle and HUD refresh only while no popup UI is open, or while a guide
                     // UI is up. Any other UI freezes the scene updates.
-                    if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_ROOT_TYPE_NONE ||
+                    if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL ||
                         SceneManager.instance.CurrentUI == SceneManager.UI.UI_ROOT_TYPE_GUIDE_READY || SceneManager.instance.CurrentUI == SceneManager.UI.UI_ROOT_TYPE_GUIDE)
                     {
                         UpdateUserInfo();
@@ -2387,7 +2387,7 @@ public class MainScene : MonoBehaviour
     {
         // The offline panel opens only when no other UI is showing. An existing panel is reused
         // instead of being duplicated.
-        if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_ROOT_TYPE_NONE) 
+        if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL) 
         {
             GameObject offlinePopupPanel = GameObject.Find("UI Root/MainPanel/OfflinePopupPanel");
             if (offlinePopupPanel == null) 

@@ -69,7 +69,7 @@ public class PetScene : MonoBehaviour
 	{
 		// Repaints every frame while this scene is current and no other UI is open, so changes
 		// made elsewhere show up without an explicit refresh.
-		if (SceneManager.instance.CurrentScene == SceneManager.Scene.SCENE_PET && SceneManager.instance.CurrentUI == SceneManager.UI.NONE) {
+		if (SceneManager.instance.CurrentScene == SceneManager.Scene.SCENE_PET && SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL) {
 			UpdateUserInfo ();
 			UpdateMyPetInfo ();
 		}

@@ -12,7 +12,7 @@ public class PopupCheckInButton : MonoBehaviour {
 
     public void OnButtonClick(GameObject go)
     {
-        if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_MAIN_NORMAL)
+        if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
         {
             GameObject checkInPopupPanelGo = GameObject.Find ("UI Root/MainPanel/CheckInPopupPanel");
             if (checkInPopupPanelGo == null)
@@ -29,7 +29,7 @@ public class PopupCheckInButton : MonoBehaviour {
             }
 
             StartCoroutine(TweenManager.instance.OnTweenOpen(checkInPopupPanelGo,0.0f,true));
-            // Leaving UI_MAIN_NORMAL makes further clicks do nothing until the mode is set back.
+            // Leaving UI_NULL makes further clicks do nothing until the mode is set back.
             SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_CHECKIN;
             CheckInPopup.instance.Init ();
         }
