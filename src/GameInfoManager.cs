@@ -92,12 +92,12 @@ public class GameInfoManager
     }
 
     /// <summary>
-    /// Before login or a server switch: the player's own data goes (not the server list).
+    /// Before login or a server switch: the player's lists go (not the server list). The player's
+    /// row stays until the next one is read over it.
     /// </summary>
     public void ReleaseMgr()
     {
         bLoadUserData = false;
-        UserInfoManager.getInstance().Release();
         MyHeroInfoManager.getInstance().Release();
         MyPetInfoManager.getInstance().Release();
         MyPropInfoManager.getInstance().Release();
@@ -154,8 +154,8 @@ public class GameInfoManager
         if (userInfo.ObjectID != strTimeUserID)
         {
             strTimeUserID = userInfo.ObjectID;
-            info.LastLoginTime = DateTime.Parse(userInfo.LoginTime);
-            info.LastExitTime = DateTime.Parse(userInfo.ExitTime);
+            info.LastLoginTime = DateTime.Parse(userInfo.LoginTime).ToLocalTime();
+            info.LastExitTime = DateTime.Parse(userInfo.ExitTime).ToLocalTime();
             AVOSCloudReq.instance.GetServerSystemTime(AVOSCloudReq.SubCmdType.SUB_CMD_GET_OFFLINETIME);
             AVOSCloudReq.instance.GetServerSystemTime(AVOSCloudReq.SubCmdType.SUB_CMD_GET_LOGINTIME);
         }

@@ -2302,8 +2302,9 @@ public class MainScene : MonoBehaviour
         if (userInfo != null) 
         {
             int nOffDay = GameInfoManager.getInstance().GetOffDay();
-            // GetOffDay returns -1 for the same day, 0 for the next day, 1 after one gap day, and
-            // more for longer gaps. The true flag is passed only for gaps of two days or more.
+            // GetOffDay gives the calendar days since the last login: 0 the same day (a new
+            // player's first day), 1 the next day, 2 or more after a missed day, which passes the
+            // true flag and restarts the streak; -1 only when the clock went back.
             switch (nOffDay)
             {
                 case -1://同一天之内
