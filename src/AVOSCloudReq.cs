@@ -185,7 +185,12 @@ public class AVOSCloudReq : MonoBehaviour
 
         user.SignUpAsync().ContinueWith(t =>
         {
-            if (t.IsCompleted)
+            // A refused sign-up (an empty or taken name, an empty password) creates no profile.
+            if (t.IsFaulted || t.IsCanceled)
+            {
+                strResult = "您输入的用户名或密码有误";
+            }
+            else
             {
                 ServerScene.instance.CurrentServer = 1;
                 AddUserInfo(1, user.ObjectId);

@@ -1,5 +1,6 @@
 using UnityEngine; 
 using System;
+using System.Collections;
 
 /// <summary>
 /// 人物创建场景
@@ -46,6 +47,69 @@ public class CreateRoleScene : MonoBehaviour
 		leftRoleGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		rightRoleGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		nameInput.value = String.Empty;
+
+		UIEventListener.Get(leftRoleGo).onClick = OnLeftRoleClick;
+		UIEventListener.Get(rightRoleGo).onClick = OnRightRoleClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/RandomNameBtSprite").gameObject).onClick = OnRandomNameClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/ConfirmBtSprite").gameObject).onClick = OnConfirmClick;
+	}
+
+	// 0 is the boy on the left, 1 the girl on the right; the chosen one is shown larger.
+	private void OnLeftRoleClick(GameObject go)
+	{
+		Sex = 0;
+		leftRoleGo.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
+		rightRoleGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+	}
+
+	private void OnRightRoleClick(GameObject go)
+	{
+		Sex = 1;
+		leftRoleGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		rightRoleGo.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
+	}
+
+	private void OnRandomNameClick(GameObject go)
+	{
+		HeroNameInfo heroNameInfo = HeroNameInfoManager.getInstance().GetInfo(UnityEngine.Random.Range(0, HeroNameInfoManager.getInstance().GetInfoCount()));
+		nameInput.value = Sex == 0 ? heroNameInfo.BoyName : heroNameInfo.GirlName;
+	}
+
+	/// <summary>
+	/// Adds the hero and a first pet set to battle; the role list is read again only once both
+	/// rows are back, so the server screen's reply loads the game.
+	/// </summary>
+	private void OnConfirmClick(GameObject go)
+	{
+		if (string.IsNullOrEmpty(nameInput.value))
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "请输入角色名称");
+			return;
+		}
+
+		HeroInfo heroInfo = HeroInfoManager.getInstance().GetInfo(1, 1);
+		AVOSCloudReq.instance.AddRoleInfo(RoleInfoType.HERO, 0, 0, Sex == 0 ? "男" : "女", nameInput.value, "", 1, 1, 0, heroInfo.HP,
+		                                  heroInfo.Atc, heroInfo.Def, heroInfo.Evd, heroInfo.Spe, 0, 0, 0, true, 100);
+
+		int nNumber = 1;
+		int nGro = 50;
+		PetInfo petInfo = PetInfoManager.getInstance().GetInfoByNumberLv(nNumber, 1, nGro / 10.0f);
+		PetConfig petConfig = PetConfigManager.getInstance().GetInfoByID(nNumber, nGro);
+		AVOSCloudReq.instance.AddRoleInfo(RoleInfoType.PET, nNumber, 1, "男", petInfo.Name, petInfo.Intro, petInfo.Level, 1, 0, petInfo.HP,
+		                                  petInfo.Atc, petInfo.Def, petInfo.Evd, petInfo.Spe, nGro / 10.0f, 0, petConfig.SkillID, true, 100);
+
+		StartCoroutine(EnterGame());
+	}
+
+	private IEnumerator EnterGame()
+	{
+		while (MyHeroInfoManager.getInstance().GetInfoCount() == 0 || MyPetInfoManager.getInstance().GetInfoCount() == 0
+		       || MessageManager.getInstance().GetCount() > 0)
+		{
+			yield return null;
+		}
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_SERVER);
+		AVOSCloudReq.instance.GetRoleInfoList();
 	}
 	
 	/// <summary>

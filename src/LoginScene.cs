@@ -58,6 +58,7 @@ public class LoginScene : MonoBehaviour {
     /// InitSpawn runs first so the pool exists before the rest of the login screen uses it.
     /// </summary>
     public IEnumerator Init() {
+        UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/LoginBtSprite").gameObject).onClick = OnLoginClick;
         GamePoolManager.instance.InitSpawn();
         InitUserName();
         InitTimer();
@@ -172,6 +173,15 @@ public class LoginScene : MonoBehaviour {
     #endregion
 
     #region Logic
+    // The typed name and password; the test-account list stands in when no name is typed.
+    private void OnLoginClick(GameObject go) {
+        string strUserName = user.value;
+        if (string.IsNullOrEmpty(strUserName)) {
+            strUserName = userName.value;
+        }
+        Login(strUserName, password.value);
+    }
+
     /// <summary>
     /// Version and server list requests go out before the user check, and the credentials are
     /// stored for the replies to read.

@@ -118,11 +118,20 @@ public class ServerListScene : MonoBehaviour {
 		gridGo.GetComponent<UIGrid>().repositionNow = true;
 	}
 
+	// Back on the server screen, the picked server is shown and the user's row on it is fetched
+	// or created, which saves it as the last server.
+	private void OnServerItemClick(GameObject go) {
+		int nServerID = int.Parse(go.transform.FindChild("ServerIDLabel").GetComponent<UILabel>().text);
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_SERVER);
+		ServerScene.instance.SetLastServer(nServerID);
+		AVOSCloudReq.instance.GetUserInfo(AVOSCloud.AVUser.CurrentUser.ObjectId, nServerID);
+	}
+
 	public void Release() {
 		lastServerIDLabel = null;
 		lastServerLabel = null;
-		// Rows are destroyed and the manager's data released before the scroll view, so this
-		// screen cannot be filled again until the data is loaded anew.
+		// Rows are destroyed before the scroll view; the server list stays loaded, since later
+		// screens read it.
 		ReleaseAllServerList();
 		// 滑动控件释放
 		loopSV1.Release();
@@ -142,8 +151,6 @@ public class ServerListScene : MonoBehaviour {
 			gridGo.GetComponent<UIGrid>().RemoveChild(go.transform);
 			Destroy(go);
 		}
-
-		ServerInfoManager.getInstance().Release();
 	}
 
 	// 初始化服务器列表-Sv1
@@ -190,6 +197,7 @@ public class ServerListScene : MonoBehaviour {
 			}
 			
 			gridGo.GetComponent<UIGrid>().AddChild(item.widget.transform);
+			UIEventListener.Get(item.widget.gameObject).onClick = OnServerItemClick;
 		}
 
 		// Runs even when no server exists at that index, so the grid is repositioned on every

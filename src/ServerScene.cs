@@ -64,6 +64,8 @@ public class ServerScene : MonoBehaviour {
 	}
 	
 	public IEnumerator Init() {
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/ChangeServerBtSprite").gameObject).onClick = OnChangeServerClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/EnterGameBtSprite").gameObject).onClick = OnEnterGameClick;
 		InitTimer();
 		InitLastServer();
 		yield return new WaitForSeconds(0.0f);
@@ -110,6 +112,17 @@ public class ServerScene : MonoBehaviour {
 		}
 	}
 	
+	// The list is filled by the server-list reply, which arrives in SCENE_SERVERLIST.
+	private void OnChangeServerClick(GameObject go) {
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_SERVERLIST);
+		AVOSCloudReq.instance.GetServerInfoList(-1);
+	}
+
+	// The role-list reply loads the game, or opens the create-role screen.
+	private void OnEnterGameClick(GameObject go) {
+		AVOSCloudReq.instance.GetRoleInfoList();
+	}
+
 	public void InitTimer() {
 		fTime = 0.1f;
 		fTimeSpeed = 1.0f;
