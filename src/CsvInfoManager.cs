@@ -35,7 +35,8 @@ public class CsvInfoManager<M, T> where M : CsvInfoManager<M, T> where T : class
                 {
                     PropertyInfo property = typeof(T).GetProperty(columns[j]);
                     Type type = property.PropertyType;
-                    property.SetValue(info, type.IsEnum ? Enum.Parse(type, values[j]) : Convert.ChangeType(values[j], type), null);
+                    object value = type.IsEnum ? Enum.Parse(type, values[j]) : Convert.ChangeType(values[j], type);
+                    property.SetValue(info, value, null);
                 }
                 listInfo.Add(info);
             }
