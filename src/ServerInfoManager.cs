@@ -41,9 +41,4 @@ public class ServerInfoManager : CloudInfoManager<ServerInfo>
     {
         return infoList.Find(info => info.ID == id);
     }
-
-    public void Release()
-    {
-        infoList = new List<ServerInfo>();
-    }
 }
