@@ -8,4 +8,9 @@ public class AchievementInfoManager : CsvInfoManager<AchievementInfoManager, Ach
     public AchievementInfoManager() : base("AchievementInfo")
     {
     }
+
+    public AchievementInfo GetInfoByID(int id)
+    {
+        return listInfo.Find(info => info.TaskID == id);
+    }
 }

@@ -48,4 +48,10 @@ public abstract class CloudInfoManager<T> where T : class
     {
         return infoList.Count;
     }
+
+    // 登录、换服前清空
+    public void Release()
+    {
+        infoList = new List<T>();
+    }
 }

@@ -449,7 +449,7 @@ public class GameInfoManager
     public int[] GetNumber()
     {
         List<int> listNumber = new List<int>();
-        for (int i = 0; PetInfoManager.getInstance().GetInfo(i) != null; i++)
+        for (int i = 0; i < PetInfoManager.getInstance().GetInfoCount(); i++)
         {
             listNumber.Add(PetInfoManager.getInstance().GetInfo(i).Number);
         }

@@ -7,4 +7,9 @@ public class TaskInfoManager : CsvInfoManager<TaskInfoManager, TaskInfo>
     public TaskInfoManager() : base("TaskInfo")
     {
     }
+
+    public TaskInfo GetInfoByID(int id)
+    {
+        return listInfo.Find(info => info.TaskID == id);
+    }
 }

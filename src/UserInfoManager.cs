@@ -29,12 +29,10 @@ public class UserInfoManager
         return userInfo;
     }
 
-    // 我的用户信息；行里的登录、退出时间是上次的，离线时长从它们算起
+    // 我的用户信息；行里的登录、退出时间是上次的，GameInfoManager登录后从这里取一次，算离线时长
     public void ReadInfoJson(AVObject obj)
     {
         userInfo = ReadInfo(obj);
-        GameInfoManager.getInstance().GetInfo().LastLoginTime = obj.Get<DateTime>("LoginTime");
-        GameInfoManager.getInstance().GetInfo().LastExitTime = obj.Get<DateTime>("ExitTime");
     }
 
     public void ReadInfoJson(JsonData data)

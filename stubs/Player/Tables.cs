@@ -52,5 +52,6 @@ static class Tables
         ["Prefabs/CsvManager"] = new[] { ": CsvManager" },
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
+        ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
     };
 }

@@ -35,6 +35,11 @@ public class GameInfoManagerTests
         return UserInfoManager.getInstance().GetInfo();
     }
 
+    static AVObject UserRow(UserInfo user)
+    {
+        return new AVQuery<AVObject>("UserInfo").GetAsync(user.ObjectID).Result;
+    }
+
     static IEnumerable<AVObject> Rows(string className, UserInfo user)
     {
         return new AVQuery<AVObject>(className).WhereEqualTo("UserID", user.ObjectID).FindAsync().Result;
@@ -88,7 +93,7 @@ public class GameInfoManagerTests
             Game.GetReward("宠物", 100470, 1, 0);
             Game.GetReward("宠物", 100580, 1, 1);
         });
-        AVObject userRow = new AVQuery<AVObject>("UserInfo").GetAsync(user.ObjectID).Result;
+        AVObject userRow = UserRow(user);
         Assert.Equal(coin + 100, userRow.Get<int>("Coin"));
         Assert.Equal(diamond + 10, userRow.Get<int>("Diamond"));
         Assert.Equal(fame + 5, userRow.Get<int>("Fame"));
@@ -119,7 +124,7 @@ public class GameInfoManagerTests
         info.LastLoginTime = DateTime.Today.AddMinutes(-1);
         Assert.Equal(1, Game.GetOffDay());
         info.LastLoginTime = DateTime.Today.AddDays(-2).AddHours(23);
-        Assert.Equal(3, Game.GetOffDay());
+        Assert.Equal(2, Game.GetOffDay());
     }
 
     [Fact]

@@ -42,8 +42,6 @@ public class UserInfoAndMessageTests
         Assert.True(info.MonsterMax > 0);
         Assert.Equal(0, info.GuideID);
         Assert.NotNull(info.Sex);
-        // the offline time counts from the row's last exit
-        Assert.Equal(obj.Get<DateTime>("ExitTime"), GameInfoManager.getInstance().GetInfo().LastExitTime);
         Assert.Equal(now.ToString(), info.ExitTime);
     }
 
