@@ -9,7 +9,8 @@ using LitJson;
 public class UserInfoManager
 {
     private static UserInfoManager instance;
-    private UserInfo userInfo;
+    // 读到行之前是空的用户信息：UpdateUser在读行之前就写它的ServerID
+    private UserInfo userInfo = new UserInfo();
     private List<UserInfo> top3InfoList = new List<UserInfo>();
     private List<UserInfo> myTop5InfoList = new List<UserInfo>();
     // 对手名单的名次范围：我前面N名

@@ -13,8 +13,9 @@ static class Program
         Console.OutputEncoding = Encoding.UTF8;
         Engine.LevelTable = name => Tables.Levels.TryGetValue(name, out string[] lines) ? lines : null;
         Engine.PrefabTable = path => Tables.Prefabs.TryGetValue(path, out string[] lines) ? lines : null;
-        // The game's assembly is loaded before the tables name its scripts.
+        // The assemblies whose scripts the tables name are loaded first.
         System.Reflection.Assembly.Load("Game");
+        System.Reflection.Assembly.Load("AVOSCloud");
         Engine.RunOnLoop(() => Engine.LoadLevelNow("Login"));
         Engine.RunFrame();
 
@@ -174,7 +175,7 @@ static class Program
         else if (Tappable(go)) sb.Append(" [tap]");
         foreach (Component c in go.components)
         {
-            if (c is UILabel) sb.Append(" \"").Append(((UILabel)c).text.Replace("\n", "\\n")).Append('"');
+            if (c is UILabel) sb.Append(" \"").Append((((UILabel)c).text ?? "").Replace("\n", "\\n")).Append('"');
             else if (c is UISprite && ((UISprite)c).spriteName != "") sb.Append(" (").Append(((UISprite)c).spriteName).Append(')');
             else if (c is UIProgressBar) sb.Append(" value=").Append(((UIProgressBar)c).value.ToString("0.###", CultureInfo.InvariantCulture));
             else if (c is UIInput) sb.Append(" input=\"").Append(((UIInput)c).value).Append('"');

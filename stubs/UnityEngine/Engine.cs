@@ -657,6 +657,8 @@ namespace UnityEngine
             if (type == typeof(GameObject)) return go;
             if (type == typeof(Transform)) return go.transform;
             Component c = NewComponent(go, type);
+            // A popup list in a scene holds at least one item; a blank one holds a blank item.
+            if (c is UIPopupList) ((UIPopupList)c).items.Add("");
             batch.Add(c);
             return c;
         }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component the loop scroll view callback looks up on each achievement row widget.
+/// </summary>
+public class AchievementItemContainer : MonoBehaviour {
+}
