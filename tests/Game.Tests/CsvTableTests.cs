@@ -2,30 +2,24 @@ using System;
 using Xunit;
 
 /// <summary>
-/// The data tables as CsvManager.Awake constructs them (CsvManager and GuideInfoManager join the
-/// build with SceneManager), and the rows and lookups the jobs rest on.
+/// The data tables as CsvManager.Awake constructs them, and the rows and lookups the jobs rest on.
 /// </summary>
 [Collection("InProcess")]
 public class CsvTableTests
 {
     public CsvTableTests()
     {
-        new HeroNameInfoManager();
-        new PetConfigManager();
-        new PetInfoManager();
-        new HeroInfoManager();
-        new SkillInfoManager();
-        new ExpInfoManager();
-        new ShopPropInfoManager();
-        new MapInfoManager();
-        new TrainInfoManager();
-        new BossInfoManager();
-        new MonsterInfoManager();
-        new ActivityInfoManager();
-        new RechargeInfoManager();
-        new TaskInfoManager();
-        new AchievementInfoManager();
-        new LvInfoManager();
+        new UnityEngine.GameObject("CsvManager").AddComponent<CsvManager>();
+    }
+
+    [Fact]
+    public void GuideStepsAreFoundByTheirIDs()
+    {
+        int index;
+        Assert.Equal(101001, GuideInfoManager.getInstance().GetInfoByStepID(1, 101001, out index).StepID);
+        Assert.Equal(0, index);
+        Assert.Null(GuideInfoManager.getInstance().GetInfoByStepID(1, 999999, out index));
+        Assert.Equal(-1, index);
     }
 
     [Fact]

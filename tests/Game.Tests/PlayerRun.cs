@@ -13,6 +13,24 @@ public sealed class PlayerRun
     public readonly string Store = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json");
     public string Log = "";
 
+    public const string LoginBt = "tap UI Root/LoginPanel/MainPanel/UIContainer/LoginBtSprite";
+    public const string ServerUI = "UI Root/ServerPanel/MainPanel/UIContainer/";
+    public const string CreateUI = "UI Root/CreateRolePanel/MainPanel/UIContainer/";
+
+    /// <summary>From the start screen, logs in (or registers) with the name and password typed.</summary>
+    public static string[] LogIn(string name, string password)
+    {
+        return new[] { "wait 3", "type UI Root/LoginPanel/user " + name, "type UI Root/LoginPanel/password " + password, LoginBt, "wait 1" };
+    }
+
+    /// <summary>A new user registers, enters server 1, creates a hero and reaches the main screen.</summary>
+    public static string[] NewPlayer(string name)
+    {
+        List<string> c = new List<string>(LogIn(name, "pw"));
+        c.AddRange(new[] { "tap " + ServerUI + "EnterGameBtSprite", "wait 1", "type " + CreateUI + "NameInput " + name, "tap " + CreateUI + "ConfirmBtSprite", "wait 8" });
+        return c.ToArray();
+    }
+
     static string PlayerDll()
     {
         string dir = AppContext.BaseDirectory;
