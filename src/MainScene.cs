@@ -575,6 +575,14 @@ public class MainScene : MonoBehaviour
 			guide1075 = transform.FindChild("MainPanel/UIContainer/BattleContainer/HiddenMapContainer").gameObject;
 		}
 
+		// The buttons that open the other screens.
+		UIEventListener.Get(foodBtSprite).onClick = OnFoodClick;
+		UIEventListener.Get(guide1011).onClick = OnRoleListClick;
+		UIEventListener.Get(guide1024).onClick = OnRecruitClick;
+		UIEventListener.Get(guide1034).onClick = OnForestClick;
+		UIEventListener.Get(guide1045).onClick = OnArenaClick;
+		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
 		{
@@ -675,6 +683,36 @@ public class MainScene : MonoBehaviour
 
         yield return null;
     }
+
+	private void OnFoodClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_FOODLIST);
+	}
+
+	private void OnRoleListClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_ROLELIST);
+	}
+
+	private void OnRecruitClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_RECRUIT);
+	}
+
+	private void OnForestClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_FOREST);
+	}
+
+	private void OnArenaClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_ARENA);
+	}
+
+	private void OnRechargeClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
 
 	//释放资源
 	public void Release() 

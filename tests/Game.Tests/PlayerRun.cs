@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.Json.Nodes;
 
 /// <summary>
 /// Runs the console player (stubs/Player) with a list of commands, on a cloud store of its own, and
@@ -29,6 +30,34 @@ public sealed class PlayerRun
         List<string> c = new List<string>(LogIn(name, "pw"));
         c.AddRange(new[] { "tap " + ServerUI + "EnterGameBtSprite", "wait 1", "type " + CreateUI + "NameInput " + name, "tap " + CreateUI + "ConfirmBtSprite", "wait 8" });
         return c.ToArray();
+    }
+
+    /// <summary>Logs in again and enters the game on the last server.</summary>
+    public static string[] Enter(string name)
+    {
+        List<string> c = new List<string>(LogIn(name, "pw"));
+        c.AddRange(new[] { "tap " + ServerUI + "EnterGameBtSprite", "wait 8" });
+        return c.ToArray();
+    }
+
+    /// <summary>
+    /// A player past the tutorial: registers and creates a hero, then (as the operator could) the
+    /// store marks the tutorial done. Gives the commands that enter the game again.
+    /// </summary>
+    public string[] NewVeteran(string name)
+    {
+        Run(NewPlayer(name));
+        SetUser("GuideID", -1);
+        SetUser("StepID", -1);
+        return Enter(name);
+    }
+
+    /// <summary>Sets a column of the UserInfo rows in the store, as the operator would.</summary>
+    public void SetUser(string column, object value)
+    {
+        JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
+        foreach (JsonNode row in root["classes"]["UserInfo"].AsArray()) row[column] = JsonValue.Create(value);
+        File.WriteAllText(Store, root.ToJsonString());
     }
 
     static string PlayerDll()
