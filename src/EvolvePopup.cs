@@ -75,6 +75,50 @@ public class EvolvePopup : MonoBehaviour
 	{
 		Index = nIndex;
 		UpdatePetInfo(Index);
+
+		UIEventListener.Get(evolveButton.gameObject).onClick = OnEvolveClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	// 进化：花费石头和进化水晶，结果框保存进化后的宠物；最高阶段不能进化
+	private void OnEvolveClick(GameObject go)
+	{
+		MyPetInfo myPetInfo = MyPetInfoManager.getInstance().GetInfo(Index);
+		int nLevelMax = PetInfoManager.getInstance().GetLevelMax(PetInfoManager.getInstance().GetInfoByNumber(myPetInfo.Number).Species);
+		GameInfoManager gameInfoManager = GameInfoManager.getInstance();
+
+		if (myPetInfo.Level >= nLevelMax)
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "已进化到最高阶段");
+			return;
+		}
+
+		// The costs UpdatePetInfo shows: stage 1 needs 1 of each stone and 10 crystals, stage 2
+		// needs 10 and 100.
+		int nStone = (myPetInfo.Level == 1) ? 1 : 10;
+		int nCrystal = (myPetInfo.Level == 1) ? 10 : 100;
+		if (gameInfoManager.GetPropCount("进化水晶") < nCrystal || gameInfoManager.GetPropCount("风之石") < nStone || gameInfoManager.GetPropCount("水之石") < nStone
+			|| gameInfoManager.GetPropCount("火之石") < nStone || gameInfoManager.GetPropCount("土之石") < nStone)
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "材料不足");
+			return;
+		}
+
+		gameInfoManager.SpendProp("进化水晶", nCrystal);
+		gameInfoManager.SpendProp("风之石", nStone);
+		gameInfoManager.SpendProp("水之石", nStone);
+		gameInfoManager.SpendProp("火之石", nStone);
+		gameInfoManager.SpendProp("土之石", nStone);
+
+		gameInfoManager.PopupPanel("UI Root/PetPanel", "PetEvolveResultPopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_PET_TYPE_EVOLVE_RESULT;
+		StartCoroutine(PetEvolveResultPopup.instance.Init(LastNumber, Number, Index));
+	}
+
+	private void OnCloseClick(GameObject go)
+	{
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Destroy(gameObject);
 	}
 	
 	public void UpdatePetInfo(int nIndex)

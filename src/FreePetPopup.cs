@@ -43,6 +43,23 @@ public class FreePetPopup : MonoBehaviour {
         {
             contentLabel.text = "是否放生宠物获得 [b][ff0000]" + RoleListScene.instance.Fame + "[-][/b]\n声望？声望可在商城兑换稀有物品！";
         }
+        UIEventListener.Get(transform.FindChild("ConfirmBtSprite").gameObject).onClick = OnConfirmClick;
+        UIEventListener.Get(transform.FindChild("CancelBtSprite").gameObject).onClick = OnCancelClick;
+    }
+
+    /// <summary>
+    /// 放生：删除宠物，回复里加声望并重读列表
+    /// </summary>
+    private void OnConfirmClick(GameObject go)
+    {
+        AVOSCloudReq.instance.DelRoleInfo(MyPetInfoManager.getInstance().GetInfo(Index).ObjectID);
+        OnCancelClick(go);
+    }
+
+    private void OnCancelClick(GameObject go)
+    {
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+        Destroy(gameObject);
     }
 
     /// <summary>

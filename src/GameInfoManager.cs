@@ -311,6 +311,25 @@ public class GameInfoManager
         }
     }
 
+    /// <summary>
+    /// How many of the prop the player holds; none held counts as 0.
+    /// </summary>
+    public int GetPropCount(string strName)
+    {
+        MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByName(strName);
+        return myPropInfo != null ? myPropInfo.Count : 0;
+    }
+
+    /// <summary>
+    /// Spends props the player holds (training and evolving check the count first).
+    /// </summary>
+    public void SpendProp(string strName, int nCount)
+    {
+        MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByName(strName);
+        myPropInfo.Count -= nCount;
+        AVOSCloudReq.instance.UpdatePropInfo(myPropInfo, AVOSCloudReq.SubCmdType.SUB_CMD_NULL);
+    }
+
     private void AddPet(int nPetID, int nPetIndex)
     {
         int nNumber = (nPetID - 100000) / 100;
@@ -557,5 +576,23 @@ public class GameInfoManager
 
         SceneManager.instance.CurrentUI = SceneManager.UI.UI_ROOT_TYPE_GUIDE;
         guidePopup.GetComponent<GuideScene>().Init(type, highLightObj, strContent, nContentY, nExtraSize);
+    }
+
+    /// <summary>
+    /// Opens a screen's popup as PopupCheckInButton opens the check-in: the copy under the panel,
+    /// else a new one from "Prefabs/" + strName + "3".
+    /// </summary>
+    public void PopupPanel(string strPanelPath, string strName)
+    {
+        GameObject popupGo = GameObject.Find(strPanelPath + "/" + strName);
+        if (popupGo == null)
+        {
+            popupGo = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + strName + "3")) as GameObject;
+            popupGo.name = strName;
+            popupGo.transform.parent = GameObject.Find(strPanelPath).transform;
+            popupGo.transform.localScale = new Vector3(1, 1, 1);
+            popupGo.transform.localPosition = new Vector3(0, 0, 0);
+        }
+        TweenManager.instance.StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
     }
 }

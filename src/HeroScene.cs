@@ -81,6 +81,7 @@ public class HeroScene : MonoBehaviour {
         allHPLabel = transform.FindChild("MainPanel/UIContainer/TopContainer/AllHPLabel").GetComponent<UILabel>();
         battleRoleCountLabel = transform.FindChild("MainPanel/UIContainer/TopContainer/BattleRoleCountLabel").GetComponent<UILabel>();
         expLabel = transform.FindChild("MainPanel/UIContainer/ExpLabel").GetComponent<UILabel>();
+        UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject).onClick = OnBackClick;
 
         // Fill the labels once before the loading screen is dropped, so the first visible frame
         // has data instead of prefab defaults.
@@ -91,6 +92,10 @@ public class HeroScene : MonoBehaviour {
         yield return new WaitForSeconds(0f);
 
         TweenManager.instance.ReleasseLoadingScene();
+    }
+
+    private void OnBackClick(GameObject go) {
+        SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_ROLELIST);
     }
 
     /// <summary>

@@ -57,6 +57,7 @@ public class PetEvolveResultPopup : MonoBehaviour
 		LastNumber = nLastNumber;
 		Number = nNumber;
 		Index = nIndex;
+		UIEventListener.Get (transform.FindChild ("CloseBtSprite").gameObject).onClick = OnCloseClick;
 		// Not yielded, so the two-second wait runs alongside the animation.
 		StartCoroutine (PlayCurrentLevelPet ());
 		yield return new WaitForSeconds (2f);
@@ -80,6 +81,15 @@ public class PetEvolveResultPopup : MonoBehaviour
 			myPetInfo.Evd = newPetInfo.Evd;
 			myPetInfo.Spe = newPetInfo.Spe;
 			AVOSCloudReq.instance.UpdateMyPetInfo (myPetInfo, 20000);
+		}
+	}
+
+	// Closes once the evolved pet is saved, back to the evolve popup.
+	void OnCloseClick (GameObject go)
+	{
+		if (IsEvolveSuccess) {
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_PET_TYPE_EVOLVE;
+			Destroy (gameObject);
 		}
 	}
 

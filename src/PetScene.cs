@@ -117,8 +117,30 @@ public class PetScene : MonoBehaviour
 		guide1042 = trainButton.gameObject;
 		guide1056 = transform.FindChild ("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject;
 		guide1066 = evolveButton.gameObject;
+		UIEventListener.Get (guide1042).onClick = OnTrainClick;
+		UIEventListener.Get (guide1066).onClick = OnEvolveClick;
+		UIEventListener.Get (guide1056).onClick = OnBackClick;
 		yield return new WaitForSeconds (0f);
 		TweenManager.instance.ReleasseLoadingScene ();
+	}
+
+	void OnTrainClick (GameObject go)
+	{
+		GameInfoManager.getInstance ().PopupPanel ("UI Root/PetPanel", "TrainPopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_PET_TYPE_TRAIN;
+		TrainPopup.instance.Init (Index);
+	}
+
+	void OnEvolveClick (GameObject go)
+	{
+		GameInfoManager.getInstance ().PopupPanel ("UI Root/PetPanel", "EvolvePopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_PET_TYPE_EVOLVE;
+		EvolvePopup.instance.Init (Index);
+	}
+
+	void OnBackClick (GameObject go)
+	{
+		SceneManager.instance.ChangeScene (SceneManager.Scene.SCENE_ROLELIST);
 	}
 
 	/// <summary>

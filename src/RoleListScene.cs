@@ -251,6 +251,9 @@ public class RoleListScene : MonoBehaviour
 			this.battleRoleCountLabel = this.transform.FindChild("MainPanel/UIContainer/TopContainer/BattleRoleCountLabel").GetComponent<UILabel>();
 		}
 
+		UIEventListener.Get(this.transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject).onClick = this.OnBackClick;
+		UIEventListener.Get(this.myHeroGo.transform.FindChild("FaceSprite").gameObject).onClick = this.OnHeroFaceClick;
+
 		// Yields once so the scene finishes activating before the pet rows are built. The loading
 		// screen stays up for a further second after the rows are built.
 		yield return new WaitForSeconds(0);
@@ -347,6 +350,11 @@ public class RoleListScene : MonoBehaviour
 				petItemGo.transform.parent = this.gridGo.transform;
 				petItemGo.transform.localScale = new Vector3(1, 1, 1);
 				petItemGo.transform.localPosition = new Vector3(0, 0, 0);
+
+				UIEventListener.Get(petItemGo.transform.FindChild("IsBattleBtSprite").gameObject).onClick = this.OnIsBattleClick;
+				UIEventListener.Get(petItemGo.transform.FindChild("DelBtSprite").gameObject).onClick = this.OnDelClick;
+				UIEventListener.Get(petItemGo.transform.FindChild("ReplaceSprite").gameObject).onClick = this.OnReplaceClick;
+				UIEventListener.Get(petItemGo.transform.FindChild("FaceSprite").gameObject).onClick = this.OnPetFaceClick;
 
 				petItemGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = i.ToString();
 				petItemGo.transform.FindChild("SortLabel").GetComponent<UILabel>().text = myPet.Sort.ToString();
@@ -1052,9 +1060,9 @@ public class RoleListScene : MonoBehaviour
 				}
 			}
 
-			// The upload runs even when myPet is null. The index i is passed as the second
-			// argument, which ReplacePet passes as -1 and 5.
-			AVOSCloudReq.instance.UpdateMyPetInfo(myPet, i);
+			// The upload runs even when myPet is null. The rows are refreshed below, so the reply
+			// need not reload the list.
+			AVOSCloudReq.instance.UpdateMyPetInfo(myPet, -1);
 		}
 
 		// The manager's list is replaced in Sort order before the rows are refreshed.
@@ -1063,6 +1071,71 @@ public class RoleListScene : MonoBehaviour
 		MyPetInfoManager.getInstance().ResetInfoList(myPetInfoList);
 
 		this.ResetMyPetInfoList();
+	}
+
+	private void OnBackClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
+	}
+
+	private void OnHeroFaceClick(GameObject go)
+	{
+		HeroScene.instance.Index = 0;
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_HERO);
+	}
+
+	private void OnPetFaceClick(GameObject go)
+	{
+		PetScene.instance.Index = this.GetPetIndex(go);
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_PET);
+	}
+
+	// 出战或休息；出战数已满时不能再出战
+	private void OnIsBattleClick(GameObject go)
+	{
+		MyPetInfo myPet = MyPetInfoManager.getInstance().GetInfo(this.GetPetIndex(go));
+
+		this.UpdateMyInfo();
+
+		if (!myPet.IsBattle && this.BattleRoleCount >= this.BattleRoleCountMax)
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "出战宠物已达上限");
+			return;
+		}
+
+		myPet.IsBattle = !myPet.IsBattle;
+		// The reply saves BattleRoleCount, so it is counted again first.
+		this.UpdateMyInfo();
+		AVOSCloudReq.instance.UpdateMyPetInfo(myPet, -1);
+	}
+
+	private void OnDelClick(GameObject go)
+	{
+		GameInfoManager.getInstance().PopupPanel("UI Root/RoleListPanel", "FreePetPopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_ROLELIST_TYPE_FREE_PET;
+		FreePetPopup.instance.Init(this.GetPetIndex(go));
+	}
+
+	// The first pet chosen is marked by its enlarged button; the second swaps them.
+	private void OnReplaceClick(GameObject go)
+	{
+		if (!this.Replace)
+		{
+			this.Replace = true;
+			this.PetIndex1 = this.GetPetIndex(go);
+			go.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
+		}
+		else
+		{
+			this.PetIndex2 = this.GetPetIndex(go);
+			this.ReplacePet();
+		}
+	}
+
+	// A row's IndexLabel holds its pet's index in MyPetInfoManager.
+	private int GetPetIndex(GameObject go)
+	{
+		return int.Parse(go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text);
 	}
 
 	/// <summary>

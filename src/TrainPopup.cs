@@ -68,6 +68,84 @@ public class TrainPopup : MonoBehaviour
 		//更新宠物信息
 		Index = nIndex;
 		UpdatePetInfo(Index);
+
+		UIEventListener.Get(trainButton.gameObject).onClick = OnTrainClick;
+		UIEventListener.Get(plusButton.gameObject).onClick = OnPlusClick;
+		UIEventListener.Get(reduceButton.gameObject).onClick = OnReduceClick;
+		UIEventListener.Get(fullButton.gameObject).onClick = OnFullClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	//训练：花费金币、钻石和材料，按成功率训练；失败也花费
+	private void OnTrainClick(GameObject go)
+	{
+		MyPetInfo info = MyPetInfoManager.getInstance().GetInfo(Index);
+		TrainInfo trainInfoNext = TrainInfoManager.getInstance().GetInfoByLv(info.Train + 1);
+		UserInfo uInfo = UserInfoManager.getInstance().GetInfo();
+		GameInfoManager gameInfoManager = GameInfoManager.getInstance();
+
+		if (uInfo.Diamond < Diamond)
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "钻石不足");
+			return;
+		}
+
+		if (uInfo.Coin < trainInfoNext.Coin || gameInfoManager.GetPropCount("进化水晶") < trainInfoNext.Crystal
+			|| gameInfoManager.GetPropCount("风之石") < trainInfoNext.WindStone || gameInfoManager.GetPropCount("水之石") < trainInfoNext.WaterStone
+			|| gameInfoManager.GetPropCount("火之石") < trainInfoNext.FireStone || gameInfoManager.GetPropCount("土之石") < trainInfoNext.SoilStone)
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "材料不足");
+			return;
+		}
+
+		uInfo.Coin -= trainInfoNext.Coin;
+		uInfo.Diamond -= Diamond;
+		AVOSCloudReq.instance.UpdateUserInfo(uInfo, false);
+		gameInfoManager.SpendProp("进化水晶", trainInfoNext.Crystal);
+		gameInfoManager.SpendProp("风之石", trainInfoNext.WindStone);
+		gameInfoManager.SpendProp("水之石", trainInfoNext.WaterStone);
+		gameInfoManager.SpendProp("火之石", trainInfoNext.FireStone);
+		gameInfoManager.SpendProp("土之石", trainInfoNext.SoilStone);
+
+		if (Random.Range(0, 100) < AllSuccessRate)
+		{
+			// The reply refreshes this popup.
+			info.Train += 1;
+			AVOSCloudReq.instance.UpdateMyPetInfo(info, 10000);
+		}
+		else
+		{
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "训练失败");
+			UpdatePetInfo(Index);
+		}
+	}
+
+	private void OnPlusClick(GameObject go)
+	{
+		Diamond += 1;
+		UpdateSuccessRate();
+	}
+
+	private void OnReduceClick(GameObject go)
+	{
+		Diamond -= 1;
+		UpdateSuccessRate();
+	}
+
+	// Adds diamonds until the rate is full; the diamond tiers end at 1500.
+	private void OnFullClick(GameObject go)
+	{
+		while (AllSuccessRate < 100 && Diamond < 1500)
+		{
+			Diamond += 1;
+			UpdateSuccessRate();
+		}
+	}
+
+	private void OnCloseClick(GameObject go)
+	{
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Destroy(gameObject);
 	}
 
 	public void UpdatePetInfo(int nIndex)

@@ -53,5 +53,9 @@ static class Tables
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
+        ["Prefabs/FreePetPopupPanel3"] = new[] { ": FreePetPopup TweenAlpha" },
+        ["Prefabs/TrainPopupPanel3"] = new[] { ": TrainPopup TweenAlpha" },
+        ["Prefabs/EvolvePopupPanel3"] = new[] { ": EvolvePopup TweenAlpha" },
+        ["Prefabs/PetEvolveResultPopupPanel3"] = new[] { ": PetEvolveResultPopup TweenAlpha" },
     };
 }

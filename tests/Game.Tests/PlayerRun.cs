@@ -60,6 +60,17 @@ public sealed class PlayerRun
         File.WriteAllText(Store, root.ToJsonString());
     }
 
+    /// <summary>Adds a row of the user's (GameID, ServerID, UserID from its UserInfo row) to a class in the store, from column/value pairs.</summary>
+    public void AddRow(string className, params object[] columns)
+    {
+        JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
+        JsonNode user = root["classes"]["UserInfo"][0];
+        JsonObject row = new JsonObject { ["GameID"] = user["GameID"].DeepClone(), ["ServerID"] = user["ServerID"].DeepClone(), ["UserID"] = user["objectId"].DeepClone() };
+        for (int i = 0; i < columns.Length; i += 2) row[(string)columns[i]] = JsonValue.Create(columns[i + 1]);
+        root["classes"][className].AsArray().Add(row);
+        File.WriteAllText(Store, root.ToJsonString());
+    }
+
     static string PlayerDll()
     {
         string dir = AppContext.BaseDirectory;
