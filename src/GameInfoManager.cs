@@ -35,6 +35,12 @@ public class GameInfoManager
     /// </summary>
     private string strPetResName;
 
+    /// <summary>
+    /// Props whose new row is being made, with how many more were granted before the row was read
+    /// back (a ten-draw can give the same new prop twice).
+    /// </summary>
+    private Dictionary<int, int> dicNewPropCount = new Dictionary<int, int>();
+
     private static string[] arrTip = new string[]
     {
         "体力用完后，宠物停止挂机，记得补充食物",
@@ -140,6 +146,21 @@ public class GameInfoManager
                 break;
             case AVOSCloudReq.MainCmdType.MAIN_CMD_ADD_ACHIEVEMENTINFO:
                 AVOSCloudReq.instance.GetAchievementInfoList();
+                break;
+            // A new prop's row is read back: what was granted of it meanwhile goes into the row.
+            case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_PROPINFOLIST:
+                foreach (int nPropID in new List<int>(dicNewPropCount.Keys))
+                {
+                    if (MyPropInfoManager.getInstance().GetInfoByID(nPropID) != null)
+                    {
+                        int nCount = dicNewPropCount[nPropID];
+                        dicNewPropCount.Remove(nPropID);
+                        if (nCount > 0)
+                        {
+                            AddProp(nPropID, nCount);
+                        }
+                    }
+                }
                 break;
         }
     }
@@ -303,8 +324,13 @@ public class GameInfoManager
             myPropInfo.AllCount += nCount;
             AVOSCloudReq.instance.UpdatePropInfo(myPropInfo, AVOSCloudReq.SubCmdType.SUB_CMD_NULL);
         }
+        else if (dicNewPropCount.ContainsKey(nPropID))
+        {
+            dicNewPropCount[nPropID] += nCount;
+        }
         else
         {
+            dicNewPropCount[nPropID] = 0;
             ShopPropInfo shopPropInfo = ShopPropInfoManager.getInstance().GetInfoByID(nPropID);
             AVOSCloudReq.instance.AddPropInfo(shopPropInfo.ID, 1, shopPropInfo.Name, shopPropInfo.Intro,
                                               shopPropInfo.Price, nCount, 0, 0, 0, 0, 0, nCount);

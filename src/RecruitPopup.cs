@@ -18,6 +18,9 @@ public class RecruitPopup : MonoBehaviour
     public GameObject guide1053;
     public GameObject guide1054;
 
+    //当前扭蛋机：0 钻石，1 声望，2 金币
+    private int nRecruitTypeIndex;
+
     void Awake()
     {
         instance = this;
@@ -50,6 +53,9 @@ public class RecruitPopup : MonoBehaviour
     {
         //物品价格
         int itemPrice = 0;
+
+        nRecruitTypeIndex = nIndex;
+        UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/CloseBtSprite").gameObject).onClick = OnCloseClick;
 
         // nIndex picks the currency: 0 is diamond, 1 is fame and 2 is coin. The same mapping is
         // used for the title, the row labels and nRecruitTypeIndex in GetRecruitReward. Any other
@@ -161,6 +167,7 @@ public class RecruitPopup : MonoBehaviour
                 }
 
                 go.transform.FindChild("PriceLabel").GetComponent<UILabel>().text = itemPrice.ToString();
+                UIEventListener.Get(go.transform.FindChild("BuyBtSprite").gameObject).onClick = OnBuyClick;
 
                 gridGo.GetComponent<UIGrid>().AddChild(go.transform);
                 gridGo.GetComponent<UIGrid>().repositionNow = true;
@@ -173,6 +180,67 @@ public class RecruitPopup : MonoBehaviour
         //新手引导初始化
         guide1026 = gridGo.transform.GetChild(0).FindChild("BuyBtSprite").gameObject;
         guide1029 = guide1026;
+    }
+
+    /// <summary>
+    /// A row's buy button: row 0 draws once, row 1 ten times, at the price the row shows, paid in
+    /// the machine's currency. Then the reward popup reveals and grants the draws.
+    /// </summary>
+    private void OnBuyClick(GameObject go)
+    {
+        int nTimes = go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text == "0" ? 1 : 10;
+        int nPrice = int.Parse(go.transform.parent.FindChild("PriceLabel").GetComponent<UILabel>().text);
+
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        int nMoney = nRecruitTypeIndex == 0 ? userInfo.Diamond : (nRecruitTypeIndex == 1 ? userInfo.Fame : userInfo.Coin);
+        if(nMoney < nPrice)
+        {
+            string[] arrMoneyName = { "钻石", "声望", "金币" };
+            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), arrMoneyName[nRecruitTypeIndex] + "不足");
+            return;
+        }
+        switch(nRecruitTypeIndex)
+        {
+            case 0:
+                userInfo.Diamond -= nPrice;
+                break;
+            case 1:
+                userInfo.Fame -= nPrice;
+                break;
+            case 2:
+                userInfo.Coin -= nPrice;
+                break;
+        }
+        AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+
+        // getPets[k] counts the pets of growth 50+10k drawn so far; the tenth draw's guarantee
+        // reads it.
+        bool bGotPet = false;
+        int[] getPets = new int[5];
+        MyRecruitRewardInfo[] arrRewardInfo = new MyRecruitRewardInfo[nTimes];
+        for(int t = 0; t < nTimes; t++)
+        {
+            arrRewardInfo[t] = GetRecruitReward(nRecruitTypeIndex, t, bGotPet, getPets);
+            if(arrRewardInfo[t].Type == "宠物")
+            {
+                bGotPet = true;
+                getPets[((arrRewardInfo[t].Id - 100000) % 100 - 50) / 10]++;
+            }
+        }
+        Assets.Script.Logic.MyRecruitRewardInfoManager.GetInstance().ResetInfoList(arrRewardInfo);
+
+        //奖励界面
+        StartCoroutine(TweenManager.instance.OnTweenOpen(RecruitRewardPopup.instance.gameObject, 0.0f, true));
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_RECRUIT_TYPE_REWARD;
+        RecruitRewardPopup.instance.Init();
+    }
+
+    //关闭（关闭按钮，或奖励界面跳过）
+    public void OnCloseClick(GameObject go)
+    {
+        Release();
+        StartCoroutine(TweenManager.instance.OnTweenClose(gameObject, 0.0f, false));
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
     }
 
     //释放招募列表

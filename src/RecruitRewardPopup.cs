@@ -40,6 +40,10 @@ public class RecruitRewardPopup : MonoBehaviour
 		/// </summary>
 		public void Init()
 		{
+				// skipBtGo is the skip button the tutorial points at: hidden until the rewards are granted.
+				skipBtGo = transform.FindChild("MainPanel/UIContainer/SkipBtSprite").gameObject;
+				UIEventListener.Get(skipBtGo).onClick = OnSkipClick;
+
 				StartCoroutine(InitRecruitRewardList());
 
 				guide1027 = transform.FindChild("MainPanel/UIContainer/SkipBtSprite").gameObject;
@@ -49,6 +53,16 @@ public class RecruitRewardPopup : MonoBehaviour
 		public void Release()
 		{
 				ReleaseRecruitRewardList();
+		}
+
+		/// <summary>
+		/// Skip closes this popup and the recruit popup under it, back to the machines.
+		/// </summary>
+		private void OnSkipClick(GameObject go)
+		{
+				Release();
+				StartCoroutine(TweenManager.instance.OnTweenClose(gameObject, 0.0f, false));
+				RecruitPopup.instance.OnCloseClick(go);
 		}
 		
 		/// <summary>
@@ -291,7 +305,7 @@ public class RecruitRewardPopup : MonoBehaviour
 
 		/// <summary>
 		/// This loop removes children while walking forward by index, so the child that slides into
-		/// slot i is skipped. Nothing here touches the single-reward cell under scrollViewGo.
+		/// slot i is skipped. The single reward's cell sits under scrollViewGo.
 		/// </summary>
 		public void ReleaseRecruitRewardList()
 		{
@@ -300,6 +314,14 @@ public class RecruitRewardPopup : MonoBehaviour
 						GameObject recruitRewardGo = gridGo.transform.GetChild(i).gameObject;
 						gridGo.GetComponent<UIGrid>().RemoveChild(recruitRewardGo.transform);
 						Destroy(recruitRewardGo);
+				}
+
+				for (int i = 0; i < scrollViewGo.transform.childCount; i++)
+				{
+						if (scrollViewGo.transform.GetChild(i).name == "RecruitRewardItemContainer0")
+						{
+								Destroy(scrollViewGo.transform.GetChild(i).gameObject);
+						}
 				}
 		}
 

@@ -69,6 +69,16 @@ public class RecruitScene : MonoBehaviour
 				guide1059 = guide1025;
 				guide1060 = gridGo.transform.GetChild(1).FindChild("ItemBgSprite").gameObject;
 				guide1061 = guide1028;
+
+				//按钮：三张卡片，返回
+				UIEventListener.Get(guide1028).onClick = OnItemBgClick;
+				UIEventListener.Get(guide1060).onClick = OnItemBgClick;
+				UIEventListener.Get(guide1025).onClick = OnItemBgClick;
+				UIEventListener.Get(guide1031).onClick = OnBackClick;
+
+				// The recruit and reward popups stay closed until a card is tapped.
+				RecruitPopup.instance.gameObject.SetActive(false);
+				RecruitRewardPopup.instance.gameObject.SetActive(false);
 		
 				yield return new WaitForSeconds(0.0f);
 		}
@@ -125,6 +135,24 @@ public class RecruitScene : MonoBehaviour
 								gridGo.GetComponent<UIGrid>().repositionNow = true;
 						}
 				}
+		}
+
+		/// <summary>
+		/// A card opens the recruit popup for its machine (the card's IndexLabel: 0 diamond, 1 fame,
+		/// 2 coin).
+		/// </summary>
+		private void OnItemBgClick(GameObject go)
+		{
+				int nIndex = int.Parse(go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text);
+				StartCoroutine(TweenManager.instance.OnTweenOpen(RecruitPopup.instance.gameObject, 0.0f, true));
+				SceneManager.instance.CurrentUI = SceneManager.UI.UI_RECRUIT_TYPE_PROP;
+				RecruitPopup.instance.InitRecruitList(nIndex);
+		}
+
+		//返回主界面
+		private void OnBackClick(GameObject go)
+		{
+				SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
 		}
 
 		public void Release()

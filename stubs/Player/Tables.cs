@@ -39,6 +39,8 @@ static class Tables
             "UI Root/ArenaPanel: ArenaScene TweenAlpha",
             "UI Root/FoodListPanel: FoodListScene TweenAlpha",
             "UI Root/RecruitPanel: RecruitScene TweenAlpha",
+            "UI Root/RecruitPanel/RecruitPopupPanel: RecruitPopup TweenAlpha",
+            "UI Root/RecruitPanel/RecruitRewardPopupPanel: RecruitRewardPopup TweenAlpha",
             "UI Root/TipPanel/TipLabelPivot:",
             "AnimScene: AnimScene",
         },

@@ -100,6 +100,19 @@ public class CsvTableTests
     }
 
     [Fact]
+    public void RecruitDrawsEndAndEveryPetTheyGiveHasItsRows()
+    {
+        // GetPetNumber redraws until the pool gives the rolled Level 1-3; the reveal and GetReward read
+        // PetConfig at the growths recruiting gives, and its skill.
+        int[] pool = GameInfoManager.getInstance().GetNumber();
+        for (int level = 1; level <= 3; level++)
+            Assert.Contains(pool, n => PetInfoManager.getInstance().GetInfoByNumber(n).Level == level);
+        foreach (int number in pool)
+            for (int gro = 50; gro <= 90; gro += 10)
+                Assert.NotNull(SkillInfoManager.getInstance().GetInfoBySkillID(PetConfigManager.getInstance().GetInfoByID(number, gro).SkillID));
+    }
+
+    [Fact]
     public void TaskRowsHoldTheIDsAndRewardsThePopupsRead()
     {
         System.Collections.Generic.List<TaskInfo> rows = new System.Collections.Generic.List<TaskInfo>();

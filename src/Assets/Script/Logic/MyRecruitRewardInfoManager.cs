@@ -29,5 +29,11 @@ namespace Assets.Script.Logic
         {
             return infoList[index];
         }
+
+        // 换成这次抽到的奖励
+        public void ResetInfoList(MyRecruitRewardInfo[] infos)
+        {
+            infoList = new List<MyRecruitRewardInfo>(infos);
+        }
     }
 }
