@@ -2435,7 +2435,12 @@ public class AVOSCloudReq : MonoBehaviour
                         myPetInfo.Level = petInfo.Level;
                         myPetInfo.Lv = LVV;
 
-                        myPetInfo = new MyPetInfo(PetInfoManager.getInstance().GetInfoByNumberLv(myPetInfo.Number, LVV, myPetInfo.Gro));
+                        PetInfo petLvInfo = PetInfoManager.getInstance().GetInfoByNumberLv(myPetInfo.Number, LVV, myPetInfo.Gro);
+                        myPetInfo.HP = petLvInfo.HP;
+                        myPetInfo.Atc = petLvInfo.Atc;
+                        myPetInfo.Def = petLvInfo.Def;
+                        myPetInfo.Evd = petLvInfo.Evd;
+                        myPetInfo.Spe = petLvInfo.Spe;
 
                         myPetInfo.Exp -= dNeedExp;  /*升到下一个级需要的经验剩余*/
                     }

@@ -43,6 +43,8 @@ public class HiddenMapPopup : MonoBehaviour {
 	}
 
     public void Init() {
+        UIEventListener.Get(guide1073).onClick = OnEnterClick;
+        UIEventListener.Get(guide1074).onClick = OnEnterClick;
         UserInfo _userInfo = UserInfoManager.getInstance().GetInfo();
         if (_userInfo != null) {
             switch (_userInfo.HiddenMapType) {
@@ -64,6 +66,21 @@ public class HiddenMapPopup : MonoBehaviour {
                     break;
             }
         }
+    }
+
+    //进入隐藏地图：计时在AVOSCloudReq.UpdateHiddenMapTimer，时间到自动退出
+    private void OnEnterClick(GameObject go) {
+        UserInfo _userInfo = UserInfoManager.getInstance().GetInfo();
+        _userInfo.IsEnterHiddenMap = true;
+        GameInfoManager.getInstance().GetInfo().IsEnterHiddenMapAgain = true;
+        MainScene.instance.SetHiddenMapBg(_userInfo.HiddenMapType);
+        MainScene.instance.UpdateAnimation();
+        AVOSCloudReq.instance.UpdateUserInfo(_userInfo, false);
+
+        GameObject _container = GameObject.Find("UI Root/MainPanel/HiddenMapPopupPanel");
+        StartCoroutine(TweenManager.instance.OnTweenClose(_container, 0f, true));
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+        Destroy(_container);
     }
 
     public void Release() {

@@ -525,9 +525,9 @@ public class MainScene : MonoBehaviour
 
 		if(guide1017 == null) 
 		{
-			// Guide 1017 points at a child of the map grid chosen from SelectMapIndex, so it
-			// depends on the grid having been filled by InitMapList above.
-			guide1017 = mapGirdGo.transform.GetChild(SelectMapIndex + 1).FindChild("MapSprite").gameObject;
+			// Guide 1017 points at the map after the selected one (the last map when the last is
+			// selected), so it depends on the grid having been filled by InitMapList above.
+			guide1017 = mapGirdGo.transform.GetChild(Math.Min(SelectMapIndex + 1, mapGirdGo.transform.childCount - 1)).FindChild("MapSprite").gameObject;
 		}
 
 		if(guide1018 == null) 
@@ -582,6 +582,8 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(immediatRewardBtSprite).onClick = OnImmediatRewardClick;
+		UIEventListener.Get(guide1072).onClick = OnHiddenMapClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +714,40 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	//点击地图：编号在地图项的IndexLabel
+	private void OnMapClick(GameObject go)
+	{
+		SelectMap(int.Parse(go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text), true);
+	}
+
+	//领取计时礼包，下一次计时由UpdateRewardTimer开始
+	private void OnImmediatRewardClick(GameObject go)
+	{
+		UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+		int nRewardID = int.Parse(userInfo.RewardTimer.Split('|')[0]);
+		ActivityInfo activityInfo = ActivityInfoManager.getInstance().GetInfoByID(nRewardID);
+		GameInfoManager.getInstance().GetReward(activityInfo.RewardType1, activityInfo.RewardID1, activityInfo.RewardValue1);
+		userInfo.RewardTimer = nRewardID + "|0|" + true + "|" + true;
+		AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+	}
+
+	//弹出隐藏地图面板
+	private void OnHiddenMapClick(GameObject go)
+	{
+		GameObject hiddenMapPopupPanel = GameObject.Find("UI Root/MainPanel/HiddenMapPopupPanel");
+		if (hiddenMapPopupPanel == null) 
+		{
+			hiddenMapPopupPanel = Instantiate(Resources.Load("Prefabs/HiddenMapPopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
+			hiddenMapPopupPanel.name = "HiddenMapPopupPanel";
+			hiddenMapPopupPanel.transform.parent = transform;
+			hiddenMapPopupPanel.transform.localScale = new Vector3(1, 1, 1);
+			hiddenMapPopupPanel.transform.localPosition = new Vector3(0, 0, 0);
+		}
+		StartCoroutine(TweenManager.instance.OnTweenOpen(hiddenMapPopupPanel, 0.0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_HIDDENMAP;
+		HiddenMapPopup.instance.Init();
 	}
 
 	//释放资源
@@ -1048,6 +1084,7 @@ public class MainScene : MonoBehaviour
                     go.transform.localPosition = new Vector3(0, 0, 0);
                     go.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = i.ToString();
                     go.transform.FindChild("IDLabel").GetComponent<UILabel>().text = (i + 1).ToString();
+                    UIEventListener.Get(go.transform.FindChild("MapSprite").gameObject).onClick = OnMapClick;
 
                     MapInfo mapInfo = MapInfoManager.getInstance().GetInfo(i);
                     if (mapInfo != null) 

@@ -52,11 +52,12 @@ public sealed class PlayerRun
         return Enter(name);
     }
 
-    /// <summary>Sets a column of the UserInfo rows in the store, as the operator would.</summary>
+    /// <summary>Sets a column of the UserInfo rows in the store, as the operator would (a DateTime as the store's Date).</summary>
     public void SetUser(string column, object value)
     {
         JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
-        foreach (JsonNode row in root["classes"]["UserInfo"].AsArray()) row[column] = JsonValue.Create(value);
+        foreach (JsonNode row in root["classes"]["UserInfo"].AsArray())
+            row[column] = value is DateTime d ? new JsonObject { ["__type"] = "Date", ["iso"] = d.ToUniversalTime().ToString("o") } : JsonValue.Create(value);
         File.WriteAllText(Store, root.ToJsonString());
     }
 
