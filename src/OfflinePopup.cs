@@ -11,7 +11,7 @@ public class OfflinePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With no contentLabel assigned, this call changes nothing.
+	/// Wires the close button; with no contentLabel assigned, the text is not shown.
 	/// </summary>
 	public void Init (string strContent)
 	{
