@@ -59,5 +59,7 @@ static class Tables
         ["Prefabs/TrainPopupPanel3"] = new[] { ": TrainPopup TweenAlpha" },
         ["Prefabs/EvolvePopupPanel3"] = new[] { ": EvolvePopup TweenAlpha" },
         ["Prefabs/PetEvolveResultPopupPanel3"] = new[] { ": PetEvolveResultPopup TweenAlpha" },
+        ["Prefabs/OfflinePopupPanel3"] = new[] { ": OfflinePopup TweenAlpha" },
+        ["Prefabs/HiddenMapPopupPanel3"] = new[] { ": HiddenMapPopup TweenAlpha" },
     };
 }
