@@ -48,6 +48,12 @@ public class AVOSCloudReq : MonoBehaviour
             GameInfoManager.getInstance().GetInfo().IsQuit = true;
         }
 
+        // 退出游戏（注销之后）
+        if (GameInfoManager.getInstance().GetInfo().IsQuit)
+        {
+            Application.Quit();
+        }
+
         if (OnHttpEvent != null && MessageManager.getInstance().GetCount() > 0)
         {
             MessageInfo msgInfo = MessageManager.getInstance().GetInfo(0);

@@ -582,6 +582,7 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(faceSprite).onClick = OnSettingClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +713,19 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	//弹出设置面板
+	private void OnSettingClick(GameObject go)
+	{
+		GameObject settingPopupPanel = Instantiate(Resources.Load("Prefabs/SettingPopupPanel"), Vector3.zero, Quaternion.identity) as GameObject;
+		settingPopupPanel.name = "SettingPopupPanel";
+		settingPopupPanel.transform.parent = transform;
+		settingPopupPanel.transform.localScale = new Vector3(1, 1, 1);
+		settingPopupPanel.transform.localPosition = new Vector3(0, 0, 0);
+		StartCoroutine(TweenManager.instance.OnTweenOpen(settingPopupPanel, 0.0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SETTING;
+		SettingPopup.instance.Init();
 	}
 
 	//释放资源

@@ -23,6 +23,16 @@ public class SettingPopup : MonoBehaviour {
 	
 	void Awake() {
         instance = this;
+        EventDelegate.Add(isWarnToggle1.onChange, OnValueChange1);
+        EventDelegate.Add(isWarnToggle2.onChange, OnValueChange2);
+        EventDelegate.Add(isWarnToggle3.onChange, OnValueChange3);
+        EventDelegate.Add(isWarnToggle4.onChange, OnValueChange4);
+        EventDelegate.Add(isWarnToggle5.onChange, OnValueChange5);
+        UIEventListener.Get(guide1067).onClick = OnSoundClick;
+        UIEventListener.Get(guide1068).onClick = OnEffectClick;
+        UIEventListener.Get(transform.FindChild("RenameBtSprite").gameObject).onClick = OnRenameClick;
+        UIEventListener.Get(transform.FindChild("ChangeAccountBtSprite").gameObject).onClick = OnChangeAccountClick;
+        UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
 	}
 	
 	public void Init() {
@@ -121,5 +131,47 @@ public class SettingPopup : MonoBehaviour {
     
     public void OnValueChange5() {
         OnValueChange(5);
+    }
+
+    // 音乐开关
+    private void OnSoundClick(GameObject go) {
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        userInfo.IsSoundOpen = !userInfo.IsSoundOpen;
+        MainScene.instance.IsSoundOpen(userInfo.IsSoundOpen);
+        AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+        UpdateUserInfo();
+    }
+
+    // 音效开关
+    private void OnEffectClick(GameObject go) {
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        userInfo.IsEffectOpen = !userInfo.IsEffectOpen;
+        UIPlaySound.bEffectOpen = userInfo.IsEffectOpen;
+        AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+        UpdateUserInfo();
+    }
+
+    // 修改角色名称
+    private void OnRenameClick(GameObject go) {
+        if (string.IsNullOrEmpty(nameInput.value)) {
+            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "请输入角色名称");
+            return;
+        }
+        MyHeroInfo myHeroInfo = MyHeroInfoManager.getInstance().GetInfo(0);
+        myHeroInfo.Name = nameInput.value;
+        AVOSCloudReq.instance.UpdateMyHeroInfo(myHeroInfo);
+    }
+
+    // 切换账号
+    private void OnChangeAccountClick(GameObject go) {
+        AVOSCloudReq.instance.LogOut();
+        // 重新淡入开始界面再进登录，那时 BaseManager 已重建对象池
+        GameInfoManager.bGameStart = false;
+        Application.LoadLevel("Login");
+    }
+
+    private void OnCloseClick(GameObject go) {
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+        Destroy(gameObject);
     }
 }

@@ -302,6 +302,8 @@ public class TweenManager : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		IsOnline = true;
+		// 每秒检查一次网络
+		InvokeRepeating("PopupOfflinePanel", 0, 1);
 	}
 	
 	/// <summary>

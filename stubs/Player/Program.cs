@@ -56,13 +56,17 @@ static class Program
                 if (!Enum.TryParse(arg, out key)) { Console.WriteLine("no key " + arg); return true; }
                 Engine.keys.Add(key);
                 break;
+            case "net":
+                if (arg != "on" && arg != "off") { Console.WriteLine("net on|off"); return true; }
+                Engine.Reachability = arg == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                break;
             case "wait":
                 double seconds;
                 if (!double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) { Console.WriteLine("wait SECONDS"); return true; }
                 for (int i = (int)Math.Ceiling(seconds / Engine.Step); i > 1 && !Engine.QuitRequested; i--) Engine.RunFrame();
                 break;
             default:
-                Console.WriteLine("commands: show [PATH], tap PATH, type PATH TEXT, key NAME, wait SECONDS, quit");
+                Console.WriteLine("commands: show [PATH], tap PATH, type PATH TEXT, key NAME, net on|off, wait SECONDS, quit");
                 return true;
         }
         Engine.RunFrame();
