@@ -61,5 +61,6 @@ static class Tables
         ["Prefabs/PetEvolveResultPopupPanel3"] = new[] { ": PetEvolveResultPopup TweenAlpha" },
         ["Prefabs/OfflinePopupPanel3"] = new[] { ": OfflinePopup TweenAlpha" },
         ["Prefabs/HiddenMapPopupPanel3"] = new[] { ": HiddenMapPopup TweenAlpha" },
+        ["Prefabs/SettingPopupPanel"] = new[] { ": SettingPopup TweenAlpha" },
     };
 }
