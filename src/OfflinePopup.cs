@@ -15,8 +15,17 @@ public class OfflinePopup : MonoBehaviour
 	/// </summary>
 	public void Init (string strContent)
 	{
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
 		if (contentLabel != null) {
 			contentLabel.text = strContent;
 		}
+	}
+
+	//关闭
+	void OnCloseClick (GameObject go)
+	{
+		StartCoroutine(TweenManager.instance.OnTweenClose(gameObject, 0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Destroy(gameObject);
 	}
 }

@@ -53,5 +53,6 @@ static class Tables
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
+        ["Prefabs/OfflinePopupPanel3"] = new[] { ": OfflinePopup TweenAlpha" },
     };
 }
