@@ -2167,6 +2167,13 @@ public class AVOSCloudReq : MonoBehaviour
             case MainCmdType.MAIN_CMD_UPDATE_ADINFO:
                 GetNoticeInfoList();
                 break;
+            // The mail button read the mail, then the notices: its popup opens now.
+            case MainCmdType.MAIN_CMD_GET_ADINFOLIST:
+                if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE && GameObject.Find("UI Root/MainPanel/EmailNoticePopupPanel") == null)
+                {
+                    MainScene.instance.PopupEmailNoticePanel();
+                }
+                break;
             case MainCmdType.MAIN_CMD_ISEXIST_USER_TRUE:
                 if (GameManager.IsDebug)
                 {

@@ -104,6 +104,53 @@ public class ActivityPopup : MonoBehaviour
         // does not build content.
         InitGift2();
         SwitchTab(TAB.TAB_DIAMOND_GIFT);
+
+        UIEventListener.Get(tabBgGo1).onClick = OnTabClick;
+        UIEventListener.Get(tabBgGo2).onClick = OnTabClick;
+        UIEventListener.Get(tabBgGo3).onClick = OnTabClick;
+        UIEventListener.Get(tabBgGo4).onClick = OnTabClick;
+        UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+    }
+
+    // 切换TAB按钮
+    void OnTabClick(GameObject go)
+    {
+        if (go == tabBgGo1)
+        {
+            SwitchTab(TAB.TAB_DIAMOND_GIFT);
+        }
+        else if (go == tabBgGo2)
+        {
+            SwitchTab(TAB.TAB_CATCHPET_GIFT);
+        }
+        else if (go == tabBgGo3)
+        {
+            SwitchTab(TAB.TAB_EVOLVE_GIFT);
+        }
+        else
+        {
+            SwitchTab(TAB.TAB_LOGIN_GIFT);
+        }
+    }
+
+    // 领取礼包：按钮只在完成且未领取时可按
+    void OnGetClick(GameObject go)
+    {
+        GameObject containerGo = go.transform.parent.gameObject;
+        ActivityInfo activityInfo = ActivityInfoManager.getInstance().GetInfoByID(int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text));
+        MyActivityInfo myActivityInfo = MyActivityInfoManager.getInstance().GetInfoByID(activityInfo.TaskID);
+        GameInfoManager.getInstance().GetTaskReward(activityInfo);
+        myActivityInfo.IsGet = true;
+        AVOSCloudReq.instance.UpdateActivityInfo(myActivityInfo);
+        UpdateContainer(containerGo, activityInfo);
+    }
+
+    // 关闭
+    void OnCloseClick(GameObject go)
+    {
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+        Release();
+        Destroy(gameObject);
     }
 
     // 释放指令
@@ -683,6 +730,7 @@ public class ActivityPopup : MonoBehaviour
         // The claim state has to be set on every fill, because pooled rows carry the previous
         // task's button and claimed mark.
         containerGo = UpdateContainer(containerGo, activityInfo);
+        UIEventListener.Get(containerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnGetClick;
     }
 
     // 进化礼包操作
@@ -795,6 +843,7 @@ public class ActivityPopup : MonoBehaviour
 
         // Rewrites the count, the claim button and the claimed mark for this task.
         containerGo = UpdateContainer(containerGo, activityInfo);
+        UIEventListener.Get(containerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnGetClick;
     }
 
     // 登录礼包操作
@@ -911,6 +960,7 @@ public class ActivityPopup : MonoBehaviour
 
         // Claim state for the login task, read from its record by TaskID.
         containerGo = UpdateContainer(containerGo, activityInfo);
+        UIEventListener.Get(containerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnGetClick;
     }
 
     // 释放礼包

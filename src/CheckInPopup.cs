@@ -96,6 +96,7 @@ public class CheckInPopup : MonoBehaviour
 				if (userInfo != null && containerGo != null)
 				{
 					containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text = taskInfo.TaskID.ToString();
+					UIEventListener.Get(containerGo).onClick = OnRewardClick;
 					// A player counts as VIP only with a nonzero VipID and days left. VIP rewards
 					// are shown only where the normal reward in that position is "空".
 					if (userInfo.VipID != 0 && userInfo.VipLeftDay > 0)
@@ -148,6 +149,35 @@ public class CheckInPopup : MonoBehaviour
 				break;
 			}
 		}
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+	
+	/// <summary>
+	/// 领取一天的签到奖励：只有已完成且未领取的一天可领
+	/// </summary>
+	private void OnRewardClick(GameObject go)
+	{
+		int nTaskID = int.Parse(go.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text);
+		MyTaskInfo myTaskInfo = MyTaskInfoManager.getInstance().GetInfoByID(nTaskID);
+		if (myTaskInfo == null || !myTaskInfo.IsFinished || myTaskInfo.IsGet)
+		{
+			return;
+		}
+		TaskInfo taskInfo = TaskInfoManager.getInstance().GetInfoByID(nTaskID);
+		GameInfoManager.getInstance().GetTaskReward(taskInfo);
+		myTaskInfo.IsGet = true;
+		AVOSCloudReq.instance.UpdateTaskInfo(myTaskInfo);
+		UpdateContainer(go, taskInfo);
+	}
+	
+	/// <summary>
+	/// 关闭
+	/// </summary>
+	private void OnCloseClick(GameObject go)
+	{
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Release();
+		Destroy(gameObject);
 	}
 	
 	/// <summary>

@@ -264,7 +264,6 @@ public class DailyAchievementPopup : MonoBehaviour
 		{"18_djyzz", 1},
 
 		{"23_cqcm", 1},
-		{"23_lyz", 1},
 		{"26_lh", 1},
 		{"26_lyz(new)", 1},
 
@@ -350,6 +349,56 @@ public class DailyAchievementPopup : MonoBehaviour
 		InitAchievement2();
 
 		SwitchTab(TAB.TAB_DAILY_TASK);
+
+		UIEventListener.Get(dailyTaskTabBgGo).onClick = OnTabClick;
+		UIEventListener.Get(achievementTabBgGo).onClick = OnTabClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+    }
+
+    /// <summary>
+    /// 切换页签按钮
+    /// </summary>
+    private void OnTabClick(GameObject go)
+    {
+		SwitchTab(go == dailyTaskTabBgGo ? TAB.TAB_DAILY_TASK : TAB.TAB_ACHIEVEMENT);
+    }
+
+    /// <summary>
+    /// 领取每日任务奖励：按钮只在完成且未领取时可按
+    /// </summary>
+    private void OnDailyTaskGetClick(GameObject go)
+    {
+		GameObject containerGo = go.transform.parent.gameObject;
+		TaskInfo taskInfo = TaskInfoManager.getInstance().GetInfoByID(int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text));
+		MyTaskInfo myTaskInfo = MyTaskInfoManager.getInstance().GetInfoByID(taskInfo.TaskID);
+		GameInfoManager.getInstance().GetTaskReward(taskInfo);
+		myTaskInfo.IsGet = true;
+		AVOSCloudReq.instance.UpdateTaskInfo(myTaskInfo);
+		UpdateContainer(containerGo, taskInfo);
+    }
+
+    /// <summary>
+    /// 领取成就奖励
+    /// </summary>
+    private void OnAchievementGetClick(GameObject go)
+    {
+		GameObject containerGo = go.transform.parent.gameObject;
+		AchievementInfo achievementInfo = AchievementInfoManager.getInstance().GetInfoByID(int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text));
+		MyAchievementInfo myAchievementInfo = MyAchievementInfoManager.getInstance().GetInfoByID(achievementInfo.TaskID);
+		GameInfoManager.getInstance().GetTaskReward(achievementInfo);
+		myAchievementInfo.IsGet = true;
+		AVOSCloudReq.instance.UpdateAchievementInfo(myAchievementInfo);
+		UpdateContainer(containerGo, achievementInfo);
+    }
+
+    /// <summary>
+    /// 关闭
+    /// </summary>
+    private void OnCloseClick(GameObject go)
+    {
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Release();
+		Destroy(gameObject);
     }
 
     /// <summary>
@@ -561,6 +610,7 @@ public class DailyAchievementPopup : MonoBehaviour
 	    // Claim state is applied last so it overrides the prefab's default visibility for this
 	    // reused widget.
 	    dailyTaskContainerGo = UpdateContainer(dailyTaskContainerGo, taskInfo);
+	    UIEventListener.Get(dailyTaskContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnDailyTaskGetClick;
 
     }
 
@@ -730,6 +780,7 @@ public class DailyAchievementPopup : MonoBehaviour
         }
 
         achievementContainerGo = UpdateContainer(achievementContainerGo, achievementInfo);
+        UIEventListener.Get(achievementContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnAchievementGetClick;
 
     }
 

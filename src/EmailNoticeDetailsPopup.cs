@@ -147,6 +147,18 @@ public class EmailNoticeDetailsPopup : MonoBehaviour
         // The tab and the clamped index are stored, not the values passed in.
         this.CurrentTAB = currentTAB;
 		this.Index = nIndex;
+
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+    }
+
+    /// <summary>
+    /// Closes back to the mail and notice list.
+    /// </summary>
+    private void OnCloseClick(GameObject go)
+    {
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE;
+		Release();
+		Destroy(gameObject);
     }
 
     /// <summary>

@@ -79,6 +79,34 @@ public class EmailNoticePopup : MonoBehaviour {
       
         // Both grids are built up front; switching tabs only changes which one is active.
         SwitchTab(TAB.TAB_EMAIL);
+
+		UIEventListener.Get(emailTabBgGo).onClick = OnTabClick;
+		UIEventListener.Get(noticeTabBgGo).onClick = OnTabClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	// 切换页签按钮
+	void OnTabClick(GameObject go)
+	{
+		SwitchTab(go == emailTabBgGo ? TAB.TAB_EMAIL : TAB.TAB_NOTICE);
+	}
+
+	// 打开当前页签的一项
+	void OnItemClick(GameObject go)
+	{
+		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE)
+		{
+			MainScene.instance.PopupPanel("Prefabs/EmailNoticeDetailsPopupPanel3", "EmailNoticeDetailsPopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE_DETAILS);
+			EmailNoticeDetailsPopup.instance.Init(CurrentTAB, int.Parse(go.transform.FindChild("IndexLabel").GetComponent<UILabel>().text));
+		}
+	}
+
+	// 关闭
+	void OnCloseClick(GameObject go)
+	{
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Release();
+		Destroy(gameObject);
 	}
 	
 	public void Release()
@@ -114,6 +142,7 @@ public class EmailNoticePopup : MonoBehaviour {
 					emailItemContainerGo.transform.FindChild ("TitleLabel").GetComponent<UILabel>().text = info.Title + (info.IsRead ? "（已读）" : "[ff0000]（未读）[-]");
 					
 					emailGridGo.GetComponent<UIGrid>().AddChild(emailItemContainerGo.transform);
+					UIEventListener.Get(emailItemContainerGo).onClick = OnItemClick;
 				}
 			}
 		}
@@ -141,6 +170,7 @@ public class EmailNoticePopup : MonoBehaviour {
 					noticeItemContainerGo.transform.FindChild ("TitleLabel").GetComponent<UILabel>().text = info.Title + (info.IsRead ? "（已读）" : "[ff0000]（未读）[-]");
 					
 					noticeGridGo.GetComponent<UIGrid>().AddChild(noticeItemContainerGo.transform);
+					UIEventListener.Get(noticeItemContainerGo).onClick = OnItemClick;
 				}
 			}
 		}

@@ -141,6 +141,25 @@ public class GameInfoManager
             case AVOSCloudReq.MainCmdType.MAIN_CMD_ADD_ACHIEVEMENTINFO:
                 AVOSCloudReq.instance.GetAchievementInfoList();
                 break;
+            // Unread mail or notices light the mail button's red dot.
+            case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_EMAILINFOLIST:
+                for (int i = 0; i < MyEmailInfoManager.GetInstance().GetCount(); i++)
+                {
+                    if (!MyEmailInfoManager.GetInstance().GetInfo(i).IsRead)
+                    {
+                        info.IsGetNewMsg = true;
+                    }
+                }
+                break;
+            case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_ADINFOLIST:
+                for (int i = 0; i < MyNoticeInfoManager.GetInstance().GetCount(); i++)
+                {
+                    if (!MyNoticeInfoManager.GetInstance().GetInfo(i).IsRead)
+                    {
+                        info.IsGetNewMsg = true;
+                    }
+                }
+                break;
         }
     }
 
@@ -292,6 +311,32 @@ public class GameInfoManager
                 return;
         }
         AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+    }
+
+    /// <summary>
+    /// A claimed task, activity or achievement row's two rewards, as the popups show them: a VIP
+    /// gets the VIP reward where the normal one is "空".
+    /// </summary>
+    public void GetTaskReward(TaskInfo taskInfo)
+    {
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        bool bVip = userInfo.VipID != 0 && userInfo.VipLeftDay > 0;
+        if (bVip && taskInfo.RewardType1.Equals("空"))
+        {
+            GetReward(taskInfo.VIPRewardType1, taskInfo.VIPRewardID1, taskInfo.VIPRewardValue1);
+        }
+        else
+        {
+            GetReward(taskInfo.RewardType1, taskInfo.RewardID1, taskInfo.RewardValue1);
+        }
+        if (bVip && taskInfo.RewardType2.Equals("空"))
+        {
+            GetReward(taskInfo.VIPRewardType2, taskInfo.VIPRewardID2, taskInfo.VIPRewardValue2);
+        }
+        else
+        {
+            GetReward(taskInfo.RewardType2, taskInfo.RewardID2, taskInfo.RewardValue2);
+        }
     }
 
     private void AddProp(int nPropID, int nCount)

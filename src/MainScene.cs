@@ -582,6 +582,9 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(activityBtSprite).onClick = OnActivityClick;
+		UIEventListener.Get(transform.FindChild("FgPanel2/UIContainer/BattleContainer/TaskBtSprite").gameObject).onClick = OnDailyAchievementClick;
+		UIEventListener.Get(transform.FindChild("FgPanel2/UIContainer/BattleContainer/EmailBtSprite").gameObject).onClick = OnEmailClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +715,53 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	private void OnActivityClick(GameObject go)
+	{
+		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
+		{
+			PopupPanel("Prefabs/ActivityPopupPanel3", "ActivityPopupPanel", SceneManager.UI.UI_MAIN_TYPE_ACTIVITY);
+			ActivityPopup.instance.Init();
+		}
+	}
+
+	private void OnDailyAchievementClick(GameObject go)
+	{
+		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
+		{
+			PopupPanel("Prefabs/DailyAchievementPopupPanel3", "DailyAchievementPopupPanel", SceneManager.UI.UI_MAIN_TYPE_DAILY_ACHIEVEMENT);
+			DailyAchievementPopup.instance.Init();
+		}
+	}
+
+	// The mail and notices are read first; the popup opens when they come (PopupEmailNoticePanel).
+	private void OnEmailClick(GameObject go)
+	{
+		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
+		{
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE;
+			AVOSCloudReq.instance.GetEmailInfoList();
+			AVOSCloudReq.instance.GetNoticeInfoList();
+		}
+	}
+
+	public void PopupEmailNoticePanel()
+	{
+		PopupPanel("Prefabs/EmailNoticePopupPanel3", "EmailNoticePopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE);
+		EmailNoticePopup.instance.Init();
+	}
+
+	// A popup made fresh under MainPanel each time it opens; its close button destroys it.
+	public void PopupPanel(string strPrefab, string strName, SceneManager.UI ui)
+	{
+		GameObject popupPanelGo = Instantiate(Resources.Load(strPrefab), Vector3.zero, Quaternion.identity) as GameObject;
+		popupPanelGo.name = strName;
+		popupPanelGo.transform.parent = transform;
+		popupPanelGo.transform.localScale = new Vector3(1, 1, 1);
+		popupPanelGo.transform.localPosition = new Vector3(0, 0, 0);
+		StartCoroutine(TweenManager.instance.OnTweenOpen(popupPanelGo, 0.0f, true));
+		SceneManager.instance.CurrentUI = ui;
 	}
 
 	//释放资源

@@ -29,6 +29,7 @@ static class Tables
             "SceneManager: SceneManager",
             "UI Root/Camera: Camera UICamera",
             "UI Root/MainPanel: MainScene TweenAlpha AudioSource",
+            "UI Root/MainPanel/FgPanel2/UIContainer/BattleContainer/CheckInBtSprite: PopupCheckInButton",
             "UI Root/BattlePanel: BattleScene TweenAlpha",
             "UI Root/RoleListPanel: RoleListScene TweenAlpha",
             "UI Root/HeroPanel: HeroScene TweenAlpha",
@@ -54,5 +55,10 @@ static class Tables
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
         ["Prefabs/OfflinePopupPanel3"] = new[] { ": OfflinePopup TweenAlpha" },
+        ["Prefabs/CheckInPopupPanel3"] = new[] { ": CheckInPopup TweenAlpha" },
+        ["Prefabs/ActivityPopupPanel3"] = new[] { ": ActivityPopup TweenAlpha" },
+        ["Prefabs/DailyAchievementPopupPanel3"] = new[] { ": DailyAchievementPopup TweenAlpha" },
+        ["Prefabs/EmailNoticePopupPanel3"] = new[] { ": EmailNoticePopup TweenAlpha" },
+        ["Prefabs/EmailNoticeDetailsPopupPanel3"] = new[] { ": EmailNoticeDetailsPopup TweenAlpha" },
     };
 }

@@ -60,6 +60,18 @@ public sealed class PlayerRun
         File.WriteAllText(Store, root.ToJsonString());
     }
 
+    /// <summary>Adds a row (JSON columns) for the user on server 1 to a class in the store, as the operator would.</summary>
+    public void AddRow(string cls, string columns)
+    {
+        JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
+        JsonNode row = JsonNode.Parse(columns);
+        row["GameID"] = 1;
+        row["ServerID"] = 1;
+        row["UserID"] = (string)root["classes"]["UserInfo"][0]["objectId"];
+        (root["classes"][cls] ??= new JsonArray()).AsArray().Add(row);
+        File.WriteAllText(Store, root.ToJsonString());
+    }
+
     static string PlayerDll()
     {
         string dir = AppContext.BaseDirectory;
