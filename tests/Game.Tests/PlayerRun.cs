@@ -68,7 +68,7 @@ public sealed class PlayerRun
         JsonNode user = root["classes"]["UserInfo"][0];
         JsonObject row = new JsonObject { ["GameID"] = user["GameID"].DeepClone(), ["ServerID"] = user["ServerID"].DeepClone(), ["UserID"] = user["objectId"].DeepClone() };
         for (int i = 0; i < columns.Length; i += 2) row[(string)columns[i]] = JsonValue.Create(columns[i + 1]);
-        root["classes"][className].AsArray().Add(row);
+        (root["classes"][className] ??= new JsonArray()).AsArray().Add(row);
         File.WriteAllText(Store, root.ToJsonString());
     }
 
