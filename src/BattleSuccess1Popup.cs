@@ -267,6 +267,9 @@ public class BattleSuccess1Popup : MonoBehaviour
 				                            	  ForestScene.instance.SoilStone);
 			}
 		}
+
+		// 继续：回到森林
+		UIEventListener.Get(guide1038).onClick = BattleScene.instance.OnBackClick;
 	}
 	
 	/// <summary>

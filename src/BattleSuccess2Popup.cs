@@ -108,6 +108,54 @@ public class BattleSuccess2Popup : MonoBehaviour
 		}
 
 		UpdatePropInfo();
+
+		// 三种球的购买/使用按钮（第3、4格是引导两次捕捉的按钮）和关闭按钮
+		UIEventListener.Get(guide1009).onClick = OnProp3Click;
+		UIEventListener.Get(guide1019).onClick = OnProp4Click;
+		UIEventListener.Get(transform.FindChild("Prop5BtSprite").gameObject).onClick = OnProp5Click;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = BattleScene.instance.OnBackClick;
+	}
+
+	private void OnProp3Click(GameObject go)
+	{
+		CatchPet(bt3Label, 50201, nProp3Need, "金币");
+	}
+
+	private void OnProp4Click(GameObject go)
+	{
+		CatchPet(bt4Label, 50203, nProp4Need, "钻石");
+	}
+
+	private void OnProp5Click(GameObject go)
+	{
+		CatchPet(bt5Label, 50202, nProp5Need, "钻石");
+	}
+
+	/// <summary>
+	/// "购买" opens the buy popup for the ball; "使用" spends the needed balls on the catch, whose
+	/// reply (GET_PROPINFOLIST with SUB_CMD_CATCH_PET) opens the catch-success popup. The labels
+	/// are not refreshed after a use, so a ball already spent is refused with a tip.
+	/// </summary>
+	private void CatchPet(UILabel btLabel, int nID, int nNeed, string strPriceType)
+	{
+		if (btLabel.text.Equals("购买"))
+		{
+			BattleScene.instance.OpenPopup("PropPopup2Panel");
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_PROP;
+			Prop2Popup.instance.InitProp(ShopPropInfoManager.getInstance().GetIndexByID(nID), nID, strPriceType);
+		}
+		else
+		{
+			MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(nID);
+			if (myPropInfo.Count < nNeed)
+			{
+				TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), myPropInfo.Name + "不足");
+				return;
+			}
+			PropName = myPropInfo.Name;
+			myPropInfo.Count -= nNeed;
+			AVOSCloudReq.instance.UpdatePropInfo(myPropInfo, AVOSCloudReq.SubCmdType.SUB_CMD_CATCH_PET);
+		}
 	}
 	
 	/// <summary>

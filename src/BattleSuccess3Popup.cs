@@ -17,7 +17,8 @@ public class BattleSuccess3Popup : MonoBehaviour
 	
 	void Awake ()
 	{
-		// Only registers the singleton; the guide objects are driven from elsewhere.
 		instance = this;
+		// 继续：回到进入战斗前的界面
+		UIEventListener.Get(guide1016).onClick = BattleScene.instance.OnBackClick;
 	}
 }

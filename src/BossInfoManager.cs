@@ -7,4 +7,9 @@ public class BossInfoManager : CsvInfoManager<BossInfoManager, MonsterInfo>
     public BossInfoManager() : base("BossInfo")
     {
     }
+
+    public MonsterInfo GetInfoByID(int id)
+    {
+        return listInfo.Find(info => info.ID == id);
+    }
 }

@@ -85,6 +85,8 @@ public class CatchSuccessPopup : MonoBehaviour
 		groLabel.color = GetGroColor(nGro);
 		groLabel.text = fGro.ToString();
 		skillIntroLabel.text = "技能：" + strIntro;
+		// 确定：回到进入战斗前的界面
+		UIEventListener.Get(guide1010).onClick = BattleScene.instance.OnBackClick;
 
 		// The new pet takes the next sort index after the current maximum, putting it last in the
 		// list.

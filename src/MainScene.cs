@@ -582,6 +582,8 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(monsterBtSprite).onClick = OnMonsterClick;
+		UIEventListener.Get(bossBtSprite).onClick = OnBossClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +714,19 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	// 挑战地图上的怪物和Boss（按钮只在有怪物、Boss计时满时可点）
+	private void OnMonsterClick(GameObject go)
+	{
+		BattleScene.instance.CurrentMode = BattleScene.Mode.MONSTER;
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
+	}
+
+	private void OnBossClick(GameObject go)
+	{
+		BattleScene.instance.CurrentMode = BattleScene.Mode.BOSS;
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
 	}
 
 	//释放资源

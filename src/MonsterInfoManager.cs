@@ -7,4 +7,9 @@ public class MonsterInfoManager : CsvInfoManager<MonsterInfoManager, MonsterInfo
     public MonsterInfoManager() : base("MonsterInfo")
     {
     }
+
+    public MonsterInfo GetInfoByNumber(int number)
+    {
+        return listInfo.Find(info => info.Number == number);
+    }
 }

@@ -135,6 +135,45 @@ public class Prop2Popup : MonoBehaviour
 			Count = 1;
 			UpdatePropPrice ();
 		}
+
+		UIEventListener.Get (transform.FindChild ("BuyBtSprite").gameObject).onClick = OnBuyClick;
+		UIEventListener.Get (transform.FindChild ("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	/// <summary>
+	/// Spends the price and adds the balls; the GET_PROPINFOLIST reply closes this popup and
+	/// refreshes the catch popup's slots. Too little money is refused with a tip.
+	/// </summary>
+	private void OnBuyClick (GameObject go)
+	{
+		// 球只按金币或钻石卖
+		UserInfo userInfo = UserInfoManager.getInstance ().GetInfo ();
+		bool bCoin = PriceType.Equals ("金币");
+		if ((bCoin ? userInfo.Coin : userInfo.Diamond) < AllPrice) {
+			TipManager.getInstance ().AddTip (Resources.Load ("Prefabs/TipLabel") as GameObject, GameObject.Find ("UI Root/TipPanel/TipLabelPivot"), PriceType + "不足");
+			return;
+		}
+		if (bCoin) {
+			userInfo.Coin -= (int)AllPrice;
+		} else {
+			userInfo.Diamond -= (int)AllPrice;
+		}
+		AVOSCloudReq.instance.UpdateUserInfo (userInfo, false);
+
+		MyPropInfo myPropInfo = MyPropInfoManager.getInstance ().GetInfoByID (ID);
+		if (myPropInfo != null) {
+			myPropInfo.Count += Count;
+			myPropInfo.AllCount += Count;
+			AVOSCloudReq.instance.UpdatePropInfo (myPropInfo);
+		} else {
+			AVOSCloudReq.instance.AddPropInfo (ID, 1, Name, Intro, Price, Count, 0, 0, 0, 0, 0, Count);
+		}
+	}
+
+	private void OnCloseClick (GameObject go)
+	{
+		Destroy (gameObject);
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS_2;
 	}
 	
 	/// <summary>

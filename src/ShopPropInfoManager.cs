@@ -19,4 +19,10 @@ public class ShopPropInfoManager : CsvInfoManager<ShopPropInfoManager, ShopPropI
     {
         return listInfo.Find(info => info.Name.Equals(name));
     }
+
+    // 道具所在的行，即商城列表的序号
+    public int GetIndexByID(int id)
+    {
+        return listInfo.FindIndex(info => info.ID == id);
+    }
 }

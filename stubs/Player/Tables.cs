@@ -53,5 +53,10 @@ static class Tables
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
+        ["Prefabs/BattleSuccess1PopupPanel3"] = new[] { ": BattleSuccess1Popup TweenAlpha" },
+        ["Prefabs/BattleSuccess2PopupPanel3"] = new[] { ": BattleSuccess2Popup TweenAlpha" },
+        ["Prefabs/BattleSuccess3PopupPanel3"] = new[] { ": BattleSuccess3Popup TweenAlpha" },
+        ["Prefabs/CatchSuccessPopupPanel3"] = new[] { ": CatchSuccessPopup TweenAlpha" },
+        ["Prefabs/PropPopup2Panel3"] = new[] { ": Prop2Popup TweenAlpha" },
     };
 }

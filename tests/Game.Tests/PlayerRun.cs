@@ -55,8 +55,19 @@ public sealed class PlayerRun
     /// <summary>Sets a column of the UserInfo rows in the store, as the operator would.</summary>
     public void SetUser(string column, object value)
     {
+        Set("UserInfo", column, value);
+    }
+
+    /// <summary>Sets a column of the RoleInfo rows (the heroes and pets) in the store.</summary>
+    public void SetRoles(string column, object value)
+    {
+        Set("RoleInfo", column, value);
+    }
+
+    void Set(string table, string column, object value)
+    {
         JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
-        foreach (JsonNode row in root["classes"]["UserInfo"].AsArray()) row[column] = JsonValue.Create(value);
+        foreach (JsonNode row in root["classes"][table].AsArray()) row[column] = JsonValue.Create(value);
         File.WriteAllText(Store, root.ToJsonString());
     }
 
