@@ -588,6 +588,8 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(activityBtSprite).onClick = OnActivityClick;
 		UIEventListener.Get(transform.FindChild("FgPanel2/UIContainer/BattleContainer/TaskBtSprite").gameObject).onClick = OnDailyAchievementClick;
 		UIEventListener.Get(transform.FindChild("FgPanel2/UIContainer/BattleContainer/EmailBtSprite").gameObject).onClick = OnEmailClick;
+		UIEventListener.Get(monsterBtSprite).onClick = OnMonsterClick;
+		UIEventListener.Get(bossBtSprite).onClick = OnBossClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -812,6 +814,19 @@ public class MainScene : MonoBehaviour
 		popupPanelGo.transform.localPosition = new Vector3(0, 0, 0);
 		StartCoroutine(TweenManager.instance.OnTweenOpen(popupPanelGo, 0.0f, true));
 		SceneManager.instance.CurrentUI = ui;
+	}
+
+	// 挑战地图上的怪物和Boss（按钮只在有怪物、Boss计时满时可点）
+	private void OnMonsterClick(GameObject go)
+	{
+		BattleScene.instance.CurrentMode = BattleScene.Mode.MONSTER;
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
+	}
+
+	private void OnBossClick(GameObject go)
+	{
+		BattleScene.instance.CurrentMode = BattleScene.Mode.BOSS;
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
 	}
 
 	//释放资源

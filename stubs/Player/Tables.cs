@@ -68,5 +68,10 @@ static class Tables
         ["Prefabs/DailyAchievementPopupPanel3"] = new[] { ": DailyAchievementPopup TweenAlpha" },
         ["Prefabs/EmailNoticePopupPanel3"] = new[] { ": EmailNoticePopup TweenAlpha" },
         ["Prefabs/EmailNoticeDetailsPopupPanel3"] = new[] { ": EmailNoticeDetailsPopup TweenAlpha" },
+        ["Prefabs/BattleSuccess1PopupPanel3"] = new[] { ": BattleSuccess1Popup TweenAlpha" },
+        ["Prefabs/BattleSuccess2PopupPanel3"] = new[] { ": BattleSuccess2Popup TweenAlpha" },
+        ["Prefabs/BattleSuccess3PopupPanel3"] = new[] { ": BattleSuccess3Popup TweenAlpha" },
+        ["Prefabs/CatchSuccessPopupPanel3"] = new[] { ": CatchSuccessPopup TweenAlpha" },
+        ["Prefabs/PropPopup2Panel3"] = new[] { ": Prop2Popup TweenAlpha" },
     };
 }
