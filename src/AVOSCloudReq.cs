@@ -2106,6 +2106,7 @@ public class AVOSCloudReq : MonoBehaviour
                             if (goPopup != null && goPopup.GetComponent<UIPanel>().alpha != 0)
                             {
                                 SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SHOP;
+                                ShopPopup.instance.UpdateDiamondPropList();
                             }
                             else
                             {
@@ -2124,6 +2125,7 @@ public class AVOSCloudReq : MonoBehaviour
                     case SceneManager.Scene.SCENE_SHOP:
                         Destroy(GameObject.Find("UI Root/ShopPanel/PropPopupPanel"));
                         SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+                        ShopScene.instance.UpdateDiamondPropList();
                         break;
                     case SceneManager.Scene.SCENE_VIP:
                         if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_RECHARGE_TYPE_VIP)

@@ -45,6 +45,29 @@ public class Food1Popup : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
+		UIEventListener.Get(useButton.gameObject).onClick = OnUseClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+	
+	/// <summary>
+	/// Eats one: power and extra HP rise by the food's values, the player and the food are saved
+	/// (the food's reply refreshes the list's counts), and the popup closes.
+	/// </summary>
+	private void OnUseClick(GameObject go)
+	{
+		UserInfo info = UserInfoManager.getInstance().GetInfo();
+		info.Power += FoodListScene.instance.GetPower(Name);
+		info.ExtraHP += FoodListScene.instance.GetHP(Name);
+		AVOSCloudReq.instance.UpdateUserInfo(info);
+		MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(ID);
+		myPropInfo.Count--;
+		AVOSCloudReq.instance.UpdatePropInfo(myPropInfo);
+		FoodListScene.instance.CloseFood(gameObject);
+	}
+	
+	private void OnCloseClick(GameObject go)
+	{
+		FoodListScene.instance.CloseFood(gameObject);
 	}
 	
 	public void InitProp(int nIndex)

@@ -109,6 +109,41 @@ public class Food2Popup : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
+		UIEventListener.Get(transform.FindChild("AddBtSprite").gameObject).onClick = OnAddClick;
+		UIEventListener.Get(transform.FindChild("SubBtSprite").gameObject).onClick = OnSubClick;
+		UIEventListener.Get(transform.FindChild("BuyBtSprite").gameObject).onClick = OnBuyClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+	
+	private void OnAddClick(GameObject go)
+	{
+		Count++;
+		UpdatePropPrice();
+	}
+	
+	private void OnSubClick(GameObject go)
+	{
+		if(Count > 1)
+		{
+			Count--;
+			UpdatePropPrice();
+		}
+	}
+	
+	/// <summary>
+	/// The popup closes once bought; the food's reply refreshes the list's counts.
+	/// </summary>
+	private void OnBuyClick(GameObject go)
+	{
+		if(GameInfoManager.getInstance().BuyProp(ID, Name, Intro, Price, Count, PriceType, AllPrice))
+		{
+			FoodListScene.instance.CloseFood(gameObject);
+		}
+	}
+	
+	private void OnCloseClick(GameObject go)
+	{
+		FoodListScene.instance.CloseFood(gameObject);
 	}
 	
 	public void InitProp(int nIndex)

@@ -62,6 +62,7 @@ public class FoodListScene : MonoBehaviour {
 		if(guide1004 == null){
 			guide1004 = transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject;
 		}
+		UIEventListener.Get(guide1004).onClick = OnBackClick;
 		// Waits one second before resetting the scroll bar to 0 and releasing the loading screen.
 		yield return new WaitForSeconds(1f);
 		scrollViewGo.GetComponent<UIScrollView>().verticalScrollBar.value = 0;
@@ -102,6 +103,7 @@ public class FoodListScene : MonoBehaviour {
 				go.transform.FindChild("IDLabel").GetComponent<UILabel>().text = shopPropInfo.ID.ToString();
 				go.transform.FindChild("FoodSprite").GetComponent<UISprite>().spriteName = shopPropInfo.Name;
 				go.transform.FindChild("FoodSprite").GetComponent<UIButton>().normalSprite = shopPropInfo.Name;
+				UIEventListener.Get(go.transform.FindChild("FoodSprite").gameObject).onClick = OnFoodClick;
 				// GetPower matches on the display name, so a name not in its switch shows "+0".
 				go.transform.FindChild("ValueLabel").GetComponent<UILabel>().text = "+"+GetPower(shopPropInfo.Name);
 				
@@ -132,6 +134,44 @@ public class FoodListScene : MonoBehaviour {
 			}
 		}
 		gridGo.GetComponent<UIGrid>().repositionNow = true;
+	}
+	
+	private void OnBackClick(GameObject go){
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
+	}
+
+	/// <summary>
+	/// A food the player holds opens the use popup, any other the buy popup.
+	/// </summary>
+	private void OnFoodClick(GameObject go){
+		int nIndex = int.Parse(go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text);
+		MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(ShopPropInfoManager.getInstance().GetInfo(nIndex).ID);
+		if(myPropInfo != null && myPropInfo.Count > 0){
+			PopupFood("Food1PopupPanel");
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOODLIST_TYPE_FOOD_1;
+			Food1Popup.instance.InitProp(nIndex);
+		}else{
+			PopupFood("Food2PopupPanel");
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOODLIST_TYPE_FOOD_2;
+			Food2Popup.instance.InitProp(nIndex);
+		}
+	}
+
+	private void PopupFood(string strName){
+		GameObject go = Instantiate(Resources.Load("Prefabs/" + strName), Vector3.zero, Quaternion.identity) as GameObject;
+		go.name = strName;
+		go.transform.parent = transform;
+		go.transform.localScale = new Vector3(1f, 1f, 1f);
+		go.transform.localPosition = new Vector3(0f, 0f, 0f);
+		StartCoroutine(TweenManager.instance.OnTweenOpen(go, 0.0f, true));
+	}
+
+	/// <summary>
+	/// Closes a food popup once it is done (the close button, a use or a buy).
+	/// </summary>
+	public void CloseFood(GameObject popupGo){
+		Destroy(popupGo);
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
 	}
 	
 	public void ReleaseFoodList(){

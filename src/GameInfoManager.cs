@@ -323,6 +323,74 @@ public class GameInfoManager
     }
 
     /// <summary>
+    /// Buys nCount of a shop prop for lAllPrice in 金币, 钻石 or 声望: too little gives a tip and
+    /// false. 精灵雷达 and 冒险证书 move up their price tiers (BuyPropCount1/2). The player's row and the
+    /// prop are saved; the prop's reply closes the shop's prop popup.
+    /// </summary>
+    public bool BuyProp(int nPropID, string strName, string strIntro, long lPrice, int nCount, string strPriceType, long lAllPrice)
+    {
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        long lCoin = 0;
+        long lDiamond = 0;
+        long lFame = 0;
+        switch (strPriceType)
+        {
+            case "金币":
+                lCoin = lAllPrice;
+                break;
+            case "钻石":
+                lDiamond = lAllPrice;
+                break;
+            case "声望":
+                lFame = lAllPrice;
+                break;
+            default:
+                // 现金 is paid through the device's billing, not here yet.
+                AddTip("暂不支持现金购买");
+                return false;
+        }
+        if (userInfo.Coin < lCoin || userInfo.Diamond < lDiamond || userInfo.Fame < lFame)
+        {
+            AddTip(strPriceType + "不足");
+            return false;
+        }
+        userInfo.Coin -= (int)lCoin;
+        userInfo.Diamond -= (int)lDiamond;
+        userInfo.Fame -= (int)lFame;
+        if (strName.Equals("精灵雷达"))
+        {
+            userInfo.BuyPropCount1 += nCount;
+        }
+        else if (strName.Equals("冒险证书"))
+        {
+            userInfo.BuyPropCount2 += nCount;
+        }
+        AVOSCloudReq.instance.UpdateUserInfo(userInfo);
+
+        MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(nPropID);
+        if (myPropInfo != null)
+        {
+            myPropInfo.Count += nCount;
+            myPropInfo.AllCount += nCount;
+            myPropInfo.AllCoinPrice += lCoin;
+            myPropInfo.AllDiamondPrice += lDiamond;
+            myPropInfo.AllFamePrice += lFame;
+            myPropInfo.AllPrice += lAllPrice;
+            AVOSCloudReq.instance.UpdatePropInfo(myPropInfo);
+        }
+        else
+        {
+            AVOSCloudReq.instance.AddPropInfo(nPropID, 1, strName, strIntro, lPrice, nCount, lCoin, lDiamond, lFame, 0, lAllPrice, nCount);
+        }
+        return true;
+    }
+
+    private void AddTip(string strTip)
+    {
+        TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), strTip);
+    }
+
+    /// <summary>
     /// The VIP daily bundle the offline popup lists: 大师球, 饭团, 野果 and 进化水晶 one each, 2000
     /// coins, 10 diamonds and one 探索点 (指南针).
     /// </summary>

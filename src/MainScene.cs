@@ -582,6 +582,7 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/BottomContainer/Table/ShopBgSprite/ShopSprite").gameObject).onClick = OnShopClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +713,19 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	// Opens the shop popup, made by InitShop unless it is still there; its close button destroys it.
+	private void OnShopClick(GameObject go)
+	{
+		GameObject shopPopupPanel = GameObject.Find("UI Root/MainPanel/ShopPopupPanel");
+		if(shopPopupPanel == null)
+		{
+			InitShop();
+			shopPopupPanel = GameObject.Find("UI Root/MainPanel/ShopPopupPanel");
+		}
+		StartCoroutine(TweenManager.instance.OnTweenOpen(shopPopupPanel, 0.0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SHOP;
 	}
 
 	//释放资源

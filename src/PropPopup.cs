@@ -94,6 +94,62 @@ public class PropPopup : MonoBehaviour
 	void Awake ()
 	{
 		instance = this;
+		UIEventListener.Get (transform.FindChild ("AddBtSprite").gameObject).onClick = OnAddClick;
+		UIEventListener.Get (transform.FindChild ("SubBtSprite").gameObject).onClick = OnSubClick;
+		UIEventListener.Get (transform.FindChild ("BuyBtSprite").gameObject).onClick = OnBuyClick;
+		UIEventListener.Get (transform.FindChild ("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	/// <summary>
+	/// Opens the popup under a shop's panel for the shop row tapped (its IndexLabel, IDLabel and
+	/// PriceTypeLabel).
+	/// </summary>
+	public static void Popup (Transform panel, GameObject itemGo)
+	{
+		GameObject popupGo = Instantiate (Resources.Load ("Prefabs/PropPopupPanel"), Vector3.zero, Quaternion.identity) as GameObject;
+		popupGo.name = "PropPopupPanel";
+		popupGo.transform.parent = panel;
+		popupGo.transform.localScale = new Vector3 (1, 1, 1);
+		popupGo.transform.localPosition = new Vector3 (0, 0, 0);
+		instance.StartCoroutine (TweenManager.instance.OnTweenOpen (popupGo, 0.0f, true));
+		instance.InitProp (int.Parse (itemGo.transform.FindChild ("IndexLabel").GetComponent<UILabel> ().text),
+			int.Parse (itemGo.transform.FindChild ("IDLabel").GetComponent<UILabel> ().text),
+			itemGo.transform.FindChild ("PriceTypeLabel").GetComponent<UILabel> ().text);
+	}
+
+	private void OnAddClick (GameObject go)
+	{
+		Count++;
+		UpdatePropPrice ();
+	}
+
+	private void OnSubClick (GameObject go)
+	{
+		if (Count > 1) {
+			Count--;
+			UpdatePropPrice ();
+		}
+	}
+
+	/// <summary>
+	/// The reply to the prop's save closes the popup (AVOSCloudReq, MAIN_CMD_GET_PROPINFOLIST).
+	/// </summary>
+	private void OnBuyClick (GameObject go)
+	{
+		GameInfoManager.getInstance ().BuyProp (ID, Name, Intro, Price, Count, PriceType, AllPrice);
+	}
+
+	/// <summary>
+	/// Back to the shop it was opened from: the main screen's shop popup, or the shop screen.
+	/// </summary>
+	private void OnCloseClick (GameObject go)
+	{
+		Destroy (gameObject);
+		if (SceneManager.instance.CurrentScene == SceneManager.Scene.SCENE_MAIN) {
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SHOP;
+		} else {
+			SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		}
 	}
 	
 	/// <summary>

@@ -38,6 +38,22 @@ public class ShopPopup : MonoBehaviour
 	{
 		InitPropList();
 		
+		// The rows open the prop popup; the tab buttons switch the grids.
+		foreach(GameObject gridGo in new GameObject[] { allPropGridGo, coinPropGridGo, diamondPropGridGo, famePropGridGo, cashPropGridGo })
+		{
+			for(int i = 0; i < gridGo.transform.childCount; i++)
+			{
+				UIEventListener.Get(gridGo.transform.GetChild(i).gameObject).onClick = OnPropItemClick;
+			}
+		}
+		UIEventListener.Get(transform.FindChild("HotTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_HOT); };
+		UIEventListener.Get(transform.FindChild("AllTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_ALL); };
+		UIEventListener.Get(transform.FindChild("CoinTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_COIN); };
+		UIEventListener.Get(transform.FindChild("DiamondTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_DIAMOND); };
+		UIEventListener.Get(transform.FindChild("FameTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_FAME); };
+		UIEventListener.Get(transform.FindChild("CashTabBtSprite").gameObject).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_CASH); };
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+		
 		switch(SceneManager.instance.CurrentScene)
 		{
 			case SceneManager.Scene.SCENE_MAIN:
@@ -295,6 +311,18 @@ public class ShopPopup : MonoBehaviour
 		// The scroll position is reset on every tab change, so a new tab never opens at the scroll
 		// offset of the previous one.
 		scrollViewGo.GetComponent<UIScrollView>().verticalScrollBar.value = 0;
+	}
+	
+	private void OnPropItemClick(GameObject go)
+	{
+		PropPopup.Popup(transform.parent, go);
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_PROP;
+	}
+	
+	private void OnCloseClick(GameObject go)
+	{
+		Destroy(gameObject);
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
 	}
 	
 	private void SetUnActive()

@@ -110,6 +110,13 @@ public class ShopScene : MonoBehaviour
 		
 		// The back button object is held here under the name guide1076.
 		guide1076 = transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject;
+		UIEventListener.Get(guide1076).onClick = OnBackClick;
+		UIEventListener.Get(hotTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_HOT); };
+		UIEventListener.Get(allTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_ALL); };
+		UIEventListener.Get(coinTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_COIN); };
+		UIEventListener.Get(diamondTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_DIAMOND); };
+		UIEventListener.Get(fameTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_FAME); };
+		UIEventListener.Get(cashTabBgGo).onClick = delegate(GameObject go) { ChangeProp(TAB.TAB_CASH); };
 
 		// The lists are filled before any tab is chosen, because ChangeProp only toggles grids
 		// that already hold their data.
@@ -134,6 +141,18 @@ public class ShopScene : MonoBehaviour
 		// The loading screen stays up one extra second after the lists are built.
 		yield return new WaitForSeconds (1f);
 		TweenManager.instance.ReleasseLoadingScene();
+	}
+	
+	// Back to the screen the shop was opened from.
+	private void OnBackClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.instance.LastScene);
+	}
+
+	private void OnPropItemClick(GameObject go)
+	{
+		PropPopup.Popup(transform, go);
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_SHOP_TYPE_PROP;
 	}
 	
 	/// <summary>
@@ -314,6 +333,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		// Parents the widget under the coin grid, then resets scale and position so NGUI lays it
 		// out from the origin.
 		itemContainerGo.transform.parent = coinPropGridGo.transform;
@@ -341,6 +361,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		itemContainerGo.transform.parent = diamondPropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -365,6 +386,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		itemContainerGo.transform.parent = famePropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -389,6 +411,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		itemContainerGo.transform.parent = cashPropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -415,6 +438,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		itemContainerGo.transform.parent = allPropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -469,6 +493,7 @@ public class ShopScene : MonoBehaviour
 		int i = itemData.i;
 		
 		itemContainerGo.name = "PropItemContainer";
+		UIEventListener.Get(itemContainerGo).onClick = OnPropItemClick;
 		itemContainerGo.transform.parent = hotPropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

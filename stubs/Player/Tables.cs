@@ -53,5 +53,9 @@ static class Tables
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
+        ["Prefabs/ShopPopupPanel"] = new[] { ": ShopPopup TweenAlpha" },
+        ["Prefabs/PropPopupPanel"] = new[] { ": PropPopup TweenAlpha" },
+        ["Prefabs/Food1PopupPanel"] = new[] { ": Food1Popup TweenAlpha" },
+        ["Prefabs/Food2PopupPanel"] = new[] { ": Food2Popup TweenAlpha" },
     };
 }

@@ -14,7 +14,7 @@ public class GameInfoManagerTests
     static GameInfoManager Game { get { return GameInfoManager.getInstance(); } }
 
     // A player logged in on server 1 with the tables CsvManager loads; cloud continuations run at once.
-    static UserInfo NewPlayer()
+    internal static UserInfo NewPlayer()
     {
         new TaskInfoManager();
         new ActivityInfoManager();
