@@ -590,6 +590,7 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(transform.FindChild("FgPanel2/UIContainer/BattleContainer/EmailBtSprite").gameObject).onClick = OnEmailClick;
 		UIEventListener.Get(monsterBtSprite).onClick = OnMonsterClick;
 		UIEventListener.Get(bossBtSprite).onClick = OnBossClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/BottomContainer/Table/ShopBgSprite/ShopSprite").gameObject).onClick = OnShopClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -827,6 +828,19 @@ public class MainScene : MonoBehaviour
 	{
 		BattleScene.instance.CurrentMode = BattleScene.Mode.BOSS;
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
+	}
+
+	// Opens the shop popup, made by InitShop unless it is still there; its close button destroys it.
+	private void OnShopClick(GameObject go)
+	{
+		GameObject shopPopupPanel = GameObject.Find("UI Root/MainPanel/ShopPopupPanel");
+		if(shopPopupPanel == null)
+		{
+			InitShop();
+			shopPopupPanel = GameObject.Find("UI Root/MainPanel/ShopPopupPanel");
+		}
+		StartCoroutine(TweenManager.instance.OnTweenOpen(shopPopupPanel, 0.0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SHOP;
 	}
 
 	//释放资源

@@ -73,5 +73,9 @@ static class Tables
         ["Prefabs/BattleSuccess3PopupPanel3"] = new[] { ": BattleSuccess3Popup TweenAlpha" },
         ["Prefabs/CatchSuccessPopupPanel3"] = new[] { ": CatchSuccessPopup TweenAlpha" },
         ["Prefabs/PropPopup2Panel3"] = new[] { ": Prop2Popup TweenAlpha" },
+        ["Prefabs/ShopPopupPanel"] = new[] { ": ShopPopup TweenAlpha" },
+        ["Prefabs/PropPopupPanel"] = new[] { ": PropPopup TweenAlpha" },
+        ["Prefabs/Food1PopupPanel"] = new[] { ": Food1Popup TweenAlpha" },
+        ["Prefabs/Food2PopupPanel"] = new[] { ": Food2Popup TweenAlpha" },
     };
 }
