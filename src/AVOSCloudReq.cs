@@ -3185,4 +3185,19 @@ public class AVOSCloudReq : MonoBehaviour
             jo.Call("updateUserInfo", data);
         }
     }
+
+    /// <summary>
+    /// 现金支付：由设备的支付服务付款，返回是否已付；未付时提示
+    /// </summary>
+    public bool Pay(long lPrice, string strName)
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        bool bPaid = jo.Call<bool>("pay", lPrice, strName);
+        if (!bPaid)
+        {
+            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "支付未完成");
+        }
+        return bPaid;
+    }
 }

@@ -582,6 +582,8 @@ public class MainScene : MonoBehaviour
 		UIEventListener.Get(guide1034).onClick = OnForestClick;
 		UIEventListener.Get(guide1045).onClick = OnArenaClick;
 		UIEventListener.Get(guide1007).onClick = OnRechargeClick;
+		UIEventListener.Get(guide1006).onClick = OnVipClick;
+		UIEventListener.Get(firstRechargeBtSprite).onClick = OnFirstRechargeClick;
 
         //显示离线信息
         if (!GameInfoManager.getInstance().GetInfo().IsPopupOfflinePanel) 
@@ -712,6 +714,24 @@ public class MainScene : MonoBehaviour
 	private void OnRechargeClick(GameObject go)
 	{
 		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_VIP);
+	}
+
+	private void OnVipClick(GameObject go)
+	{
+		VIPPopup.Popup(gameObject, SceneManager.UI.UI_MAIN_TYPE_VIP);
+	}
+
+	//弹出首充礼包
+	private void OnFirstRechargeClick(GameObject go)
+	{
+		GameObject firstRechargePopupPanel = Instantiate(Resources.Load("Prefabs/FirstRechargePopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
+		firstRechargePopupPanel.name = "FirstRechargePopupPanel";
+		firstRechargePopupPanel.transform.parent = transform;
+		firstRechargePopupPanel.transform.localScale = new Vector3(1, 1, 1);
+		firstRechargePopupPanel.transform.localPosition = new Vector3(0, 0, 0);
+		StartCoroutine(TweenManager.instance.OnTweenOpen(firstRechargePopupPanel, 0.0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_FIRST_RECHARGE;
+		FirstRechargePopup.instance.Init();
 	}
 
 	//释放资源

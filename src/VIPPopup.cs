@@ -86,6 +86,47 @@ public class VIPPopup : MonoBehaviour
 			UpdateButtonStatus();
 			countInput.enabled = false;
 		}
+
+		UIEventListener.Get(buyBtSprite.gameObject).onClick = OnBuyClick;
+		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
+	}
+
+	//弹出VIP月卡：主界面(UI_MAIN_TYPE_VIP)或充值界面(UI_RECHARGE_TYPE_VIP)
+	public static void Popup(GameObject panelGo, SceneManager.UI ui)
+	{
+		GameObject popupGo = Instantiate(Resources.Load("Prefabs/VIPPopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
+		popupGo.name = "VIPPopupPanel";
+		popupGo.transform.parent = panelGo.transform;
+		popupGo.transform.localScale = new Vector3(1, 1, 1);
+		popupGo.transform.localPosition = new Vector3(0, 0, 0);
+
+		TweenManager.instance.StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
+		SceneManager.instance.CurrentUI = ui;
+		// The VIP card is the shop table's last row, sold for cash.
+		int nIndex = ShopPropInfoManager.getInstance().GetInfoCount() - 1;
+		instance.InitProp(nIndex, ShopPropInfoManager.getInstance().GetInfo(nIndex).ID, "现金");
+	}
+
+	//购买：现金支付，付款后成为30天VIP；月卡记入道具，其回复在充值界面关闭本面板
+	void OnBuyClick(GameObject go)
+	{
+		if (AVOSCloudReq.instance.Pay(AllPrice, Name))
+		{
+			UserInfo uInfo = UserInfoManager.getInstance().GetInfo();
+			// The monthly card is the one VIP tier: VIP 1 for 30 days ("30元/30天").
+			uInfo.VipID = 1;
+			uInfo.VipLeftDay = 30;
+			AVOSCloudReq.instance.UpdateUserInfo(uInfo, false);
+			GameInfoManager.getInstance().GetReward("道具", ID, Count);
+			UpdateButtonStatus();
+		}
+	}
+
+	void OnCloseClick(GameObject go)
+	{
+		StartCoroutine(TweenManager.instance.OnTweenClose(gameObject, 0f, true));
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Destroy(gameObject);
 	}
 
 	public void UpdatePropPrice()

@@ -29,6 +29,8 @@ public class VIPScene : MonoBehaviour
 	{
 		// A zero wait still defers building the list to the next frame.
 		yield return new WaitForSeconds(0f);
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject).onClick = OnBackClick;
+		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/TopContainer/VipBtSprite").gameObject).onClick = OnVipClick;
 		InitRechargeInfoList();
 		TweenManager.instance.ReleasseLoadingScene();
 	}
@@ -73,6 +75,7 @@ public class VIPScene : MonoBehaviour
 					}
 					goItem.transform.FindChild("PriceLabel").GetComponent<UILabel>().text = "￥" + info.Price;
 					goItem.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = i.ToString();
+					UIEventListener.Get(goItem).onClick = OnRechargeItemClick;
 
 					gridGo.GetComponent<UIGrid>().AddChild(goItem.transform);
 					gridGo.GetComponent<UIGrid>().repositionNow = true;
@@ -118,6 +121,40 @@ public class VIPScene : MonoBehaviour
 
 			StartCoroutine(ResetScrollBar());
 		}
+	}
+
+	//充值：现金支付，付款后加钻石（首次购买的赠送按档位显示的算）
+	void OnRechargeItemClick(GameObject go)
+	{
+		int i = int.Parse(go.transform.FindChild("IndexLabel").GetComponent<UILabel>().text);
+		RechargeInfo info = RechargeInfoManager.getInstance().GetInfo(i);
+		if (AVOSCloudReq.instance.Pay(info.Price, info.Param1 + "钻"))
+		{
+			UserInfo uInfo = UserInfoManager.getInstance().GetInfo();
+			string[] arrTimes = uInfo.RechargeTimes.Split('|');
+			int nPurTimes = int.Parse(arrTimes[i]);
+			uInfo.Diamond += info.Param1 + (nPurTimes == 0 && i > 1 ? info.Param1 : info.Param2);
+			arrTimes[i] = (nPurTimes + 1).ToString();
+			uInfo.RechargeTimes = string.Join("|", arrTimes);
+			uInfo.Cash += info.Price;
+			// The first recharge makes the first-recharge gift claimable.
+			if (uInfo.FirstRechargeStatus == -1)
+			{
+				uInfo.FirstRechargeStatus = 0;
+			}
+			AVOSCloudReq.instance.UpdateUserInfo(uInfo, false);
+			ResetRechargeInfoList();
+		}
+	}
+
+	void OnVipClick(GameObject go)
+	{
+		VIPPopup.Popup(gameObject, SceneManager.UI.UI_RECHARGE_TYPE_VIP);
+	}
+
+	void OnBackClick(GameObject go)
+	{
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
 	}
 
 	public void Release()

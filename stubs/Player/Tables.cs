@@ -53,5 +53,7 @@ static class Tables
         ["Prefabs/TweenManager"] = new[] { ": TweenManager" },
         ["Prefabs/LoadedPanel"] = new[] { ": LoadedScene" },
         ["Prefabs/GuidePopup"] = new[] { ": GuideScene", "GuideCamera: Camera UICamera" },
+        ["Prefabs/VIPPopupPanel3"] = new[] { ": VIPPopup TweenAlpha" },
+        ["Prefabs/FirstRechargePopupPanel3"] = new[] { ": FirstRechargePopup TweenAlpha" },
     };
 }

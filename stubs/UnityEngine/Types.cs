@@ -272,7 +272,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The device's Java side: calls are logged; "exitGame" answers as the device's confirm dialog
-    /// would, by sending ExitGame to the "AVOSCloud" object.
+    /// would, by sending ExitGame to the "AVOSCloud" object; "pay" goes to the payment service's
+    /// stand-in (Billing.cs).
     /// </summary>
     public class AndroidJavaObject
     {
@@ -293,6 +294,13 @@ namespace UnityEngine
                 GameObject go = GameObject.Find("AVOSCloud");
                 if (go != null) go.SendMessage("ExitGame");
             }
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            Debug.Log("device: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+            if (methodName == "pay") return (T)(object)Billing.Pay();
+            return default(T);
         }
     }
 
