@@ -3,21 +3,18 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
+
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 static class Program
 {
     static int Main()
     {
         Console.OutputEncoding = Encoding.UTF8;
-        Engine.LevelTable = name => Tables.Levels.TryGetValue(name, out string[] lines) ? lines : null;
-        Engine.PrefabTable = path => Tables.Prefabs.TryGetValue(path, out string[] lines) ? lines : null;
-        // The assemblies whose scripts the tables name are loaded first.
-        System.Reflection.Assembly.Load("Game");
-        System.Reflection.Assembly.Load("AVOSCloud");
-        Engine.RunOnLoop(() => Engine.LoadLevelNow("Login"));
-        Engine.RunFrame();
+        Start();
 
         bool interactive = !Console.IsInputRedirected;
         while (!Engine.QuitRequested)
@@ -33,8 +30,20 @@ static class Program
         return 0;
     }
 
+    /// <summary>Loads the tables and the scripts' assemblies, then level "Login" and its first frame.</summary>
+    internal static void Start()
+    {
+        Engine.LevelTable = name => Tables.Levels.TryGetValue(name, out string[] lines) ? lines : null;
+        Engine.PrefabTable = path => Tables.Prefabs.TryGetValue(path, out string[] lines) ? lines : null;
+        // The assemblies whose scripts the tables name are loaded first.
+        System.Reflection.Assembly.Load("Game");
+        System.Reflection.Assembly.Load("AVOSCloud");
+        Engine.RunOnLoop(() => Engine.LoadLevelNow("Login"));
+        Engine.RunFrame();
+    }
+
     /// <summary>Runs one command and its frame; false ends the player.</summary>
-    static bool Run(string line)
+    internal static bool Run(string line)
     {
         string[] parts = line.Split(new[] { ' ' }, 2);
         string arg = parts.Length > 1 ? parts[1].Trim() : "";

@@ -1,17 +1,16 @@
 // Stand-in for the device's payment service, which cannot be had here. The game reaches it through
-// the device (AndroidJavaObject.Call<bool>("pay", price, name)); it answers UNPAID. Only the tests
-// make it answer paid: they start the player with the test switch GAME_TESTS_BILLING_PAID=1.
-using System;
-
+// the device (AndroidJavaObject.Call<bool>("pay", price, name)); it answers UNPAID. Only a test, by
+// its own call, sets Paid; nothing else does (no start, setting or command).
 namespace UnityEngine
 {
     static class Billing
     {
+        internal static bool Paid;
+
         public static bool Pay()
         {
-            bool paid = Environment.GetEnvironmentVariable("GAME_TESTS_BILLING_PAID") == "1";
-            Debug.Log("payment service: " + (paid ? "paid" : "unpaid"));
-            return paid;
+            Debug.Log("payment service: " + (Paid ? "paid" : "unpaid"));
+            return Paid;
         }
     }
 }

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 [assembly: InternalsVisibleTo("Player")]
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 namespace UnityEngine
 {

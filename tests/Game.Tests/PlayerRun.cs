@@ -13,8 +13,6 @@ public sealed class PlayerRun
 {
     public readonly string Store = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json");
     public string Log = "";
-    /// <summary>Environment variables the player process is started with (e.g. a test switch).</summary>
-    public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
 
     public const string LoginBt = "tap UI Root/LoginPanel/MainPanel/UIContainer/LoginBtSprite";
     public const string ServerUI = "UI Root/ServerPanel/MainPanel/UIContainer/";
@@ -79,7 +77,6 @@ public sealed class PlayerRun
         psi.StandardOutputEncoding = psi.StandardErrorEncoding = Encoding.UTF8;
         psi.Environment["AVOSCLOUD_STORE"] = Store;
         psi.Environment["UNITY_RANDOM_SEED"] = "7";
-        foreach (KeyValuePair<string, string> e in Env) psi.Environment[e.Key] = e.Value;
         using (Process p = Process.Start(psi))
         {
             StringBuilder err = new StringBuilder();

@@ -1,11 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
+using AVOSCloud;
 using Xunit;
 
 /// <summary>
 /// Recharge, the VIP card and the first-recharge gift, bought through the payment service's
-/// stand-in: unpaid unless the test itself sets its switch on the player.
+/// stand-in, which answers unpaid in the player as users run it.
 /// </summary>
 public class VipTests
 {
@@ -24,7 +26,7 @@ public class VipTests
     public void UnpaidPurchasesCreditNothingAndTheGiftSendsToRecharge()
     {
         var run = new PlayerRun();
-        var o = Shows(run, run.NewVeteran("vip1"), Recharge, Row2, "show UI Root/TipPanel", VipCard, Buy, "show " + Vip + "VIPPopupPanel",
+        var o = Shows(run.Run, run.NewVeteran("vip1"), Recharge, Row2, "show UI Root/TipPanel", VipCard, Buy, "show " + Vip + "VIPPopupPanel",
             "tap " + Vip + "VIPPopupPanel/CloseBtSprite", Back, Gift, Claim, "show " + Vip + "gridGo");
         Assert.Contains("支付未完成", o[0]);
         Assert.Contains("(未购买)", o[1]);
@@ -36,52 +38,73 @@ public class VipTests
         Assert.Equal(0, (int)u["VipLeftDay"]);
     }
 
-    [Fact]
-    public void APaidRechargeCreditsAndUnlocksTheGiftWhichGrantsOnce()
+    /// <summary>
+    /// Paid purchases: the test itself makes the payment service answer paid and runs the player's
+    /// commands in its own process (the run's one game session, so all paid checks are here).
+    /// </summary>
+    [Collection("InProcess")]
+    public class InProcess
     {
-        var run = new PlayerRun();
-        string[] enter = run.NewVeteran("vip2");
-        run.Env["GAME_TESTS_BILLING_PAID"] = "1";
-        var o = Shows(run, enter, Recharge, Row2, "show " + Vip + "gridGo/RechargeItemContainer2", Row2, Back, Gift,
-            "show " + Main + "FirstRechargePopupPanel", Claim, "show " + Main + "FgPanel2/UIContainer/BattleContainer");
-        Assert.Contains("赠送30钻", o[0]);
-        Assert.Contains("txt_firstrecharge_popup_get", o[1]);
-        Assert.DoesNotContain("FirstRechargeBtSprite", o[2]);
-        JsonNode u = User(run);
-        Assert.Equal(300 + 300 + 300 + 30, (int)u["Diamond"]);
-        Assert.Equal("0|0|2|0|0|0|0", (string)u["RechargeTimes"]);
-        Assert.Equal(1, (int)u["FirstRechargeStatus"]);
-        Assert.Contains(Store(run)["PropInfo"].AsArray(), p => (int)p["ID"] == 50500 && (int)p["Count"] == 10);
-    }
+        [Fact]
+        public void APaidRechargeCreditsTheGiftGrantsOnceAndABoughtVipCardLocksBuying()
+        {
+            UnityEngine.Billing.Paid = true;
+            Program.Start();
+            // the cloud store is shared by the in-process tests: a name of its own
+            var o = Shows(Run, PlayerRun.NewPlayer("p" + Guid.NewGuid().ToString("N").Substring(0, 8)),
+                Recharge, Row2, "show " + Vip + "gridGo/RechargeItemContainer2", Row2, Back, Gift, "show " + Main + "FirstRechargePopupPanel",
+                Claim, "show " + Main + "FgPanel2/UIContainer/BattleContainer",
+                Recharge, VipCard, Buy, "show " + Vip + "VIPPopupPanel", VipCard, Buy, Back,
+                "tap " + Main + "MainPanel/UIContainer/TopContainer/VipSprite", "show " + Main + "VIPPopupPanel");
+            UnityEngine.Billing.Paid = false;
+            Assert.Contains("赠送30钻", o[0]);
+            Assert.Contains("txt_firstrecharge_popup_get", o[1]);
+            Assert.DoesNotContain("FirstRechargeBtSprite", o[2]);
+            Assert.Contains("no active object", o[3]);
+            Assert.Contains("buyBtSprite [off]", o[4]);
+            Assert.Contains("(已购买)", o[4]);
 
-    [Fact]
-    public void ABoughtVipCardLocksBuying()
-    {
-        var run = new PlayerRun();
-        string[] enter = run.NewVeteran("vip3");
-        run.Env["GAME_TESTS_BILLING_PAID"] = "1";
-        var o = Shows(run, enter, Recharge, VipCard, Buy, "show " + Vip + "VIPPopupPanel", VipCard, Buy, Back,
-            "tap " + Main + "MainPanel/UIContainer/TopContainer/VipSprite", "show " + Main + "VIPPopupPanel");
-        Assert.Contains("no active object", o[0]);
-        Assert.Contains("buyBtSprite [off]", o[1]);
-        Assert.Contains("(已购买)", o[1]);
-        Assert.Single(run.Log.Split('\n'), l => l.Contains(".pay("));
-        JsonNode u = User(run);
-        Assert.Equal(1, (int)u["VipID"]);
-        Assert.Equal(30, (int)u["VipLeftDay"]);
+            string userId = UserInfoManager.getInstance().GetInfo().ObjectID;
+            AVObject u = new AVQuery<AVObject>("UserInfo").GetAsync(userId).Result;
+            Assert.Equal(300 + 300 + 300 + 30, u.Get<int>("Diamond"));
+            Assert.Equal("0|0|2|0|0|0|0", u.Get<string>("RechargeTimes"));
+            Assert.Equal(1, u.Get<int>("FirstRechargeStatus"));
+            Assert.Equal(1, u.Get<int>("VipID"));
+            Assert.Equal(30, u.Get<int>("VipLeftDay"));
+            // the gift's 10 of prop 50500, and one VIP card (the locked button bought no second)
+            Dictionary<int, int> props = new Dictionary<int, int>();
+            foreach (AVObject p in new AVQuery<AVObject>("PropInfo").WhereEqualTo("UserID", userId).FindAsync().Result) props[p.Get<int>("ID")] = p.Get<int>("Count");
+            ShopPropInfoManager shop = ShopPropInfoManager.getInstance();
+            Assert.Equal(10, props[50500]);
+            Assert.Equal(1, props[shop.GetInfo(shop.GetInfoCount() - 1).ID]);
+        }
+
+        /// <summary>Runs the commands in-process, as the player does, and gives what each printed.</summary>
+        static List<string> Run(string[] commands)
+        {
+            List<string> outputs = new List<string>();
+            TextWriter console = Console.Out;
+            foreach (string line in commands)
+            {
+                StringWriter w = new StringWriter();
+                Console.SetOut(w);
+                Program.Run(line);
+                Console.SetOut(console);
+                outputs.Add(w.ToString());
+            }
+            return outputs;
+        }
     }
 
     /// <summary>Runs the commands and gives the output of each "show" among them.</summary>
-    static List<string> Shows(PlayerRun run, string[] first, params string[] rest)
+    static List<string> Shows(Func<string[], List<string>> run, string[] first, params string[] rest)
     {
         List<string> c = new List<string>(first);
         foreach (string r in rest) c.AddRange(r.Split('\n'));
-        List<string> o = run.Run(c.ToArray()), shows = new List<string>();
+        List<string> o = run(c.ToArray()), shows = new List<string>();
         for (int i = 0; i < c.Count; i++) if (c[i].StartsWith("show")) shows.Add(o[i]);
         return shows;
     }
 
-    static JsonNode Store(PlayerRun run) { return JsonNode.Parse(File.ReadAllText(run.Store))["classes"]; }
-
-    static JsonNode User(PlayerRun run) { return Store(run)["UserInfo"][0]; }
+    static JsonNode User(PlayerRun run) { return JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"][0]; }
 }
