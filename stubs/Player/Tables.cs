@@ -77,5 +77,7 @@ static class Tables
         ["Prefabs/PropPopupPanel"] = new[] { ": PropPopup TweenAlpha" },
         ["Prefabs/Food1PopupPanel"] = new[] { ": Food1Popup TweenAlpha" },
         ["Prefabs/Food2PopupPanel"] = new[] { ": Food2Popup TweenAlpha" },
+        ["Prefabs/VIPPopupPanel3"] = new[] { ": VIPPopup TweenAlpha" },
+        ["Prefabs/FirstRechargePopupPanel3"] = new[] { ": FirstRechargePopup TweenAlpha" },
     };
 }
