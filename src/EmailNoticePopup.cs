@@ -96,7 +96,7 @@ public class EmailNoticePopup : MonoBehaviour {
 	{
 		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE)
 		{
-			MainScene.instance.PopupPanel("Prefabs/EmailNoticeDetailsPopupPanel3", "EmailNoticeDetailsPopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE_DETAILS);
+			MainScene.instance.PopupPanel("EmailNoticeDetailsPopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE_DETAILS);
 			EmailNoticeDetailsPopup.instance.Init(CurrentTAB, int.Parse(go.transform.FindChild("IndexLabel").GetComponent<UILabel>().text));
 		}
 	}

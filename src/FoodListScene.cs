@@ -147,24 +147,16 @@ public class FoodListScene : MonoBehaviour {
 		int nIndex = int.Parse(go.transform.parent.FindChild("IndexLabel").GetComponent<UILabel>().text);
 		MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(ShopPropInfoManager.getInstance().GetInfo(nIndex).ID);
 		if(myPropInfo != null && myPropInfo.Count > 0){
-			PopupFood("Food1PopupPanel");
+			GameInfoManager.getInstance().PopupPanel("UI Root/FoodListPanel", "Food1PopupPanel");
 			SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOODLIST_TYPE_FOOD_1;
 			Food1Popup.instance.InitProp(nIndex);
 		}else{
-			PopupFood("Food2PopupPanel");
+			GameInfoManager.getInstance().PopupPanel("UI Root/FoodListPanel", "Food2PopupPanel");
 			SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOODLIST_TYPE_FOOD_2;
 			Food2Popup.instance.InitProp(nIndex);
 		}
 	}
 
-	private void PopupFood(string strName){
-		GameObject go = Instantiate(Resources.Load("Prefabs/" + strName), Vector3.zero, Quaternion.identity) as GameObject;
-		go.name = strName;
-		go.transform.parent = transform;
-		go.transform.localScale = new Vector3(1f, 1f, 1f);
-		go.transform.localPosition = new Vector3(0f, 0f, 0f);
-		StartCoroutine(TweenManager.instance.OnTweenOpen(go, 0.0f, true));
-	}
 
 	/// <summary>
 	/// Closes a food popup once it is done (the close button, a use or a buy).

@@ -423,6 +423,7 @@ public class GameInfoManager
         long lCoin = 0;
         long lDiamond = 0;
         long lFame = 0;
+        long lCash = 0;
         switch (strPriceType)
         {
             case "金币":
@@ -435,9 +436,14 @@ public class GameInfoManager
                 lFame = lAllPrice;
                 break;
             default:
-                // 现金 is paid through the device's billing, not here yet.
-                AddTip("暂不支持现金购买");
-                return false;
+                // 现金 is paid through the device's payment service.
+                if (!AVOSCloudReq.instance.Pay(lAllPrice, strName))
+                {
+                    return false;
+                }
+                lCash = lAllPrice;
+                userInfo.Cash += lCash;
+                break;
         }
         if (userInfo.Coin < lCoin || userInfo.Diamond < lDiamond || userInfo.Fame < lFame)
         {
@@ -465,12 +471,13 @@ public class GameInfoManager
             myPropInfo.AllCoinPrice += lCoin;
             myPropInfo.AllDiamondPrice += lDiamond;
             myPropInfo.AllFamePrice += lFame;
+            myPropInfo.AllCashPrice += lCash;
             myPropInfo.AllPrice += lAllPrice;
             AVOSCloudReq.instance.UpdatePropInfo(myPropInfo);
         }
         else
         {
-            AVOSCloudReq.instance.AddPropInfo(nPropID, 1, strName, strIntro, lPrice, nCount, lCoin, lDiamond, lFame, 0, lAllPrice, nCount);
+            AVOSCloudReq.instance.AddPropInfo(nPropID, 1, strName, strIntro, lPrice, nCount, lCoin, lDiamond, lFame, lCash, lAllPrice, nCount);
         }
         return true;
     }
@@ -721,7 +728,7 @@ public class GameInfoManager
     /// Opens a screen's popup as PopupCheckInButton opens the check-in: the copy under the panel,
     /// else a new one from "Prefabs/" + strName + "3".
     /// </summary>
-    public void PopupPanel(string strPanelPath, string strName)
+    public GameObject PopupPanel(string strPanelPath, string strName)
     {
         GameObject popupGo = GameObject.Find(strPanelPath + "/" + strName);
         if (popupGo == null)
@@ -733,5 +740,6 @@ public class GameInfoManager
             popupGo.transform.localPosition = new Vector3(0, 0, 0);
         }
         TweenManager.instance.StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
+        return popupGo;
     }
 }

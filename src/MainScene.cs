@@ -745,30 +745,14 @@ public class MainScene : MonoBehaviour
 	//弹出隐藏地图面板
 	private void OnHiddenMapClick(GameObject go)
 	{
-		GameObject hiddenMapPopupPanel = GameObject.Find("UI Root/MainPanel/HiddenMapPopupPanel");
-		if (hiddenMapPopupPanel == null) 
-		{
-			hiddenMapPopupPanel = Instantiate(Resources.Load("Prefabs/HiddenMapPopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
-			hiddenMapPopupPanel.name = "HiddenMapPopupPanel";
-			hiddenMapPopupPanel.transform.parent = transform;
-			hiddenMapPopupPanel.transform.localScale = new Vector3(1, 1, 1);
-			hiddenMapPopupPanel.transform.localPosition = new Vector3(0, 0, 0);
-		}
-		StartCoroutine(TweenManager.instance.OnTweenOpen(hiddenMapPopupPanel, 0.0f, true));
-		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_HIDDENMAP;
+		PopupPanel("HiddenMapPopupPanel", SceneManager.UI.UI_MAIN_TYPE_HIDDENMAP);
 		HiddenMapPopup.instance.Init();
 	}
 
 	//弹出设置面板
 	private void OnSettingClick(GameObject go)
 	{
-		GameObject settingPopupPanel = Instantiate(Resources.Load("Prefabs/SettingPopupPanel"), Vector3.zero, Quaternion.identity) as GameObject;
-		settingPopupPanel.name = "SettingPopupPanel";
-		settingPopupPanel.transform.parent = transform;
-		settingPopupPanel.transform.localScale = new Vector3(1, 1, 1);
-		settingPopupPanel.transform.localPosition = new Vector3(0, 0, 0);
-		StartCoroutine(TweenManager.instance.OnTweenOpen(settingPopupPanel, 0.0f, true));
-		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_SETTING;
+		PopupPanel("SettingPopupPanel", SceneManager.UI.UI_MAIN_TYPE_SETTING);
 		SettingPopup.instance.Init();
 	}
 
@@ -776,7 +760,7 @@ public class MainScene : MonoBehaviour
 	{
 		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
 		{
-			PopupPanel("Prefabs/ActivityPopupPanel3", "ActivityPopupPanel", SceneManager.UI.UI_MAIN_TYPE_ACTIVITY);
+			PopupPanel("ActivityPopupPanel", SceneManager.UI.UI_MAIN_TYPE_ACTIVITY);
 			ActivityPopup.instance.Init();
 		}
 	}
@@ -785,7 +769,7 @@ public class MainScene : MonoBehaviour
 	{
 		if (SceneManager.instance.CurrentUI == SceneManager.UI.UI_NULL)
 		{
-			PopupPanel("Prefabs/DailyAchievementPopupPanel3", "DailyAchievementPopupPanel", SceneManager.UI.UI_MAIN_TYPE_DAILY_ACHIEVEMENT);
+			PopupPanel("DailyAchievementPopupPanel", SceneManager.UI.UI_MAIN_TYPE_DAILY_ACHIEVEMENT);
 			DailyAchievementPopup.instance.Init();
 		}
 	}
@@ -803,19 +787,14 @@ public class MainScene : MonoBehaviour
 
 	public void PopupEmailNoticePanel()
 	{
-		PopupPanel("Prefabs/EmailNoticePopupPanel3", "EmailNoticePopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE);
+		PopupPanel("EmailNoticePopupPanel", SceneManager.UI.UI_MAIN_TYPE_EMAIL_NOTICE);
 		EmailNoticePopup.instance.Init();
 	}
 
 	// A popup made fresh under MainPanel each time it opens; its close button destroys it.
-	public void PopupPanel(string strPrefab, string strName, SceneManager.UI ui)
+	public void PopupPanel(string strName, SceneManager.UI ui)
 	{
-		GameObject popupPanelGo = Instantiate(Resources.Load(strPrefab), Vector3.zero, Quaternion.identity) as GameObject;
-		popupPanelGo.name = strName;
-		popupPanelGo.transform.parent = transform;
-		popupPanelGo.transform.localScale = new Vector3(1, 1, 1);
-		popupPanelGo.transform.localPosition = new Vector3(0, 0, 0);
-		StartCoroutine(TweenManager.instance.OnTweenOpen(popupPanelGo, 0.0f, true));
+		GameInfoManager.getInstance().PopupPanel("UI Root/MainPanel", strName);
 		SceneManager.instance.CurrentUI = ui;
 	}
 
@@ -847,19 +826,13 @@ public class MainScene : MonoBehaviour
 
 	private void OnVipClick(GameObject go)
 	{
-		VIPPopup.Popup(gameObject, SceneManager.UI.UI_MAIN_TYPE_VIP);
+		VIPPopup.Popup("UI Root/MainPanel", SceneManager.UI.UI_MAIN_TYPE_VIP);
 	}
 
 	//弹出首充礼包
 	private void OnFirstRechargeClick(GameObject go)
 	{
-		GameObject firstRechargePopupPanel = Instantiate(Resources.Load("Prefabs/FirstRechargePopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
-		firstRechargePopupPanel.name = "FirstRechargePopupPanel";
-		firstRechargePopupPanel.transform.parent = transform;
-		firstRechargePopupPanel.transform.localScale = new Vector3(1, 1, 1);
-		firstRechargePopupPanel.transform.localPosition = new Vector3(0, 0, 0);
-		StartCoroutine(TweenManager.instance.OnTweenOpen(firstRechargePopupPanel, 0.0f, true));
-		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_FIRST_RECHARGE;
+		PopupPanel("FirstRechargePopupPanel", SceneManager.UI.UI_MAIN_TYPE_FIRST_RECHARGE);
 		FirstRechargePopup.instance.Init();
 	}
 

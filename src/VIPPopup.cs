@@ -92,15 +92,9 @@ public class VIPPopup : MonoBehaviour
 	}
 
 	//弹出VIP月卡：主界面(UI_MAIN_TYPE_VIP)或充值界面(UI_RECHARGE_TYPE_VIP)
-	public static void Popup(GameObject panelGo, SceneManager.UI ui)
+	public static void Popup(string strPanelPath, SceneManager.UI ui)
 	{
-		GameObject popupGo = Instantiate(Resources.Load("Prefabs/VIPPopupPanel3"), Vector3.zero, Quaternion.identity) as GameObject;
-		popupGo.name = "VIPPopupPanel";
-		popupGo.transform.parent = panelGo.transform;
-		popupGo.transform.localScale = new Vector3(1, 1, 1);
-		popupGo.transform.localPosition = new Vector3(0, 0, 0);
-
-		TweenManager.instance.StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
+		GameInfoManager.getInstance().PopupPanel(strPanelPath, "VIPPopupPanel");
 		SceneManager.instance.CurrentUI = ui;
 		// The VIP card is the shop table's last row, sold for cash.
 		int nIndex = ShopPropInfoManager.getInstance().GetInfoCount() - 1;

@@ -149,7 +149,7 @@ public class VIPScene : MonoBehaviour
 
 	void OnVipClick(GameObject go)
 	{
-		VIPPopup.Popup(gameObject, SceneManager.UI.UI_RECHARGE_TYPE_VIP);
+		VIPPopup.Popup("UI Root/VIPPanel", SceneManager.UI.UI_RECHARGE_TYPE_VIP);
 	}
 
 	void OnBackClick(GameObject go)

@@ -90,7 +90,7 @@ static class Program
         string[] names = path.Trim('/').Split('/');
         foreach (Transform root in Engine.roots.ToArray())
         {
-            Transform t = Descend(root, names, 0);
+            Transform t = root.name == names[0] && root.gameObject.activeInHierarchy ? Descend(root, names, 0) : null;
             if (t != null) return t.gameObject;
         }
         if (report) Console.WriteLine("no active object " + path);
@@ -99,12 +99,16 @@ static class Program
 
     static Transform Descend(Transform t, string[] names, int i)
     {
-        if (t.name != names[i] || t.destroyed || !t.gameObject.activeInHierarchy) return null;
         if (i == names.Length - 1) return t;
-        foreach (Transform c in t.children)
+        // "Name#n" is the n-th (from 0) active child of that name; a plain name, any of them.
+        string[] part = names[i + 1].Split('#');
+        int n = part.Length > 1 ? int.Parse(part[1]) : -1;
+        foreach (Transform c in t.children.ToArray())
         {
-            Transform r = Descend(c, names, i + 1);
-            if (r != null) return r;
+            if (c.name != part[0] || c.destroyed || !c.gameObject.activeInHierarchy) continue;
+            Transform r = n <= 0 ? Descend(c, names, i + 1) : null;
+            if (r != null || n == 0) return r;
+            n--;
         }
         return null;
     }
