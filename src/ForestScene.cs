@@ -381,12 +381,138 @@ public class ForestScene : MonoBehaviour {
         // 用户信息显示
         UpdateUserInfo();
 
+        // 按钮：探索，战斗，逃跑，重置，商店，返回（UpdateUserInfo已找到引导按钮）
+        UIEventListener.Get(guide1035).onClick = OnSearchClick;
+        UIEventListener.Get(guide1036).onClick = OnBattleClick;
+        UIEventListener.Get(escapeBtSprite.gameObject).onClick = OnEscapeClick;
+        UIEventListener.Get(guide1065).onClick = OnResetClick;
+        UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/ShopBtSprite").gameObject).onClick = OnShopClick;
+        UIEventListener.Get(guide1039).onClick = OnBackClick;
+
         // Waits one frame before releasing the loading transition, so the labels filled above are
         // drawn before the screen is shown.
         yield return new WaitForSeconds(0.0f);
 
         // 释放探索界面加载过渡动画
         TweenManager.instance.ReleasseLoadingScene();
+    }
+
+    /// <summary>
+    /// 探索：花一个探索点；没找到怪物得经验，找到了播完探索动画再显示结果和战斗、逃跑按钮
+    /// </summary>
+    private void OnSearchClick(GameObject go)
+    {
+        int nSearchBossNumber = GetSearchBossNumber();
+        if (nSearchBossNumber >= 0)
+        {
+            // 保存花掉的探索点和怪物等级
+            AVOSCloudReq.instance.UpdateUserInfo(UserInfoManager.getInstance().GetInfo(), false);
+        }
+        if (nSearchBossNumber == 0)
+        {
+            GetReward(0);
+        }
+        else if (nSearchBossNumber > 0)
+        {
+            // GetSearchBossNumber wrote the result; it is shown when the animation ends.
+            string strSearchResult = searchResultLabel.text;
+            SetSearchResult(string.Empty);
+            StartCoroutine(PlaySearch(strSearchResult));
+        }
+    }
+
+    /// <summary>
+    /// 探索动画（在探索按钮上，所以先播完再切换状态）
+    /// </summary>
+    private IEnumerator PlaySearch(string strSearchResult)
+    {
+        PlaySearchEffect();
+        PlayAnimation();
+        yield return StartCoroutine(StopEffect());
+        StopAnimation();
+
+        ChangeStatus(Status.READY_BATTLE);
+        SetSearchResult(strSearchResult);
+    }
+
+    /// <summary>
+    /// 战斗：弹出准备战斗框
+    /// </summary>
+    private void OnBattleClick(GameObject go)
+    {
+        OpenPopup("ReadyBattlePopupPanel", SceneManager.UI.UI_FOREST_TYPE_READY_BATTLE);
+        StartCoroutine(ReadyBattlePopup.instance.Init(GetReadyBattlePopupTitle(), SearchBossNumber));
+    }
+
+    /// <summary>
+    /// 逃跑：放弃找到的怪物，继续探索
+    /// </summary>
+    private void OnEscapeClick(GameObject go)
+    {
+        ChangeStatus(Status.READY_SEARCH);
+    }
+
+    /// <summary>
+    /// 重置：弹出确认框（按钮只在ForestResetTimes小于1时可点）
+    /// </summary>
+    private void OnResetClick(GameObject go)
+    {
+        GameObject resetPopupGo = OpenPopup("ResetPopupPanel", SceneManager.UI.UI_FOREST_TYPE_RESET);
+        UIEventListener.Get(resetPopupGo.transform.FindChild("ConfirmBtSprite").gameObject).onClick = OnResetConfirmClick;
+        UIEventListener.Get(resetPopupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnResetCloseClick;
+    }
+
+    /// <summary>
+    /// 确认重置：探索点回满，记一次重置
+    /// </summary>
+    private void OnResetConfirmClick(GameObject go)
+    {
+        UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        userInfo.LeftSearchPoint = userInfo.SearchPointMax;
+        userInfo.ForestResetTimes++;
+        AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+
+        OnResetCloseClick(go);
+    }
+
+    /// <summary>
+    /// 关闭重置确认框
+    /// </summary>
+    private void OnResetCloseClick(GameObject go)
+    {
+        Destroy(transform.FindChild("ResetPopupPanel").gameObject);
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+    }
+
+    /// <summary>
+    /// 在森林面板下打开弹出框(Prefabs/名字3)
+    /// </summary>
+    private GameObject OpenPopup(string strName, SceneManager.UI currentUI)
+    {
+        GameObject popupGo = Instantiate(Resources.Load("Prefabs/" + strName + "3"), Vector3.zero, Quaternion.identity) as GameObject;
+        popupGo.name = strName;
+        popupGo.transform.parent = transform;
+        popupGo.transform.localScale = new Vector3(1f, 1f, 1f);
+        popupGo.transform.localPosition = new Vector3(0f, 0f, 0f);
+        StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
+        SceneManager.instance.CurrentUI = currentUI;
+        return popupGo;
+    }
+
+    /// <summary>
+    /// 商店：打开商店界面（从森林进入显示钻石页）
+    /// </summary>
+    private void OnShopClick(GameObject go)
+    {
+        SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_SHOP);
+    }
+
+    /// <summary>
+    /// 返回主界面
+    /// </summary>
+    private void OnBackClick(GameObject go)
+    {
+        SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
     }
 
     /// <summary>

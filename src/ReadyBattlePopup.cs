@@ -28,6 +28,9 @@ public class ReadyBattlePopup : MonoBehaviour
     //初始化
     public IEnumerator Init(string strTitle, int nSearchBossNumber = 1)
     {
+        //按钮：战斗
+        UIEventListener.Get(guide1037).onClick = OnBattleClick;
+
         //等待铺满屏幕背景
         yield return new WaitForSeconds(0.5f);
     
@@ -161,5 +164,14 @@ public class ReadyBattlePopup : MonoBehaviour
                 }
             break;
         }
+    }
+
+    //战斗：按找到的怪物定奖励，进入森林模式的战斗
+    private void OnBattleClick(GameObject go)
+    {
+        ForestScene.instance.GetReward(ForestScene.instance.SearchBossNumber);
+        BattleScene.instance.CurrentMode = BattleScene.Mode.FOREST;
+        SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
+        Destroy(gameObject);
     }
 }

@@ -68,6 +68,7 @@ static class Tables
         ["Prefabs/DailyAchievementPopupPanel3"] = new[] { ": DailyAchievementPopup TweenAlpha" },
         ["Prefabs/EmailNoticePopupPanel3"] = new[] { ": EmailNoticePopup TweenAlpha" },
         ["Prefabs/EmailNoticeDetailsPopupPanel3"] = new[] { ": EmailNoticeDetailsPopup TweenAlpha" },
+        ["Prefabs/ReadyBattlePopupPanel3"] = new[] { ": ReadyBattlePopup TweenAlpha" },
         ["Prefabs/BattleSuccess1PopupPanel3"] = new[] { ": BattleSuccess1Popup TweenAlpha" },
         ["Prefabs/BattleSuccess2PopupPanel3"] = new[] { ": BattleSuccess2Popup TweenAlpha" },
         ["Prefabs/BattleSuccess3PopupPanel3"] = new[] { ": BattleSuccess3Popup TweenAlpha" },
