@@ -489,12 +489,7 @@ public class ForestScene : MonoBehaviour {
     /// </summary>
     private GameObject OpenPopup(string strName, SceneManager.UI currentUI)
     {
-        GameObject popupGo = Instantiate(Resources.Load("Prefabs/" + strName + "3"), Vector3.zero, Quaternion.identity) as GameObject;
-        popupGo.name = strName;
-        popupGo.transform.parent = transform;
-        popupGo.transform.localScale = new Vector3(1f, 1f, 1f);
-        popupGo.transform.localPosition = new Vector3(0f, 0f, 0f);
-        StartCoroutine(TweenManager.instance.OnTweenOpen(popupGo, 0.0f, true));
+        GameObject popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/ForestPanel", strName);
         SceneManager.instance.CurrentUI = currentUI;
         return popupGo;
     }
