@@ -390,7 +390,8 @@ public class AVOSCloudReq : MonoBehaviour
                 {
                     newObj["UserName"] = currentUser.Username;
                 }
-                newObj["Rank"] = 10000;
+                // 新玩家排在本服已有玩家之后
+                newObj["Rank"] = 10000 + nCount;
 
                 DateTime dateTimeServer = AVCloud.GetServerDateTime().Result;
                 DateTime dateTimeChina = dateTimeServer.ToUniversalTime();

@@ -199,6 +199,69 @@ public class ArenaScene : MonoBehaviour {
 		guide1048 = transform.FindChild("MainPanel/UIContainer/RuleBtSprite").gameObject;
 		guide1050 = transform.FindChild("MainPanel/UIContainer/ExChangeBtSprite").gameObject;	
 		guide1077 = transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject;	
+
+		UIEventListener.Get(guide1048).onClick = OnRuleClick;
+		UIEventListener.Get(guide1050).onClick = OnExChangeClick;
+		UIEventListener.Get(guide1077).onClick = OnBackClick;
+		UIEventListener.Get(buyChallengeTimesBtSprite.gameObject).onClick = OnBuyChallengeTimesClick;
+		GameObject[] top5ItemGos = new GameObject[]{top5Item1Go, top5Item2Go, top5Item3Go, top5Item4Go, top5Item5Go};
+		for(int i = 0; i < top5ItemGos.Length; i++){
+			UIEventListener.Get(top5ItemGos[i].transform.FindChild("ChallengeBtSprite").gameObject).onClick = OnChallengeClick;
+			UIEventListener.Get(top5ItemGos[i].transform.FindChild("FaceSprite").gameObject).onClick = OnFaceClick;
+		}
+	}
+
+	private void OnBackClick(GameObject go){
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_MAIN);
+	}
+
+	//兑换：商城的声望页
+	private void OnExChangeClick(GameObject go){
+		SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_SHOP);
+	}
+
+	private void OnRuleClick(GameObject go){
+		GameInfoManager.getInstance().PopupPanel("UI Root/ArenaPanel", "RulePopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_ARENA_TYPE_RULE;
+		UIEventListener.Get(transform.FindChild("RulePopupPanel/CloseBtSprite").gameObject).onClick = OnRuleCloseClick;
+	}
+
+	private void OnRuleCloseClick(GameObject go){
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
+		Destroy(go.transform.parent.gameObject);
+	}
+
+	//购买挑战次数（按钮只对VIP、每天一次可点）
+	private void OnBuyChallengeTimesClick(GameObject go){
+		GameInfoManager.getInstance().PopupPanel("UI Root/ArenaPanel", "ChallengeTimesPopupPanel");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_ARENA_TYPE_CHALLENGETIMES;
+	}
+
+	//对手头像：他的出战阵容，角色读到后由EnemyBattleRoleTip显示
+	private void OnFaceClick(GameObject go){
+		GameInfoManager.getInstance().PopupPanel("UI Root/ArenaPanel", "EnemyBattleRoleTip");
+		SceneManager.instance.CurrentUI = SceneManager.UI.UI_ARENA_TYPE_ENEMY_BATTLE_ROLE;
+		GetEnemyInfo(go.transform.parent);
+	}
+
+	//挑战：次数用完或冷却中不能挑战；对手的角色读到后Challenge()
+	private void OnChallengeClick(GameObject go){
+		UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+		if(userInfo.TodayChallengeTimes >= userInfo.ChallengeTimesMax){
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "今日挑战次数已用完");
+		}else if(ChallengeLeftTime > 0){
+			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "挑战冷却中，请稍后再来");
+		}else{
+			ChallengeBtDown = true;
+			GetEnemyInfo(go.transform.parent);
+		}
+	}
+
+	//对手的用户行（战斗要他的名字、战力）先读，再读他的角色；角色行的UserID是用户行的ObjectID。
+	//NPC没有行，两个都读不到，Challenge()因对方没有出战宠物而不开战
+	private void GetEnemyInfo(Transform itemTrans){
+		AVOSCloudReq.instance.GetEnemyUserInfo(itemTrans.FindChild("UserIDLabel").GetComponent<UILabel>().text);
+		AVOSCloudReq.instance.GetEnemyRoleInfoList(itemTrans.FindChild("ObjectIDLabel").GetComponent<UILabel>().text);
 	}
 	
 	/// <summary>

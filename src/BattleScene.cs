@@ -172,6 +172,10 @@ public class BattleScene : MonoBehaviour {
                 break;
             case Mode.ARENA:
                 AVOSCloudReq.instance.ReplaceUserRank(userInfo, EnemyUserInfoManager.getInstance().GetInfo());
+                // 本地的名次也换过来（UpdateUserInfo整行写回名次，竞技场按它取对手）
+                int nRank = userInfo.Rank;
+                userInfo.Rank = EnemyUserInfoManager.getInstance().GetInfo().Rank;
+                EnemyUserInfoManager.getInstance().GetInfo().Rank = nRank;
                 popupGo = OpenPopup("BattleSuccessPopupPanel");
                 UIEventListener.Get(popupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnBackClick;
                 SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS;

@@ -210,18 +210,27 @@ public class UserInfoManager
         ReadMyTop5InfoJson(JsonRow.ToAVObjects(data), nMyTop5N);
     }
 
-    // 测试：范围内没有玩家的名次由NPC补上，从我前一名往前，凑够5个对手
+    // 测试：范围内没有玩家的名次由NPC补上，从我前一名往前，凑够5个名次（ArenaScene要从名单里抽出5个不同的名次）
     public void AddNpc()
     {
-        for (int rank = userInfo.Rank - 1; rank >= userInfo.Rank - nMyTop5N && myTop5InfoList.Count < 5; rank--)
+        List<int> ranks = new List<int>();
+        foreach (UserInfo info in myTop5InfoList)
         {
-            if (GetMyTop5InfoByRank(rank) == null)
+            if (!ranks.Contains(info.Rank))
+            {
+                ranks.Add(info.Rank);
+            }
+        }
+        for (int rank = userInfo.Rank - 1; rank >= userInfo.Rank - nMyTop5N && ranks.Count < 5; rank--)
+        {
+            if (!ranks.Contains(rank))
             {
                 UserInfo npc = new UserInfo();
                 npc.Rank = rank;
                 npc.UserName = "NPC" + rank;
                 npc.Sex = "男";
                 myTop5InfoList.Add(npc);
+                ranks.Add(rank);
             }
         }
     }

@@ -79,5 +79,7 @@ static class Tables
         ["Prefabs/Food2PopupPanel"] = new[] { ": Food2Popup TweenAlpha" },
         ["Prefabs/VIPPopupPanel3"] = new[] { ": VIPPopup TweenAlpha" },
         ["Prefabs/FirstRechargePopupPanel3"] = new[] { ": FirstRechargePopup TweenAlpha" },
+        ["Prefabs/EnemyBattleRoleTip3"] = new[] { ": EnemyBattleRoleTip TweenAlpha" },
+        ["Prefabs/ChallengeTimesPopupPanel3"] = new[] { ": ChallengeTimesPopup TweenAlpha" },
     };
 }
