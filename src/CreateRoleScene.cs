@@ -87,8 +87,13 @@ public class CreateRoleScene : MonoBehaviour
 			return;
 		}
 
+		// The player's profile carries the hero's sex too (the arena shows it).
+		UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+		userInfo.Sex = Sex == 0 ? "男" : "女";
+		AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
+
 		HeroInfo heroInfo = HeroInfoManager.getInstance().GetInfo(1, 1);
-		AVOSCloudReq.instance.AddRoleInfo(RoleInfoType.HERO, 0, 0, Sex == 0 ? "男" : "女", nameInput.value, "", 1, 1, 0, heroInfo.HP,
+		AVOSCloudReq.instance.AddRoleInfo(RoleInfoType.HERO, 0, 0, userInfo.Sex, nameInput.value, "", 1, 1, 0, heroInfo.HP,
 		                                  heroInfo.Atc, heroInfo.Def, heroInfo.Evd, heroInfo.Spe, 0, 0, 0, true, 100);
 
 		int nNumber = 1;
