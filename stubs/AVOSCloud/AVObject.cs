@@ -146,6 +146,7 @@ namespace AVOSCloud
         // The game's only cloud function, ReplaceUserRank: swaps the Rank of two UserInfo rows.
         public static Task<T> CallFunctionAsync<T>(string name, IDictionary<string, object> parameters)
         {
+            if (name != "ReplaceUserRank") return Task.FromException<T>(new InvalidOperationException("no cloud function " + name));
             Row a = Store.Find("UserInfo", (string)parameters["UserID1"]);
             Row b = Store.Find("UserInfo", (string)parameters["UserID2"]);
             object rank = a.Data["Rank"];
