@@ -126,6 +126,11 @@ public class BattleScene : MonoBehaviour {
             UpdateHP();
         }
 
+        // 新手引导里战斗时的那一步（全屏等待）到战斗结束才继续，在结果框打开之前
+        if (GuideScene.Instance != null) {
+            GuideScene.Instance.UpdateGuide();
+        }
+
         if (fEnemyHP <= 0) {
             Win();
         } else {

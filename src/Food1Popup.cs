@@ -45,6 +45,8 @@ public class Food1Popup : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
+		// 引导1003指的就是使用按钮
+		guide1003 = useButton.gameObject;
 		UIEventListener.Get(useButton.gameObject).onClick = OnUseClick;
 		UIEventListener.Get(transform.FindChild("CloseBtSprite").gameObject).onClick = OnCloseClick;
 	}

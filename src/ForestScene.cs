@@ -398,7 +398,7 @@ public class ForestScene : MonoBehaviour {
     }
 
     /// <summary>
-    /// 探索：花一个探索点；没找到怪物得经验，找到了播完探索动画再显示结果和战斗、逃跑按钮
+    /// 探索：花一个探索点；没找到怪物得经验，找到了定下奖励，播完探索动画再显示结果和战斗、逃跑按钮
     /// </summary>
     private void OnSearchClick(GameObject go)
     {
@@ -414,6 +414,8 @@ public class ForestScene : MonoBehaviour {
         }
         else if (nSearchBossNumber > 0)
         {
+            // 找到的怪物的奖励也在探索时定下（引导601014：普通怪物和1个进化水晶），打赢后BattleSuccess1Popup发放
+            GetReward(nSearchBossNumber);
             // GetSearchBossNumber wrote the result; it is shown when the animation ends.
             string strSearchResult = searchResultLabel.text;
             SetSearchResult(string.Empty);

@@ -65,8 +65,8 @@ public class GameInfoManager
     }
 
     /// <summary>
-    /// A new session: the game's settings and every flag cleared. The tutorial is looked up as
-    /// soon as the main screen runs (SceneManager.Update).
+    /// A new session: the game's settings and every flag cleared (the tutorial starts once the main
+    /// screen has run, MainScene.Init).
     /// </summary>
     private GameInfo NewInfo()
     {
@@ -79,7 +79,6 @@ public class GameInfoManager
         gameInfo.MonsterUpdateTime = 3600;
         gameInfo.MonsterUpdateValue = 1;
         gameInfo.BossUpdateValue = 1;
-        gameInfo.IsContinueGuide = true;
         return gameInfo;
     }
 

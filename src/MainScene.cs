@@ -465,6 +465,8 @@ public class MainScene : MonoBehaviour
 				GameInfoManager.getInstance().GetInfo().IsStartUpdateInfo = true;
 				AVOSCloudReq.instance.StartUpdateInfo();
 				DoTask();
+				// 新手引导从这里开始（SceneManager.Update找当前这一步）
+				GameInfoManager.getInstance().GetInfo().IsContinueGuide = true;
 			}
 
             //开启音乐

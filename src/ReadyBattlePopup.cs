@@ -166,10 +166,9 @@ public class ReadyBattlePopup : MonoBehaviour
         }
     }
 
-    //战斗：按找到的怪物定奖励，进入森林模式的战斗
+    //战斗：进入森林模式的战斗（奖励在探索时已定下）
     private void OnBattleClick(GameObject go)
     {
-        ForestScene.instance.GetReward(ForestScene.instance.SearchBossNumber);
         BattleScene.instance.CurrentMode = BattleScene.Mode.FOREST;
         SceneManager.instance.ChangeScene(SceneManager.Scene.SCENE_BATTLE);
         Destroy(gameObject);

@@ -192,6 +192,11 @@ public class RecruitPopup : MonoBehaviour
         int nPrice = int.Parse(go.transform.parent.FindChild("PriceLabel").GetComponent<UILabel>().text);
 
         UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
+        // 新手引导的金币、钻石单抽（奖励由引导定好，见GetRecruitReward）不花钱
+        if(nTimes == 1 && userInfo.GuideID == 5 && (userInfo.StepID == 503039 || userInfo.StepID == 505043))
+        {
+            nPrice = 0;
+        }
         int nMoney = nRecruitTypeIndex == 0 ? userInfo.Diamond : (nRecruitTypeIndex == 1 ? userInfo.Fame : userInfo.Coin);
         if(nMoney < nPrice)
         {

@@ -68,8 +68,8 @@ public class UserInfoManager
         info.BattleRoleCountMax = Get(obj, "BattleRoleCountMax", 5);
         info.MapID = Get(obj, "MapID", 0);
         info.SelectedMapID = Get(obj, "SelectedMapID", 0);
-        // 体力上限72000，新玩家满体力
-        info.Power = Get(obj, "Power", 72000);
+        // 新玩家体力1万（引导前体力限制1万，MainScene.UpdateUserInfo），引导第1步才能吃送的饭团（1.8万以下可吃）
+        info.Power = Get(obj, "Power", 10000);
         info.MonsterMax = Get(obj, "MonsterMax", 3);
         info.LeftSearchPoint = Get(obj, "LeftSearchPoint", 10);
         info.SearchPointMax = Get(obj, "SearchPointMax", 10);
