@@ -414,7 +414,7 @@ public class ForestScene : MonoBehaviour {
         }
         else if (nSearchBossNumber > 0)
         {
-            // 找到的怪物的奖励也在探索时定下（引导601014：普通怪物和1个进化水晶），打赢后BattleSuccess1Popup发放
+            // 引导601014的普通怪物和进化水晶都在这一步定下；奖励打赢后由BattleSuccess1Popup发放
             GetReward(nSearchBossNumber);
             // GetSearchBossNumber wrote the result; it is shown when the animation ends.
             string strSearchResult = searchResultLabel.text;
