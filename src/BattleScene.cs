@@ -134,7 +134,7 @@ public class BattleScene : MonoBehaviour {
         if (fEnemyHP <= 0) {
             Win();
         } else {
-            popupGo = OpenPopup("BattleFailPopupPanel");
+            popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleFailPopupPanel");
             UIEventListener.Get(popupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnBackClick;
             SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_FAIL;
         }
@@ -152,7 +152,7 @@ public class BattleScene : MonoBehaviour {
                     myMapInfo.MonsterID = MapInfoManager.getInstance().GetMonsterNumber(nMapIndex);
                     AVOSCloudReq.instance.UpdateMapInfo(myMapInfo);
 
-                    popupGo = OpenPopup("BattleSuccess2PopupPanel");
+                    popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleSuccess2PopupPanel");
                     SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS_2;
                     BattleSuccess2Popup.instance.Init(nNumber);
                 }
@@ -171,7 +171,7 @@ public class BattleScene : MonoBehaviour {
                         AVOSCloudReq.instance.AddMapInfo(mapInfo.ID, mapInfo.Name, "无", 0, 0, MapInfoManager.getInstance().GetMonsterNumber(userInfo.MapID), 1, 3, 0, false);
                     }
 
-                    popupGo = OpenPopup("BattleSuccess3PopupPanel");
+                    popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleSuccess3PopupPanel");
                     SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS_3;
                 }
                 break;
@@ -181,27 +181,16 @@ public class BattleScene : MonoBehaviour {
                 int nRank = userInfo.Rank;
                 userInfo.Rank = EnemyUserInfoManager.getInstance().GetInfo().Rank;
                 EnemyUserInfoManager.getInstance().GetInfo().Rank = nRank;
-                popupGo = OpenPopup("BattleSuccessPopupPanel");
+                popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleSuccessPopupPanel");
                 UIEventListener.Get(popupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnBackClick;
                 SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS;
                 break;
             case Mode.FOREST:
-                popupGo = OpenPopup("BattleSuccess1PopupPanel");
+                popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleSuccess1PopupPanel");
                 SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS_1;
                 BattleSuccess1Popup.instance.Init();
                 break;
         }
-    }
-
-    // 在战斗面板下打开弹出框(Prefabs/名字3)
-    public GameObject OpenPopup(string strName) {
-        GameObject go = Instantiate(Resources.Load("Prefabs/" + strName + "3"), Vector3.zero, Quaternion.identity) as GameObject;
-        go.name = strName;
-        go.transform.parent = transform;
-        go.transform.localScale = new Vector3(1f, 1f, 1f);
-        go.transform.localPosition = new Vector3(0f, 0f, 0f);
-        StartCoroutine(TweenManager.instance.OnTweenOpen(go, 0.0f, true));
-        return go;
     }
 
     // 结果弹出框的关闭/继续：回到进入战斗前的界面

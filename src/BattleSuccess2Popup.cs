@@ -140,7 +140,7 @@ public class BattleSuccess2Popup : MonoBehaviour
 	{
 		if (btLabel.text.Equals("购买"))
 		{
-			BattleScene.instance.OpenPopup("PropPopup2Panel");
+			GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "PropPopup2Panel");
 			SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_PROP;
 			Prop2Popup.instance.InitProp(ShopPropInfoManager.getInstance().GetIndexByID(nID), nID, strPriceType);
 		}

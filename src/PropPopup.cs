@@ -104,14 +104,9 @@ public class PropPopup : MonoBehaviour
 	/// Opens the popup under a shop's panel for the shop row tapped (its IndexLabel, IDLabel and
 	/// PriceTypeLabel).
 	/// </summary>
-	public static void Popup (Transform panel, GameObject itemGo)
+	public static void Popup (string strPanelPath, GameObject itemGo)
 	{
-		GameObject popupGo = Instantiate (Resources.Load ("Prefabs/PropPopupPanel"), Vector3.zero, Quaternion.identity) as GameObject;
-		popupGo.name = "PropPopupPanel";
-		popupGo.transform.parent = panel;
-		popupGo.transform.localScale = new Vector3 (1, 1, 1);
-		popupGo.transform.localPosition = new Vector3 (0, 0, 0);
-		instance.StartCoroutine (TweenManager.instance.OnTweenOpen (popupGo, 0.0f, true));
+		GameInfoManager.getInstance ().PopupPanel (strPanelPath, "PropPopupPanel");
 		instance.InitProp (int.Parse (itemGo.transform.FindChild ("IndexLabel").GetComponent<UILabel> ().text),
 			int.Parse (itemGo.transform.FindChild ("IDLabel").GetComponent<UILabel> ().text),
 			itemGo.transform.FindChild ("PriceTypeLabel").GetComponent<UILabel> ().text);

@@ -315,7 +315,7 @@ public class ShopPopup : MonoBehaviour
 	
 	private void OnPropItemClick(GameObject go)
 	{
-		PropPopup.Popup(transform.parent, go);
+		PropPopup.Popup("UI Root/" + transform.parent.name, go);
 		SceneManager.instance.CurrentUI = SceneManager.UI.UI_MAIN_TYPE_PROP;
 	}
 	

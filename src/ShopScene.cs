@@ -151,7 +151,7 @@ public class ShopScene : MonoBehaviour
 
 	private void OnPropItemClick(GameObject go)
 	{
-		PropPopup.Popup(transform, go);
+		PropPopup.Popup("UI Root/ShopPanel", go);
 		SceneManager.instance.CurrentUI = SceneManager.UI.UI_SHOP_TYPE_PROP;
 	}
 	

@@ -75,7 +75,7 @@ static class Tables
         ["Prefabs/CatchSuccessPopupPanel3"] = new[] { ": CatchSuccessPopup TweenAlpha" },
         ["Prefabs/PropPopup2Panel3"] = new[] { ": Prop2Popup TweenAlpha" },
         ["Prefabs/ShopPopupPanel"] = new[] { ": ShopPopup TweenAlpha" },
-        ["Prefabs/PropPopupPanel"] = new[] { ": PropPopup TweenAlpha" },
+        ["Prefabs/PropPopupPanel3"] = new[] { ": PropPopup TweenAlpha" },
         ["Prefabs/Food1PopupPanel3"] = new[] { ": Food1Popup TweenAlpha" },
         ["Prefabs/Food2PopupPanel3"] = new[] { ": Food2Popup TweenAlpha" },
         ["Prefabs/VIPPopupPanel3"] = new[] { ": VIPPopup TweenAlpha" },
