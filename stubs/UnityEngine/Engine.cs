@@ -446,7 +446,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+            invocations.RemoveAll(i => i.owner == owner && i.method == method);
         }
 
         static void RunInvokes()
@@ -454,7 +454,7 @@ namespace UnityEngine
             foreach (Invocation i in invocations.ToArray())
             {
                 if (time < i.next - 1e-9 || !invocations.Contains(i)) continue;
-                if (i.repeat > 0) i.next += i.repeat; else invocations.Remove(i);
+                i.next += i.repeat;
                 Call(i.owner, i.method, null);
             }
         }

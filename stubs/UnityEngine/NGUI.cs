@@ -221,8 +221,6 @@ public class UITweener : MonoBehaviour
     // A tween in a scene starts still; it moves when played.
     public UITweener() { enabled = false; }
 
-    public float tweenFactor { get { return mFactor; } }
-
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
@@ -231,8 +229,6 @@ public class UITweener : MonoBehaviour
         mAmountPerDelta = Math.Abs(mAmountPerDelta) * (forward ? 1 : -1);
         enabled = true;
     }
-
-    public void ResetToBeginning() { mFactor = mAmountPerDelta < 0 ? 1f : 0f; Sample(mFactor); }
 
     void Update()
     {

@@ -208,11 +208,8 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, Engine.Call(this, methodName, null) as IEnumerator);
         }
 
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
     }
 
     /// <summary>Marks a private field the scene fills.</summary>

@@ -50,11 +50,9 @@ namespace DG.Tweening
         internal Vector3 start, end;
         internal float duration, elapsed;
         internal bool punch;
-        public TweenCallback onComplete;
     }
 
     public class Tweener : Tween { }
-    public delegate void TweenCallback();
 
     /// <summary>Tweens move their transform to the end value over their duration, then complete.</summary>
     public static class DOTween
@@ -89,9 +87,7 @@ namespace DG.Tweening
                 if (t.target == null) { tweens.Remove(t); continue; }
                 if (t.punch) t.target.localPosition = done ? t.start : t.start + t.end * (1f - t.elapsed / t.duration);
                 else t.target.localPosition = done ? t.end : Vector3.Lerp(t.start, t.end, t.elapsed / t.duration);
-                if (!done) continue;
-                tweens.Remove(t);
-                if (t.onComplete != null) t.onComplete();
+                if (done) tweens.Remove(t);
             }
         }
     }
@@ -117,7 +113,6 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 }
 
