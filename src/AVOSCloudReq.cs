@@ -3217,7 +3217,7 @@ public class AVOSCloudReq : MonoBehaviour
         bool bPaid = jo.Call<bool>("pay", lPrice, strName);
         if (!bPaid)
         {
-            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "支付未完成");
+            GameInfoManager.getInstance().AddTip("支付未完成");
         }
         return bPaid;
     }

@@ -248,9 +248,9 @@ public class ArenaScene : MonoBehaviour {
 	private void OnChallengeClick(GameObject go){
 		UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
 		if(userInfo.TodayChallengeTimes >= userInfo.ChallengeTimesMax){
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "今日挑战次数已用完");
+			GameInfoManager.getInstance().AddTip("今日挑战次数已用完");
 		}else if(ChallengeLeftTime > 0){
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "挑战冷却中，请稍后再来");
+			GameInfoManager.getInstance().AddTip("挑战冷却中，请稍后再来");
 		}else{
 			ChallengeBtDown = true;
 			GetEnemyInfo(go.transform.parent);

@@ -149,7 +149,7 @@ public class BattleSuccess2Popup : MonoBehaviour
 			MyPropInfo myPropInfo = MyPropInfoManager.getInstance().GetInfoByID(nID);
 			if (myPropInfo.Count < nNeed)
 			{
-				TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), myPropInfo.Name + "不足");
+				GameInfoManager.getInstance().AddTip(myPropInfo.Name + "不足");
 				return;
 			}
 			PropName = myPropInfo.Name;

@@ -83,7 +83,7 @@ public class CreateRoleScene : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(nameInput.value))
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "请输入角色名称");
+			GameInfoManager.getInstance().AddTip("请输入角色名称");
 			return;
 		}
 

@@ -89,7 +89,7 @@ public class EvolvePopup : MonoBehaviour
 
 		if (myPetInfo.Level >= nLevelMax)
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "已进化到最高阶段");
+			GameInfoManager.getInstance().AddTip("已进化到最高阶段");
 			return;
 		}
 
@@ -100,7 +100,7 @@ public class EvolvePopup : MonoBehaviour
 		if (gameInfoManager.GetPropCount("进化水晶") < nCrystal || gameInfoManager.GetPropCount("风之石") < nStone || gameInfoManager.GetPropCount("水之石") < nStone
 			|| gameInfoManager.GetPropCount("火之石") < nStone || gameInfoManager.GetPropCount("土之石") < nStone)
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "材料不足");
+			GameInfoManager.getInstance().AddTip("材料不足");
 			return;
 		}
 

@@ -481,7 +481,10 @@ public class GameInfoManager
         return true;
     }
 
-    private void AddTip(string strTip)
+    /// <summary>
+    /// A tip on the tip layer.
+    /// </summary>
+    public void AddTip(string strTip)
     {
         TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), strTip);
     }

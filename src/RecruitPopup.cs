@@ -201,7 +201,7 @@ public class RecruitPopup : MonoBehaviour
         if(nMoney < nPrice)
         {
             string[] arrMoneyName = { "钻石", "声望", "金币" };
-            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), arrMoneyName[nRecruitTypeIndex] + "不足");
+            GameInfoManager.getInstance().AddTip(arrMoneyName[nRecruitTypeIndex] + "不足");
             return;
         }
         switch(nRecruitTypeIndex)

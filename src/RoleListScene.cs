@@ -1099,7 +1099,7 @@ public class RoleListScene : MonoBehaviour
 
 		if (!myPet.IsBattle && this.BattleRoleCount >= this.BattleRoleCountMax)
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "出战宠物已达上限");
+			GameInfoManager.getInstance().AddTip("出战宠物已达上限");
 			return;
 		}
 

@@ -154,7 +154,7 @@ public class SettingPopup : MonoBehaviour {
     // 修改角色名称
     private void OnRenameClick(GameObject go) {
         if (string.IsNullOrEmpty(nameInput.value)) {
-            TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "请输入角色名称");
+            GameInfoManager.getInstance().AddTip("请输入角色名称");
             return;
         }
         MyHeroInfo myHeroInfo = MyHeroInfoManager.getInstance().GetInfo(0);

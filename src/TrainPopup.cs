@@ -86,7 +86,7 @@ public class TrainPopup : MonoBehaviour
 
 		if (uInfo.Diamond < Diamond)
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "钻石不足");
+			GameInfoManager.getInstance().AddTip("钻石不足");
 			return;
 		}
 
@@ -94,7 +94,7 @@ public class TrainPopup : MonoBehaviour
 			|| gameInfoManager.GetPropCount("风之石") < trainInfoNext.WindStone || gameInfoManager.GetPropCount("水之石") < trainInfoNext.WaterStone
 			|| gameInfoManager.GetPropCount("火之石") < trainInfoNext.FireStone || gameInfoManager.GetPropCount("土之石") < trainInfoNext.SoilStone)
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "材料不足");
+			GameInfoManager.getInstance().AddTip("材料不足");
 			return;
 		}
 
@@ -115,7 +115,7 @@ public class TrainPopup : MonoBehaviour
 		}
 		else
 		{
-			TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "训练失败");
+			GameInfoManager.getInstance().AddTip("训练失败");
 			UpdatePetInfo(Index);
 		}
 	}
