@@ -1,27 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
-
-/// <summary>Two players past the tutorial on one server (ann first, rank 10000; bob, 10001), made once; each test plays bob on a copy.</summary>
-public sealed class TwoPlayers
-{
-    readonly PlayerRun run = new PlayerRun();
-    public readonly string[] Enter;
-
-    public TwoPlayers() { run.NewVeteran("ann"); Enter = run.NewVeteran("bob"); }
-
-    public PlayerRun Copy()
-    {
-        PlayerRun r = new PlayerRun();
-        File.Copy(run.Store, r.Store);
-        r.SetUser("LoginTime", DateTime.UtcNow);
-        r.SetUser("ExitTime", DateTime.UtcNow);
-        return r;
-    }
-}
 
 public class ArenaTests : IClassFixture<TwoPlayers>
 {
@@ -43,7 +23,7 @@ public class ArenaTests : IClassFixture<TwoPlayers>
     [Fact]
     public void TheArenaShowsThePlayerAboveAmongNpcsAndHisTeam()
     {
-        var run = two.Copy();
+        var run = two.Copy(TimeSpan.Zero);
         List<string> c = InArena(i => new[] { "tap " + Arena + "top5Item" + i + "Go/FaceSprite", "wait 0.5", "show " + Arena + "EnemyBattleRoleTip", "tap " + Arena + "EnemyBattleRoleTip" });
         c.Add("show " + Arena + "EnemyBattleRoleTip");
         var o = run.Run(c.ToArray());
@@ -61,7 +41,7 @@ public class ArenaTests : IClassFixture<TwoPlayers>
     [Fact]
     public void AWinOverThePlayerAboveSwapsTheirRanks()
     {
-        var run = two.Copy();
+        var run = two.Copy(TimeSpan.Zero);
         // ann has 1 HP (bob's grows with his team): bob strikes first and wins
         run.SetUser("AllHP", 1);
         List<string> c = InArena(i => new[] { "tap " + Arena + "top5Item" + i + "Go/ChallengeBtSprite", "wait 0.5" });
@@ -70,14 +50,13 @@ public class ArenaTests : IClassFixture<TwoPlayers>
         Assert.Contains("EnemyNameLabel \"ann\"", o[c.Count - 4]);
         Assert.Contains("MyRankLabel \"10000\"", o[c.Count - 1]);
         Assert.Contains("TodayChallengeTimesLabel \"1/5\"", o[c.Count - 1]);
-        JsonNode users = JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"];
-        Assert.Equal(new[] { "ann 10001", "bob 10000" }, users.AsArray().Select(u => u["UserName"] + " " + u["Rank"]).OrderBy(s => s));
+        Assert.Equal(new[] { "ann 10001", "bob 10000" }, run.Rows("UserInfo").Select(u => u["UserName"] + " " + u["Rank"]).OrderBy(s => s));
     }
 
     [Fact]
     public void AChallengeIsRefusedWhenUsedUpOrCoolingDownAndAVipBuysMoreOnce()
     {
-        var run = two.Copy();
+        var run = two.Copy(TimeSpan.Zero);
         run.SetUser("TodayChallengeTimes", 5);
         run.SetUser("ChallengeLeftTime", 300);
         run.SetUser("VipID", 1);

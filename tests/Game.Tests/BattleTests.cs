@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 public class BattleTests
 {
@@ -42,7 +40,7 @@ public class BattleTests
         Assert.Contains("钻石不足", o[14]);
         Assert.Contains("精灵球不足", o[18]);
         Assert.Contains("petNameLabel", o[20]);
-        Assert.Equal(3, JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["RoleInfo"].AsArray().Count);
+        Assert.Equal(3, run.Rows("RoleInfo").Count);
     }
 
     [Fact]
@@ -70,12 +68,5 @@ public class BattleTests
         Assert.Contains("BattleFailPopupPanel", o[10]);
         Assert.Contains("BossTimerLabel \"60/60\"", o[13]);
         Assert.Contains("BossBtSprite [tap]", o[13]);
-    }
-
-    static string[] Cmds(string[] first, params string[] rest)
-    {
-        List<string> c = new List<string>(first);
-        c.AddRange(rest);
-        return c.ToArray();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
@@ -78,44 +79,40 @@ public class CsvTableTests
     }
 
     [Fact]
-    public void MapsAndEveryPetTheyLeadToHaveTheirRows()
+    public void EveryPetTheMapsAndRecruitGiveHasItsRows()
     {
         MapInfoManager maps = MapInfoManager.getInstance();
         Assert.Null(maps.GetInfo(-1));
         Assert.Null(maps.GetInfo(maps.GetInfoCount()));
         Assert.Equal(0, maps.GetInfo(0).HP);
+        // Each pet number and the growth step it is given at: a caught monster (Level 1) and what it
+        // evolves into, at every Gro the catch or an evolution gives.
+        Dictionary<int, int> step = new Dictionary<int, int>();
         for (int m = 0; m < maps.GetInfoCount(); m++)
         {
             MapInfo map = maps.GetInfo(m);
             foreach (int monster in new[] { map.Monster1, map.Monster2, map.Monster3, map.Monster4, map.Monster5 })
             {
-                // A caught monster and what it evolves into: a skill at every Gro the catch or an evolution gives.
                 PetInfo pet = PetInfoManager.getInstance().GetInfoByNumber(monster);
                 Assert.Equal(1, pet.Level);
-                for (int number = monster; number < monster + PetInfoManager.getInstance().GetLevelMax(pet.Species); number++)
-                    for (int gro = 50; gro <= 99; gro++)
-                        Assert.NotNull(SkillInfoManager.getInstance().GetInfoBySkillID(PetConfigManager.getInstance().GetInfoByID(number, gro).SkillID));
+                for (int number = monster; number < monster + PetInfoManager.getInstance().GetLevelMax(pet.Species); number++) step[number] = 1;
             }
         }
-    }
-
-    [Fact]
-    public void RecruitDrawsEndAndEveryPetTheyGiveHasItsRows()
-    {
         // GetPetNumber redraws until the pool gives the rolled Level 1-3; the reveal and GetReward read
-        // PetConfig at the growths recruiting gives, and its skill.
+        // PetConfig at the growths recruiting gives (50, 60, ... 90), and its skill.
         int[] pool = GameInfoManager.getInstance().GetNumber();
         for (int level = 1; level <= 3; level++)
             Assert.Contains(pool, n => PetInfoManager.getInstance().GetInfoByNumber(n).Level == level);
-        foreach (int number in pool)
-            for (int gro = 50; gro <= 90; gro += 10)
-                Assert.NotNull(SkillInfoManager.getInstance().GetInfoBySkillID(PetConfigManager.getInstance().GetInfoByID(number, gro).SkillID));
+        foreach (int number in pool) if (!step.ContainsKey(number)) step[number] = 10;
+        foreach (KeyValuePair<int, int> pet in step)
+            for (int gro = 50; gro <= 99; gro += pet.Value)
+                Assert.NotNull(SkillInfoManager.getInstance().GetInfoBySkillID(PetConfigManager.getInstance().GetInfoByID(pet.Key, gro).SkillID));
     }
 
     [Fact]
     public void TaskRowsHoldTheIDsAndRewardsThePopupsRead()
     {
-        System.Collections.Generic.List<TaskInfo> rows = new System.Collections.Generic.List<TaskInfo>();
+        List<TaskInfo> rows = new List<TaskInfo>();
         string checkIn = "";
         for (int i = 0; i < TaskInfoManager.getInstance().GetInfoCount(); i++)
         {

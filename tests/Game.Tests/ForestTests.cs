@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -29,9 +28,8 @@ public class ForestTests
         Assert.Contains("prop3Label \"+2\"", o[17]);
         Assert.Contains("SearchPointLabel \"9/10\"", o[20]);
         Assert.Contains("WindStoneLabel \"2\"", o[20]);
-        JsonNode root = JsonNode.Parse(File.ReadAllText(run.Store));
-        Assert.Equal(9, (int)root["classes"]["UserInfo"][0]["LeftSearchPoint"]);
-        Assert.Equal(2, (int)root["classes"]["PropInfo"].AsArray().First(r => (string)r["Name"] == "土之石")["Count"]);
+        Assert.Equal(9, (int)run.Rows("UserInfo")[0]["LeftSearchPoint"]);
+        Assert.Equal(2, (int)run.Rows("PropInfo").First(r => (string)r["Name"] == "土之石")["Count"]);
     }
 
     [Fact]
@@ -47,7 +45,7 @@ public class ForestTests
         Assert.Contains("SearchPointLabel \"9/10\"", o[17]);
         Assert.Contains("ResetBtSprite [off]", o[17]);
         Assert.Contains("is disabled", o[18]);
-        JsonNode user = JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"][0];
+        JsonNode user = run.Rows("UserInfo")[0];
         Assert.Equal(1, (int)user["ForestResetTimes"]);
         Assert.Equal(9, (int)user["LeftSearchPoint"]);
     }

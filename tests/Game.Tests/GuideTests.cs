@@ -1,8 +1,7 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>
 /// The tutorial: a new player taps the highlighted copies, each forwards the tap to the real button
@@ -26,13 +25,12 @@ public class GuideTests
         Assert.Contains("体力用完", o[10]);
         Assert.Contains("用精灵球捕捉它", o[21]);
         Assert.Contains("点这里查看你的宠物", o[26]);
-        JsonNode store = JsonNode.Parse(File.ReadAllText(run.Store))["classes"];
-        JsonNode user = store["UserInfo"][0];
+        JsonNode user = run.Rows("UserInfo")[0];
         Assert.Equal(3, (int)user["GuideID"]);
         Assert.Equal(301011, (int)user["StepID"]);
-        Assert.Equal(0, (int)store["PropInfo"].AsArray().First(p => (int)p["ID"] == 50301)["Count"]);
+        Assert.Equal(0, (int)run.Rows("PropInfo").First(p => (int)p["ID"] == 50301)["Count"]);
         Assert.True((int)user["Power"] > 20000);
-        Assert.Equal(3, store["RoleInfo"].AsArray().Count);
+        Assert.Equal(3, run.Rows("RoleInfo").Count);
 
         o = run.Run(Cmds(PlayerRun.Enter("guided"), "show UI Root/GuidePopup"));
         Assert.Contains("RoleListSprite [tap]", o[7]);
@@ -50,18 +48,11 @@ public class GuideTests
             "tap UI Root/GuidePopup/MaskParentObj", "wait 1", "show UI Root"));
         Assert.Contains("新手引导结束了", o[9]);
         Assert.DoesNotContain("GuidePopup", o[12]);
-        JsonNode user = JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"][0];
+        JsonNode user = run.Rows("UserInfo")[0];
         Assert.Equal(-1, (int)user["GuideID"]);
         Assert.Equal(-1, (int)user["StepID"]);
 
         o = run.Run(Cmds(PlayerRun.Enter("ender"), "show UI Root/MainPanel/OfflinePopupPanel"));
         Assert.DoesNotContain("no active object", o[7]);
-    }
-
-    static string[] Cmds(string[] first, params string[] rest)
-    {
-        List<string> c = new List<string>(first);
-        c.AddRange(rest);
-        return c.ToArray();
     }
 }

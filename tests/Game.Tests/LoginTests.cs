@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using Xunit;
+using static PlayerRun;
 
 public class LoginTests
 {
@@ -54,11 +54,4 @@ public class LoginTests
 
     const string Show = "show UI Root";
     const string TopBar = "UI Root/MainPanel/MainPanel/UIContainer/TopContainer";
-
-    static string[] Cmds(string[] first, params string[] rest)
-    {
-        List<string> c = new List<string>(first);
-        foreach (string r in rest) c.AddRange(r.Split('\n'));
-        return c.ToArray();
-    }
 }

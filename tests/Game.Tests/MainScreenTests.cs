@@ -1,29 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
-
-/// <summary>A player past the tutorial, made once; each test plays on a copy of its store.</summary>
-public sealed class Veteran
-{
-    readonly PlayerRun run = new PlayerRun();
-    public readonly string[] Enter;
-
-    public Veteran() { Enter = run.NewVeteran("vet"); }
-
-    /// <summary>A copy of the store whose player logged in and left the given time ago.</summary>
-    public PlayerRun Copy(TimeSpan away)
-    {
-        PlayerRun r = new PlayerRun();
-        File.Copy(run.Store, r.Store);
-        r.SetUser("LoginTime", DateTime.UtcNow - away);
-        r.SetUser("ExitTime", DateTime.UtcNow - away);
-        return r;
-    }
-}
 
 public class MainScreenTests : IClassFixture<Veteran>
 {
@@ -69,9 +49,8 @@ public class MainScreenTests : IClassFixture<Veteran>
         Assert.Contains("新[/b][sub]手街道", o[2]);
         Assert.Contains("幽[/b][sub]静森林", o[4]);
         Assert.Contains("每秒金币：20", o[4]);
-        JsonNode store = JsonNode.Parse(File.ReadAllText(r.Store))["classes"];
-        Assert.Equal(2, store["UserInfo"][0]["SelectedMapID"].GetValue<int>());
-        Assert.Equal(1, store["MapInfo"][0]["ID"].GetValue<int>());
+        Assert.Equal(2, r.Rows("UserInfo")[0]["SelectedMapID"].GetValue<int>());
+        Assert.Equal(1, r.Rows("MapInfo")[0]["ID"].GetValue<int>());
     }
 
     [Fact]
@@ -131,6 +110,6 @@ public class MainScreenTests : IClassFixture<Veteran>
 
     static JsonNode Role(PlayerRun r, int classId)
     {
-        return JsonNode.Parse(File.ReadAllText(r.Store))["classes"]["RoleInfo"].AsArray().First(x => x["ClassID"].GetValue<int>() == classId);
+        return r.Rows("RoleInfo").First(x => x["ClassID"].GetValue<int>() == classId);
     }
 }

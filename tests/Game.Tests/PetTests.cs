@@ -1,8 +1,7 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
+using static PlayerRun;
 
 public class PetTests
 {
@@ -29,8 +28,8 @@ public class PetTests
         Assert.Contains("放生成功，获得 5 声望", o[18]);
         Assert.DoesNotContain("炎王鼠", o[19]);
         Assert.DoesNotContain("PetItemContainer2", o[19]);
-        Assert.Equal(5, (int)Store(run, "UserInfo")[0]["Fame"]);
-        Assert.Equal(3, (int)Store(run, "UserInfo")[0]["BattleRoleCount"]);
+        Assert.Equal(5, (int)run.Rows("UserInfo")[0]["Fame"]);
+        Assert.Equal(3, (int)run.Rows("UserInfo")[0]["BattleRoleCount"]);
         Assert.True((bool)Role(run, "水滴龟")["IsBattle"]);
         Assert.Null(Role(run, "炎王鼠"));
     }
@@ -69,7 +68,7 @@ public class PetTests
         Assert.Contains("钻石不足", o[18]);
         Assert.Contains("材料不足", o[21]);
         Assert.Equal(1, (int)Role(run, "火花鼠")["Train"]);
-        Assert.All(Store(run, "PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
+        Assert.All(run.Rows("PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
     }
 
     [Fact]
@@ -92,7 +91,7 @@ public class PetTests
         Assert.Equal(2, (int)pet["Level"]);
         Assert.Equal(1, (int)pet["Lv"]);
         Assert.Equal(3, (int)Role(run, "炎王鼠")["Number"]);
-        Assert.All(Store(run, "PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
+        Assert.All(run.Rows("PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
     }
 
     static readonly string[] OpenRoster = { "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/RoleListBgSprite/RoleListSprite", "wait 2" };
@@ -116,20 +115,8 @@ public class PetTests
         }
     }
 
-    static JsonArray Store(PlayerRun run, string className)
-    {
-        return JsonNode.Parse(File.ReadAllText(run.Store))["classes"][className].AsArray();
-    }
-
     static JsonNode Role(PlayerRun run, string name)
     {
-        return Store(run, "RoleInfo").FirstOrDefault(r => (string)r["Name"] == name);
-    }
-
-    static string[] Cmds(string[] first, params object[] rest)
-    {
-        List<string> c = new List<string>(first);
-        foreach (object r in rest) if (r is string[] a) c.AddRange(a); else c.Add((string)r);
-        return c.ToArray();
+        return run.Rows("RoleInfo").FirstOrDefault(r => (string)r["Name"] == name);
     }
 }

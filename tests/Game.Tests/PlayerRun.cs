@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json.Nodes;
 
@@ -22,6 +23,20 @@ public sealed class PlayerRun
     public static string[] LogIn(string name, string password)
     {
         return new[] { "wait 3", "type UI Root/LoginPanel/user " + name, "type UI Root/LoginPanel/password " + password, LoginBt, "wait 1" };
+    }
+
+    /// <summary>The commands of the first list, then the rest: each a command, a list of them, or lines of them.</summary>
+    public static string[] Cmds(string[] first, params object[] rest)
+    {
+        List<string> c = new List<string>(first);
+        foreach (object r in rest) c.AddRange(r as string[] ?? ((string)r).Split('\n'));
+        return c.ToArray();
+    }
+
+    /// <summary>The rows of a class in the store.</summary>
+    public JsonArray Rows(string className)
+    {
+        return JsonNode.Parse(File.ReadAllText(Store))["classes"][className].AsArray();
     }
 
     /// <summary>A new user registers, enters server 1, creates a hero and reaches the main screen.</summary>
@@ -120,5 +135,42 @@ public sealed class PlayerRun
             if (current != null) outputs.Add(current.ToString());
             return outputs;
         }
+    }
+}
+
+/// <summary>Players past the tutorial on one server ("vet"; or those named), made once; each test plays the last on a copy of the store.</summary>
+public class Veteran
+{
+    readonly PlayerRun run = new PlayerRun();
+    public readonly string[] Enter;
+
+    public Veteran() : this("vet") { }
+
+    protected Veteran(params string[] names) { foreach (string name in names) Enter = run.NewVeteran(name); }
+
+    /// <summary>A copy of the store whose players logged in and left the given time ago.</summary>
+    public PlayerRun Copy(TimeSpan away)
+    {
+        PlayerRun r = new PlayerRun();
+        File.Copy(run.Store, r.Store);
+        r.SetUser("LoginTime", DateTime.UtcNow - away);
+        r.SetUser("ExitTime", DateTime.UtcNow - away);
+        return r;
+    }
+}
+
+/// <summary>ann (rank 10000) and bob (10001); the tests play bob.</summary>
+public sealed class TwoPlayers : Veteran
+{
+    public TwoPlayers() : base("ann", "bob") { }
+}
+
+static class InProcessStore
+{
+    // The cloud stand-in loads its store once per process: the in-process tests get a file of their own.
+    [ModuleInitializer]
+    internal static void UseTempStore()
+    {
+        Environment.SetEnvironmentVariable("AVOSCLOUD_STORE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json"));
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -32,7 +31,7 @@ public class RecruitTests
         // The second draw is refused: nothing revealed, nothing granted.
         Assert.Contains("金币不足", o[c.Count - 3]);
         Assert.DoesNotContain("RecruitRewardItemContainer", o[c.Count - 1]);
-        Assert.True((int)Rows(run, "UserInfo")[0]["Coin"] < 10000);
+        Assert.True((int)run.Rows("UserInfo")[0]["Coin"] < 10000);
     }
 
     [Fact]
@@ -41,20 +40,20 @@ public class RecruitTests
         var run = new PlayerRun();
         List<string> c = new List<string>(run.NewVeteran("tina"));
         run.SetUser("Diamond", 2590);
-        int held = Held(run), pets = Rows(run, "RoleInfo").Count;
+        int held = Held(run), pets = run.Rows("RoleInfo").Count;
         c.AddRange(Draw(0, 1, 5));
         var o = run.Run(c.ToArray());
         string reward = o[c.Count - 1].Substring(o[c.Count - 1].IndexOf("RecruitRewardPopupPanel"));
         Assert.Equal(10, Regex.Matches(reward, "RecruitRewardItemContainer\\d").Count);
         Assert.Contains("gro_purple_mini", reward);
         int drawnPets = Regex.Matches(reward, "PetContainer").Count;
-        Assert.Equal(pets + drawnPets, Rows(run, "RoleInfo").Count);
-        Assert.Contains(Rows(run, "RoleInfo"), r => (float)r["Gro"] == 8f);
+        Assert.Equal(pets + drawnPets, run.Rows("RoleInfo").Count);
+        Assert.Contains(run.Rows("RoleInfo"), r => (float)r["Gro"] == 8f);
         // Each prop one row, counted: a prop drawn twice is one row of 2.
-        JsonArray props = Rows(run, "PropInfo");
+        JsonArray props = run.Rows("PropInfo");
         Assert.Equal(props.Count, props.Select(r => (int)r["ID"]).Distinct().Count());
         Assert.Equal(held + 10 + 2 * Regex.Matches(reward, "\"x3\"").Count, Held(run));
-        Assert.Equal(0, (int)Rows(run, "UserInfo")[0]["Diamond"]);
+        Assert.Equal(0, (int)run.Rows("UserInfo")[0]["Diamond"]);
     }
 
     // The main screen's recruit button, a machine's card (0 diamond, 2 coin) and its row's buy
@@ -66,14 +65,9 @@ public class RecruitTests
             "tap " + Panel + "/RecruitPopupPanel/gridGo/RecruitItem2Container" + row + "/BuyBtSprite", "wait " + wait, "show " + Panel };
     }
 
-    static JsonArray Rows(PlayerRun run, string table)
-    {
-        return JsonNode.Parse(File.ReadAllText(run.Store))["classes"][table].AsArray();
-    }
-
     // Roles plus props held.
     static int Held(PlayerRun run)
     {
-        return Rows(run, "RoleInfo").Count + Rows(run, "PropInfo").Sum(r => (int)r["Count"]);
+        return run.Rows("RoleInfo").Count + run.Rows("PropInfo").Sum(r => (int)r["Count"]);
     }
 }

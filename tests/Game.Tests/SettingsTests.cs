@@ -1,7 +1,7 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
+using static PlayerRun;
 
 public class SettingsTests
 {
@@ -64,12 +64,5 @@ public class SettingsTests
         Assert.Contains("no active object", o[1]);
         Assert.StartsWith("OfflinePopupPanel", o[4]);
         Assert.Contains("网络连接失败", o[5]);
-    }
-
-    static string[] Cmds(string[] first, params string[] rest)
-    {
-        List<string> c = new List<string>(first);
-        foreach (string r in rest) c.AddRange(r.Split('\n'));
-        return c.ToArray();
     }
 }

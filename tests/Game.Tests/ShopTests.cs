@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -29,11 +28,11 @@ public class ShopTests
         Assert.Contains("钻石不足", o[12]);
         Assert.Contains("\"2000\"", o[17]);
         Assert.DoesNotContain("PropPopupPanel", o[20]);
-        JsonNode user = Rows(run, "UserInfo")[0];
+        JsonNode user = run.Rows("UserInfo")[0];
         Assert.Equal(5, (int)user["Diamond"]);
         Assert.Equal(coin - 2000, (int)user["Coin"]);
         // the tutorial's start gave one
-        Assert.Equal(3, (int)Rows(run, "PropInfo").First(r => (string)r["Name"] == "精灵球")["Count"]);
+        Assert.Equal(3, (int)run.Rows("PropInfo").First(r => (string)r["Name"] == "精灵球")["Count"]);
     }
 
     [Fact]
@@ -65,11 +64,6 @@ public class ShopTests
         run.SetUser("Power", power);
         return c;
     }
-
-    static JsonArray Rows(PlayerRun run, string table)
-    {
-        return JsonNode.Parse(File.ReadAllText(run.Store))["classes"][table].AsArray();
-    }
 }
 
 [Collection("InProcess")]
@@ -84,12 +78,15 @@ public class ShopPriceTests
         PropPopup popup = new GameObject("PropPopupPanel").AddComponent<PropPopup>();
         popup.Count = 2;
         Assert.Equal(150, popup.UpdatePropPrice("精灵雷达"));
-        Engine.RunOnLoop(() => Assert.True(GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 2, "钻石", popup.AllPrice)));
+        bool bought = false;
+        Engine.RunOnLoop(() => bought = GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 2, "钻石", popup.AllPrice));
+        Assert.True(bought);
         Assert.Equal(2, user.BuyPropCount1);
         Assert.Equal(50, user.Diamond);
         popup.Count = 1;
         Assert.Equal(200, popup.UpdatePropPrice("精灵雷达"));
-        Engine.RunOnLoop(() => Assert.False(GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 1, "钻石", popup.AllPrice)));
+        Engine.RunOnLoop(() => bought = GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 1, "钻石", popup.AllPrice));
+        Assert.False(bought);
         Assert.Equal(2, user.BuyPropCount1);
         Assert.Equal(50, user.Diamond);
     }

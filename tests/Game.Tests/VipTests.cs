@@ -31,7 +31,7 @@ public class VipTests
         Assert.Contains("支付未完成", o[0]);
         Assert.Contains("(未购买)", o[1]);
         Assert.Contains("RechargeItemContainer6", o[2]);
-        JsonNode u = User(run);
+        JsonNode u = run.Rows("UserInfo")[0];
         Assert.Equal(0, (int)u["Diamond"]);
         Assert.Equal("0|0|0|0|0|0|0", (string)u["RechargeTimes"]);
         Assert.Equal(-1, (int)u["FirstRechargeStatus"]);
@@ -48,15 +48,22 @@ public class VipTests
         [Fact]
         public void APaidRechargeCreditsTheGiftGrantsOnceAndABoughtVipCardLocksBuying()
         {
+            List<string> o;
             UnityEngine.Billing.Paid = true;
-            Program.Start();
-            // the cloud store is shared by the in-process tests: a name of its own
-            var o = Shows(Run, PlayerRun.NewPlayer("p" + Guid.NewGuid().ToString("N").Substring(0, 8)),
-                Recharge, Row2, "show " + Vip + "gridGo/RechargeItemContainer2", Row2, Back, Gift, "show " + Main + "FirstRechargePopupPanel",
-                Claim, "show " + Main + "FgPanel2/UIContainer/BattleContainer",
-                Recharge, VipCard, Buy, "show " + Vip + "VIPPopupPanel", VipCard, Buy, Back,
-                "tap " + Main + "MainPanel/UIContainer/TopContainer/VipSprite", "show " + Main + "VIPPopupPanel");
-            UnityEngine.Billing.Paid = false;
+            try
+            {
+                Program.Start();
+                // the cloud store is shared by the in-process tests: a name of its own
+                o = Shows(Run, PlayerRun.NewPlayer("p" + Guid.NewGuid().ToString("N").Substring(0, 8)),
+                    Recharge, Row2, "show " + Vip + "gridGo/RechargeItemContainer2", Row2, Back, Gift, "show " + Main + "FirstRechargePopupPanel",
+                    Claim, "show " + Main + "FgPanel2/UIContainer/BattleContainer",
+                    Recharge, VipCard, Buy, "show " + Vip + "VIPPopupPanel", VipCard, Buy, Back,
+                    "tap " + Main + "MainPanel/UIContainer/TopContainer/VipSprite", "show " + Main + "VIPPopupPanel");
+            }
+            finally
+            {
+                UnityEngine.Billing.Paid = false;
+            }
             Assert.Contains("赠送30钻", o[0]);
             Assert.Contains("txt_firstrecharge_popup_get", o[1]);
             Assert.DoesNotContain("FirstRechargeBtSprite", o[2]);
@@ -99,12 +106,9 @@ public class VipTests
     /// <summary>Runs the commands and gives the output of each "show" among them.</summary>
     static List<string> Shows(Func<string[], List<string>> run, string[] first, params string[] rest)
     {
-        List<string> c = new List<string>(first);
-        foreach (string r in rest) c.AddRange(r.Split('\n'));
-        List<string> o = run(c.ToArray()), shows = new List<string>();
-        for (int i = 0; i < c.Count; i++) if (c[i].StartsWith("show")) shows.Add(o[i]);
+        string[] c = PlayerRun.Cmds(first, rest);
+        List<string> o = run(c), shows = new List<string>();
+        for (int i = 0; i < c.Length; i++) if (c[i].StartsWith("show")) shows.Add(o[i]);
         return shows;
     }
-
-    static JsonNode User(PlayerRun run) { return JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"][0]; }
 }
