@@ -114,6 +114,9 @@ public class ArenaScene : MonoBehaviour {
 				break;
 			case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_USERINFOLIST:
 				switch(subCmdType){
+				case AVOSCloudReq.SubCmdType.SUB_CMD_GET_TOP3USERINFOLIST:
+					InitTop3UserInfoList();
+					break;
 				case AVOSCloudReq.SubCmdType.SUB_CMD_GET_MYTOP5USERINFOLIST:
 					InitMyTop5UserInfoList();
 					// The guide target is the challenge button of the lowest visible item, checked
@@ -172,6 +175,8 @@ public class ArenaScene : MonoBehaviour {
 		// This waits one frame after the lookups before the request is sent.
 		yield return new WaitForSeconds(0f);
 
+		// 前三名先请求：GetUserInfoList把(4, 3)当作前三名的请求，只在前三名单还空着时
+		AVOSCloudReq.instance.GetUserInfoList(4, 3);
 		// The top-five list is reset before the request so the reply fills a fresh list.
 		UserInfoManager.getInstance().InitMyTop5InfoList();
 		MyRank = UserInfoManager.getInstance().GetInfo().Rank;
@@ -269,6 +274,7 @@ public class ArenaScene : MonoBehaviour {
 	/// null, so those methods do nothing after this.
 	/// </summary>
 	public void Release(){
+		ReleaseTop3List();
 		ReleaseMyTop5List();
 
 		coinLabel = null;
