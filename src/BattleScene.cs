@@ -181,6 +181,9 @@ public class BattleScene : MonoBehaviour {
                 int nRank = userInfo.Rank;
                 userInfo.Rank = EnemyUserInfoManager.getInstance().GetInfo().Rank;
                 EnemyUserInfoManager.getInstance().GetInfo().Rank = nRank;
+                // 到过的最好名次（0是还没记过），同Boss通关一样马上存
+                userInfo.RankMin = userInfo.RankMin == 0 ? userInfo.Rank : Math.Min(userInfo.RankMin, userInfo.Rank);
+                AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
                 popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/BattlePanel", "BattleSuccessPopupPanel");
                 UIEventListener.Get(popupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnBackClick;
                 SceneManager.instance.CurrentUI = SceneManager.UI.UI_BATTLE_TYPE_BATTLE_SUCCESS;
