@@ -74,6 +74,42 @@ public class ArenaTests : IClassFixture<TwoPlayers>
         Assert.Equal(new[] { "ann 10001", "bob 10000" }, users.AsArray().Select(u => u["UserName"] + " " + u["Rank"]).OrderBy(s => s));
     }
 
+    // sets each named player's rank in the store (as the cloud's ReplaceUserRank or the operator would)
+    static void SetRanks(PlayerRun run, params object[] nameRanks)
+    {
+        JsonNode root = JsonNode.Parse(File.ReadAllText(run.Store));
+        foreach (JsonNode u in root["classes"]["UserInfo"].AsArray())
+            for (int i = 0; i < nameRanks.Length; i += 2) if ((string)u["UserName"] == (string)nameRanks[i]) u["Rank"] = (int)nameRanks[i + 1];
+        File.WriteAllText(run.Store, root.ToJsonString());
+    }
+
+    [Fact]
+    public void TheTopThreeShowAndARankFourPlayerSeesTheRankThreeAbove()
+    {
+        var run = two.Copy();
+        SetRanks(run, "ann", 3, "bob", 4);
+        var o = run.Run(InArena(i => new string[0]).ToArray());
+        string list = o[two.Enter.Length + 2];
+        string hp = JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"].AsArray().First(u => (string)u["UserName"] == "ann")["AllHP"].ToString();
+        Assert.Contains("top3GridGo\n    Top3ItemContainer(Clone)\n      NameLabel \"ann\"\n      RankLabel \"3\"\n      HPLabel \"" + hp + "\"\n  top5Item1Go", list);
+        // among the opponents (not only in the top three)
+        Assert.Contains("NameLabel \"ann\"\n    RankLabel \"3\"", list);
+    }
+
+    [Fact]
+    public void TheBestRankIsKeptAfterTheRankIsLostAgain()
+    {
+        var run = two.Copy();
+        run.SetUser("AllHP", 1);
+        List<string> c = InArena(i => new[] { "tap " + Arena + "top5Item" + i + "Go/ChallengeBtSprite", "wait 0.5" });
+        c.AddRange(new[] { "wait 3", "tap UI Root/BattlePanel/BattleSuccessPopupPanel/CloseBtSprite", "wait 2" });
+        run.Run(c.ToArray());
+        // ann wins her rank back
+        SetRanks(run, "ann", 10000, "bob", 10001);
+        var o = run.Run(InArena(i => new string[0]).ToArray());
+        Assert.Contains("MyRankLabel \"10001\"\n      MyRankMinLabel \"10000\"", o[two.Enter.Length + 2]);
+    }
+
     [Fact]
     public void AChallengeIsRefusedWhenUsedUpOrCoolingDownAndAVipBuysMoreOnce()
     {
