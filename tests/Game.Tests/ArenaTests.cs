@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class ArenaTests : IClassFixture<TwoPlayers>
@@ -65,11 +67,11 @@ public class ArenaTests : IClassFixture<TwoPlayers>
     [Fact]
     public void TheTopThreeShowAndARankFourPlayerSeesTheRankThreeAbove()
     {
-        var run = two.Copy();
+        var run = two.Copy(TimeSpan.Zero);
         SetRanks(run, "ann", 3, "bob", 4);
         var o = run.Run(InArena(i => new string[0]).ToArray());
         string list = o[two.Enter.Length + 2];
-        string hp = JsonNode.Parse(File.ReadAllText(run.Store))["classes"]["UserInfo"].AsArray().First(u => (string)u["UserName"] == "ann")["AllHP"].ToString();
+        string hp = run.Rows("UserInfo").First(u => (string)u["UserName"] == "ann")["AllHP"].ToString();
         Assert.Contains("top3GridGo\n    Top3ItemContainer(Clone)\n      NameLabel \"ann\"\n      RankLabel \"3\"\n      HPLabel \"" + hp + "\"\n  top5Item1Go", list);
         // among the opponents (not only in the top three)
         Assert.Contains("NameLabel \"ann\"\n    RankLabel \"3\"", list);
@@ -78,7 +80,7 @@ public class ArenaTests : IClassFixture<TwoPlayers>
     [Fact]
     public void TheBestRankIsKeptAfterTheRankIsLostAgain()
     {
-        var run = two.Copy();
+        var run = two.Copy(TimeSpan.Zero);
         run.SetUser("AllHP", 1);
         List<string> c = InArena(i => new[] { "tap " + Arena + "top5Item" + i + "Go/ChallengeBtSprite", "wait 0.5" });
         c.AddRange(new[] { "wait 3", "tap UI Root/BattlePanel/BattleSuccessPopupPanel/CloseBtSprite", "wait 2" });
