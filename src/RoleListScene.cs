@@ -355,6 +355,7 @@ public class RoleListScene : MonoBehaviour
 				UIEventListener.Get(petItemGo.transform.FindChild("DelBtSprite").gameObject).onClick = this.OnDelClick;
 				UIEventListener.Get(petItemGo.transform.FindChild("ReplaceSprite").gameObject).onClick = this.OnReplaceClick;
 				UIEventListener.Get(petItemGo.transform.FindChild("FaceSprite").gameObject).onClick = this.OnPetFaceClick;
+				petItemGo.AddComponent<PetDragDropItem>();
 
 				petItemGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = i.ToString();
 				petItemGo.transform.FindChild("SortLabel").GetComponent<UILabel>().text = myPet.Sort.ToString();

@@ -60,6 +60,9 @@ static class Program
             case "type":
                 Engine.RunOnLoop(() => Type(arg));
                 break;
+            case "drag":
+                Drag(arg);
+                break;
             case "key":
                 KeyCode key;
                 if (!Enum.TryParse(arg, out key)) { Console.WriteLine("no key " + arg); return true; }
@@ -75,7 +78,7 @@ static class Program
                 for (int i = (int)Math.Ceiling(seconds / Engine.Step); i > 1 && !Engine.QuitRequested; i--) Engine.RunFrame();
                 break;
             default:
-                Console.WriteLine("commands: show [PATH], tap PATH, type PATH TEXT, key NAME, net on|off, wait SECONDS, quit");
+                Console.WriteLine("commands: show [PATH], tap PATH, type PATH TEXT, drag PATH [TARGET], key NAME, net on|off, wait SECONDS, quit");
                 return true;
         }
         Engine.RunFrame();
@@ -145,6 +148,27 @@ static class Program
             if (c is MonoBehaviour && c.GetType().Assembly != typeof(Engine).Assembly && Engine.Method(c.GetType(), "OnClick") != null) return true;
         }
         return false;
+    }
+
+    /// <summary>
+    /// A drag as NGUI's camera delivers it: "OnDragStart" to the object at PATH, a frame of dragging,
+    /// then "OnDragEnd" with the object at TARGET under the touch (no TARGET: over nothing).
+    /// </summary>
+    static void Drag(string arg)
+    {
+        // Both paths may hold spaces: the split is where both name objects (or all of it names PATH).
+        for (int i = arg.Length; i > 0; i = arg.LastIndexOf(' ', i - 1))
+        {
+            GameObject go = Find(arg.Substring(0, i), false);
+            GameObject target = i < arg.Length ? Find(arg.Substring(i + 1), false) : null;
+            if (go == null || (target == null && i < arg.Length)) continue;
+            Engine.RunOnLoop(() => Engine.Safe(() => go.SendMessage("OnDragStart")));
+            Engine.RunFrame();
+            UICamera.hoveredObject = target;
+            Engine.RunOnLoop(() => Engine.Safe(() => go.SendMessage("OnDragEnd")));
+            return;
+        }
+        Console.WriteLine("no active objects " + arg);
     }
 
     static void Type(string arg)

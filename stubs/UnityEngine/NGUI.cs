@@ -76,6 +76,7 @@ public class UIWidgetContainer : MonoBehaviour { }
 public class UICamera : MonoBehaviour
 {
     public LayerMask eventReceiverMask = -1;
+    public static GameObject hoveredObject;
 }
 
 public class UIButtonColor : UIWidgetContainer { }
@@ -123,6 +124,16 @@ public class UIEventListener : MonoBehaviour
     }
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
+}
+
+/// <summary>A drag of this object (the player's "OnDragStart"/"OnDragEnd"): its start, and its release over the object under the touch.</summary>
+public class UIDragDropItem : MonoBehaviour
+{
+    void OnDragStart() { OnDragDropStart(); }
+    void OnDragEnd() { OnDragDropRelease(UICamera.hoveredObject); }
+
+    protected virtual void OnDragDropStart() { }
+    protected virtual void OnDragDropRelease(GameObject surface) { }
 }
 
 public class UIGrid : UIWidgetContainer

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class PetTests
@@ -50,6 +52,25 @@ public class PetTests
         Assert.Contains("NameLabel \"sam\"", o[15]);
         Assert.Contains("RoleListSprite", o[20]);
         Assert.DoesNotContain("RoleListPanel", o[20]);
+    }
+
+    [Fact]
+    public void APetDraggedOntoAnotherRowTakesItsPlaceAndKeepsItOnReopening()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("dee");
+        AddPet(run, 4, 2, 1, "水滴龟");
+        AddPet(run, 3, 3, 1, "炎王鼠");
+        AddPet(run, 2, 4, 1, "烈焰鼠");
+        // The roster: 烈焰鼠, 炎王鼠, 水滴龟, the starter 火花鼠. The first row released on nothing
+        // stays; released on the third it goes before 水滴龟.
+        var o = run.Run(Cmds(enter, OpenRoster, "drag " + Rows + "PetItemContainer0", "show " + Rows, "drag " + Rows + "PetItemContainer0 " + Rows + "PetItemContainer2",
+            "wait 0.5", "show " + Rows, "tap " + Roster + "MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", OpenRoster, "show " + Rows));
+        Func<string, string> order = s => string.Join(" ", Regex.Matches(s, "(SortLabel|NameLabel) \"(.*?)\"").Select(m => m.Groups[2].Value));
+        Assert.Equal("dee 4 烈焰鼠 3 炎王鼠 2 水滴龟 1 火花鼠", order(o[10]));
+        Assert.Equal("dee 1 炎王鼠 2 烈焰鼠 3 水滴龟 4 火花鼠", order(o[13]));
+        Assert.Equal(order(o[13]), order(o[18]));
+        Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { "炎王鼠", "烈焰鼠", "水滴龟", "火花鼠" }.Select(n => (int)Role(run, n)["Sort"]));
     }
 
     [Fact]
