@@ -1454,7 +1454,7 @@ public class AVOSCloudReq : MonoBehaviour
         switch (RankType)
         {
             case 0:
-                query = query.OrderByDescending("Sort");
+                query = query.OrderBy("Sort");
                 break;
             case 1:
                 query = query.OrderByDescending("HP");

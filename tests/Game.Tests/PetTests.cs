@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
@@ -18,9 +20,9 @@ public class PetTests
         AddPet(run, 4, 2, 1, "水滴龟");
         AddPet(run, 3, 3, 3, "炎王鼠");
         run.SetUser("BattleRoleCountMax", 3);
-        // The roster lists the pets by Sort, highest first: 炎王鼠, 水滴龟, the starter.
+        // The roster lists the pets by Sort: the starter, 水滴龟, 炎王鼠.
         var o = run.Run(Cmds(enter, OpenRoster, "tap " + Rows + "PetItemContainer1/IsBattleBtSprite", "wait 0.5", "show " + Roster + "MainPanel/UIContainer/TopContainer",
-            "tap " + Rows + "PetItemContainer0/IsBattleBtSprite", Tips, "tap " + Rows + "PetItemContainer0/DelBtSprite", "show " + Roster + "FreePetPopupPanel",
+            "tap " + Rows + "PetItemContainer2/IsBattleBtSprite", Tips, "tap " + Rows + "PetItemContainer2/DelBtSprite", "show " + Roster + "FreePetPopupPanel",
             "tap " + Roster + "FreePetPopupPanel/ConfirmBtSprite", "wait 0.5", Tips, "show " + Rows));
         Assert.Contains("3 / 3", o[11]);
         Assert.Contains("出战宠物已达上限", o[13]);
@@ -52,6 +54,26 @@ public class PetTests
     }
 
     [Fact]
+    public void APetDraggedOntoAnotherRowTakesItsPlaceAndKeepsItOnReopeningAndRestart()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("dee");
+        AddPet(run, 4, 2, 1, "水滴龟");
+        AddPet(run, 3, 3, 1, "炎王鼠");
+        AddPet(run, 2, 4, 1, "烈焰鼠");
+        // The roster: the starter 火花鼠, 水滴龟, 炎王鼠, 烈焰鼠. The first row released on nothing
+        // stays; released on the third it goes before 炎王鼠.
+        var o = run.Run(Cmds(enter, OpenRoster, "drag " + Rows + "PetItemContainer0", "show " + Rows, "drag " + Rows + "PetItemContainer0 " + Rows + "PetItemContainer2",
+            "wait 0.5", "show " + Rows, "tap " + Roster + "MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", OpenRoster, "show " + Rows));
+        Func<string, string> order = s => string.Join(" ", Regex.Matches(s, "(SortLabel|NameLabel) \"(.*?)\"").Select(m => m.Groups[2].Value));
+        Assert.Equal("dee 1 火花鼠 2 水滴龟 3 炎王鼠 4 烈焰鼠", order(o[10]));
+        Assert.Equal("dee 1 水滴龟 2 火花鼠 3 炎王鼠 4 烈焰鼠", order(o[13]));
+        Assert.Equal(order(o[13]), order(o[18]));
+        Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { "水滴龟", "火花鼠", "炎王鼠", "烈焰鼠" }.Select(n => (int)Role(run, n)["Sort"]));
+        Assert.Equal(order(o[13]), order(run.Run(Cmds(enter, OpenRoster, "show " + Rows))[^2]));
+    }
+
+    [Fact]
     public void TrainingSpendsTheMaterialsAndIsRefusedWithoutThem()
     {
         var run = new PlayerRun();
@@ -78,11 +100,11 @@ public class PetTests
         var enter = run.NewVeteran("eve");
         AddPet(run, 3, 2, 3, "炎王鼠");
         Materials(run, 10, 1);
-        // The roster: 炎王鼠 first, the starter 火花鼠 (Number 1) second.
-        var o = run.Run(Cmds(enter, OpenRoster, "tap " + Rows + "PetItemContainer1/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/EvolveBtSprite",
+        // The roster: the starter 火花鼠 (Number 1) first, 炎王鼠 second.
+        var o = run.Run(Cmds(enter, OpenRoster, "tap " + Rows + "PetItemContainer0/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/EvolveBtSprite",
             "tap " + Pet + "EvolvePopupPanel/evolveButton", "wait 3", "show " + Pet + "PetEvolveResultPopupPanel", "tap " + Pet + "PetEvolveResultPopupPanel/CloseBtSprite",
             "tap " + Pet + "EvolvePopupPanel/CloseBtSprite", "wait 0.5", "show " + Pet + "MainPanel/UIContainer", "tap " + Pet + "MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2",
-            "tap " + Rows + "PetItemContainer0/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/EvolveBtSprite", "tap " + Pet + "EvolvePopupPanel/evolveButton", Tips));
+            "tap " + Rows + "PetItemContainer1/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/EvolveBtSprite", "tap " + Pet + "EvolvePopupPanel/evolveButton", Tips));
         Assert.Contains("nameLabel \"烈焰鼠\"", o[14]);
         Assert.Contains("Level2Sprite (icon_star)", o[18]);
         Assert.Contains("已进化到最高阶段", o[25]);
