@@ -146,8 +146,11 @@ public class BattleScene : MonoBehaviour {
         switch (CurrentMode) {
             case Mode.MONSTER:
                 {
-                    // 少一只怪物，下一只从地图的怪物里抽
+                    // 少一只怪物，下一只从地图的怪物里抽；满时停着的计时器重新开始
                     MyMapInfo myMapInfo = MyMapInfoManager.getInstance().GetInfo(nMapIndex);
+                    if (myMapInfo.MonsterCount >= userInfo.MonsterMax) {
+                        myMapInfo.MonsterTimer = 0;
+                    }
                     myMapInfo.MonsterCount--;
                     myMapInfo.MonsterID = MapInfoManager.getInstance().GetMonsterNumber(nMapIndex);
                     AVOSCloudReq.instance.UpdateMapInfo(myMapInfo);

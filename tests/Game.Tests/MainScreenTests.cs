@@ -114,6 +114,19 @@ public class MainScreenTests : IClassFixture<Veteran>
         Assert.Contains("新[/b][sub]手街道", o[5]);
     }
 
+    [Fact]
+    public void AWinOnAFullMonsterCounterLowersItAndStartsTheTimer()
+    {
+        // two hours away fill the counter (1 + 2 of 3) and pin its timer
+        PlayerRun r = vet.Copy(TimeSpan.FromHours(2));
+        string bt = Main + "FgPanel2/UIContainer/BattleContainer/";
+        var o = Play(r, "show " + bt + "MonsterCountLabel", "tap " + bt + "MonsterBtSprite", "wait 3",
+            "tap UI Root/BattlePanel/BattleSuccess2PopupPanel/CloseBtSprite", "wait 3", "show " + bt);
+        Assert.Contains("MonsterCountLabel \"3/3\"", o[0]);
+        Assert.Contains("MonsterCountLabel \"2/3\"", o[5]);
+        Assert.Matches("MonsterTimerLabel \"\\d/3600\"", o[5]);
+    }
+
     /// <summary>Enters the game, closes the offline popup, runs the commands and gives their outputs.</summary>
     List<string> Play(PlayerRun r, params string[] commands)
     {
