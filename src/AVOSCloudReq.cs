@@ -1980,6 +1980,7 @@ public class AVOSCloudReq : MonoBehaviour
                     if (userInfo != null)
                     {
                         userInfo.Fame += RoleListScene.instance.Fame;
+                        userInfo.BattleRoleCount = RoleListScene.instance.BattleRoleCount;
                         UpdateUserInfo(userInfo, false);
                         TipManager.getInstance().AddTip(Resources.Load("Prefabs/TipLabel") as GameObject, GameObject.Find("UI Root/TipPanel/TipLabelPivot"), "放生成功，获得 " + RoleListScene.instance.Fame + " 声望");
                         GetRoleInfoList();

@@ -87,9 +87,10 @@ public class CreateRoleScene : MonoBehaviour
 			return;
 		}
 
-		// The player's profile carries the hero's sex too (the arena shows it).
+		// The player's profile carries the hero's sex too (the arena shows it), and the two roles in battle.
 		UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
 		userInfo.Sex = Sex == 0 ? "男" : "女";
+		userInfo.BattleRoleCount = 2;
 		AVOSCloudReq.instance.UpdateUserInfo(userInfo, false);
 
 		HeroInfo heroInfo = HeroInfoManager.getInstance().GetInfo(1, 1);

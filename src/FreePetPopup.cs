@@ -48,11 +48,14 @@ public class FreePetPopup : MonoBehaviour {
     }
 
     /// <summary>
-    /// 放生：删除宠物，回复里加声望并重读列表
+    /// 放生：删除宠物，回复里加声望、存下不算它的出战数并重读列表
     /// </summary>
     private void OnConfirmClick(GameObject go)
     {
-        AVOSCloudReq.instance.DelRoleInfo(MyPetInfoManager.getInstance().GetInfo(Index).ObjectID);
+        MyPetInfo myPet = MyPetInfoManager.getInstance().GetInfo(Index);
+        myPet.IsBattle = false;
+        RoleListScene.instance.UpdateMyInfo();
+        AVOSCloudReq.instance.DelRoleInfo(myPet.ObjectID);
         OnCancelClick(go);
     }
 

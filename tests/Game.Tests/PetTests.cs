@@ -95,6 +95,23 @@ public class PetTests
         Assert.All(Store(run, "PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
     }
 
+    [Fact]
+    public void TheStoredBattleCountIsTheRostersFromCreationAndAfterAFree()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("fay");
+        AddPet(run, 4, 2, 1, "水滴龟");
+        string forest = "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/ForestBgSprite/ForestSprite";
+        string count = "show UI Root/ForestPanel/MainPanel/UIContainer/TopContainer/BattleRoleCountLabel";
+        // the hero and the starter are in battle; 水滴龟 goes to battle and is set free
+        var o = run.Run(Cmds(enter, forest, "wait 2", count, "tap UI Root/ForestPanel/MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", OpenRoster,
+            "tap " + Rows + "PetItemContainer0/IsBattleBtSprite", "wait 0.5", "tap " + Rows + "PetItemContainer0/DelBtSprite", "tap " + Roster + "FreePetPopupPanel/ConfirmBtSprite", "wait 1",
+            "tap " + Roster + "MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", forest, "wait 2", count));
+        Assert.Contains("\"2 / 5\"", o[9]);
+        Assert.Contains("\"2 / 5\"", o[^2]);
+        Assert.Null(Role(run, "水滴龟"));
+    }
+
     static readonly string[] OpenRoster = { "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/RoleListBgSprite/RoleListSprite", "wait 2" };
 
     /// <summary>A resting pet row, as AVOSCloudReq.AddRoleInfo writes one.</summary>
