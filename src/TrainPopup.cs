@@ -189,8 +189,8 @@ public class TrainPopup : MonoBehaviour
 
 			if (info != null)
 			{
-				// The next level is Train + 1; without a table row for it, costs and rate are left
-				// as they were and the buttons are not re-enabled.
+				// The next level is Train + 1; without a table row for it (the top level), costs and
+				// rate are left as they were and the train button is off.
 				int nTrain = info.Train + 1;
 
 				TrainInfo trainInfoCurrent = TrainInfoManager.getInstance().GetInfoByLv(info.Train);
@@ -235,6 +235,10 @@ public class TrainPopup : MonoBehaviour
 					ChangePlusButtonStatus();
 					ChangeReduceButtonStatus();
 					ChangeFullButtonStatus();
+				}
+				else
+				{
+					trainButton.isEnabled = false;
 				}
 			}
 		}

@@ -112,6 +112,22 @@ public class PetTests
         Assert.Null(Role(run, "水滴龟"));
     }
 
+    [Fact]
+    public void AtTheTopTrainingLevelThePopupsTrainButtonIsOff()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("top");
+        Materials(run, 20, 10);
+        run.SetRoles("Train", 19);
+        run.SetUser("Coin", 20000);
+        run.SetUser("Diamond", 1500);
+        string popup = Pet + "TrainPopupPanel/";
+        var o = run.Run(Cmds(enter, OpenRoster, "tap " + Rows + "PetItemContainer0/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/TrainBgSprite/TrainBtSprite",
+            "tap " + popup + "fullButton", "tap " + popup + "trainButton", "wait 1", "show " + popup + "trainButton"));
+        Assert.Equal(20, (int)Role(run, "火花鼠")["Train"]);
+        Assert.Contains("trainButton [off]", o[^2]);
+    }
+
     static readonly string[] OpenRoster = { "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/RoleListBgSprite/RoleListSprite", "wait 2" };
 
     /// <summary>A resting pet row, as AVOSCloudReq.AddRoleInfo writes one.</summary>
