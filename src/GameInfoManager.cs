@@ -413,8 +413,9 @@ public class GameInfoManager
 
     /// <summary>
     /// Buys nCount of a shop prop for lAllPrice in 金币, 钻石 or 声望: too little gives a tip and
-    /// false. 精灵雷达 and 冒险证书 move up their price tiers (BuyPropCount1/2). The player's row and the
-    /// prop are saved; the prop's reply closes the shop's prop popup.
+    /// false. 精灵雷达 and 冒险证书 move up their price tiers (BuyPropCount1/2) and raise by one a unit
+    /// MonsterMax and the forest's SearchPointMax. The player's row and the prop are saved; the
+    /// prop's reply closes the shop's prop popup.
     /// </summary>
     public bool BuyProp(int nPropID, string strName, string strIntro, long lPrice, int nCount, string strPriceType, long lAllPrice)
     {
@@ -455,10 +456,12 @@ public class GameInfoManager
         if (strName.Equals("精灵雷达"))
         {
             userInfo.BuyPropCount1 += nCount;
+            userInfo.MonsterMax += nCount;
         }
         else if (strName.Equals("冒险证书"))
         {
             userInfo.BuyPropCount2 += nCount;
+            userInfo.SearchPointMax += nCount;
         }
         AVOSCloudReq.instance.UpdateUserInfo(userInfo);
 

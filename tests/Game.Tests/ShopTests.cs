@@ -93,4 +93,15 @@ public class ShopPriceTests
         Assert.Equal(2, user.BuyPropCount1);
         Assert.Equal(50, user.Diamond);
     }
+
+    [Fact]
+    public void ARadarAndACertificateBoughtRaiseTheirMaximums()
+    {
+        UserInfo user = GameInfoManagerTests.NewPlayer();
+        user.Diamond = 300;
+        int monsterMax = user.MonsterMax, searchPointMax = user.SearchPointMax;
+        Engine.RunOnLoop(() => { GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 2, "钻石", 150); GameInfoManager.getInstance().BuyProp(50603, "冒险证书", "", 50, 1, "钻石", 50); });
+        Assert.Equal(monsterMax + 2, user.MonsterMax);
+        Assert.Equal(searchPointMax + 1, user.SearchPointMax);
+    }
 }
