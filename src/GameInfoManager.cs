@@ -219,13 +219,14 @@ public class GameInfoManager
     /// <summary>
     /// One step of a player's progress row (myInfo, null before its first step) against its table
     /// row: a reset starts the count again at this step, a value (DoAchievementTask2) replaces it,
-    /// else it counts one more; a finished row moves only on a reset. The first step adds the row
-    /// (add), later ones update it (update), with the count and whether the target is reached.
+    /// else it counts one more; a finished row takes no value but counts on, staying finished until a
+    /// reset (the catch tab shows 捉宠礼包 90201's count as the catches made). The first step adds the
+    /// row (add), later ones update it (update), with the count and whether the target is reached.
     /// </summary>
     private void DoStep(TaskInfo taskInfo, TaskInfo myInfo, int nCount, bool bFinished, bool bReset, int nValue,
                         Action<int, bool> add, Action<int, bool> update)
     {
-        if (taskInfo == null || (bFinished && !bReset) || nCount == nValue)
+        if (taskInfo == null || (bFinished && !bReset && nValue >= 0) || nCount == nValue)
         {
             return;
         }
@@ -236,7 +237,7 @@ public class GameInfoManager
         }
         else
         {
-            update(nCount, nCount >= taskInfo.TargetValue1);
+            update(nCount, (bFinished && !bReset) || nCount >= taskInfo.TargetValue1);
         }
     }
 

@@ -75,6 +75,17 @@ public class GameInfoManagerTests
     }
 
     [Fact]
+    public void AFinishedCatchGiftCountsOnWithEachCatch()
+    {
+        UserInfo user = NewPlayer();
+        Engine.RunOnLoop(() => Game.DoActivityTask(90201, false));
+        Engine.RunOnLoop(() => AVOSCloudReq.instance.GetActivityInfoList());
+        Engine.RunOnLoop(() => { Game.DoActivityTask(90201, false); Game.DoActivityTask(90201, false); });
+        Assert.Equal(3, Row("ActivityInfo", user, 90201).Get<int>("Count1"));
+        Assert.True(Row("ActivityInfo", user, 90201).Get<bool>("IsFinished"));
+    }
+
+    [Fact]
     public void EachRewardLandsWhereItBelongs()
     {
         UserInfo user = NewPlayer();
