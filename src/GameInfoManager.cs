@@ -161,8 +161,10 @@ public class GameInfoManager
                     }
                 }
                 break;
-            // Unread mail or notices light the mail button's red dot.
+            // Unread mail or notices light the mail button's red dot; each read of the mail (as after a
+            // mail is read) sets it from the mail anew.
             case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_EMAILINFOLIST:
+                info.IsGetNewMsg = false;
                 for (int i = 0; i < MyEmailInfoManager.GetInstance().GetCount(); i++)
                 {
                     if (!MyEmailInfoManager.GetInstance().GetInfo(i).IsRead)

@@ -90,6 +90,21 @@ public class DailyTests
         Assert.Equal(100, Value(run, "UserInfo", "Diamond"));
     }
 
+    [Fact]
+    public void TheRedDotGoesOffOnceEveryMailIsRead()
+    {
+        var run = new PlayerRun();
+        string[] enter = run.NewVeteran("dot");
+        run.AddRow("EmailInfo", "ID", 1, "ClassID", 0, "Title", "一", "Content", "推送,0,一", "IsRead", false);
+        run.AddRow("EmailInfo", "ID", 2, "ClassID", 0, "Title", "二", "Content", "推送,0,二", "IsRead", false);
+        const string Close = "tap UI Root/MainPanel/EmailNoticeDetailsPopupPanel/CloseBtSprite";
+        var o = run.Run(Cmds(enter, Bt + "EmailBtSprite", "wait 1", "tap " + Mail + "emailGridGo/EmailItemContainer0", "wait 1", Close,
+            "tap " + Mail + "emailGridGo/EmailItemContainer1", "wait 1", Close, "tap " + Mail + "CloseBtSprite", "wait 1",
+            "show UI Root/MainPanel/FgPanel2/UIContainer/BattleContainer/EmailBtSprite"));
+        Assert.Contains("EmailBtSprite", o[^2]);
+        Assert.DoesNotContain("RedPointSprite", o[^2]);
+    }
+
     // The veteran's commands to enter the game and close the offline popup, then the rest.
     static string[] Cmds(string[] enter, params string[] rest)
     {
