@@ -161,8 +161,10 @@ public class GameInfoManager
                     }
                 }
                 break;
-            // Unread mail or notices light the mail button's red dot.
+            // Unread mail or notices light the mail button's red dot; each read of the mail (as after a
+            // mail is read) sets it from the mail anew.
             case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_EMAILINFOLIST:
+                info.IsGetNewMsg = false;
                 for (int i = 0; i < MyEmailInfoManager.GetInstance().GetCount(); i++)
                 {
                     if (!MyEmailInfoManager.GetInstance().GetInfo(i).IsRead)
@@ -219,13 +221,14 @@ public class GameInfoManager
     /// <summary>
     /// One step of a player's progress row (myInfo, null before its first step) against its table
     /// row: a reset starts the count again at this step, a value (DoAchievementTask2) replaces it,
-    /// else it counts one more; a finished row moves only on a reset. The first step adds the row
-    /// (add), later ones update it (update), with the count and whether the target is reached.
+    /// else it counts one more; a finished row takes no value but counts on, staying finished until a
+    /// reset (the catch tab shows 捉宠礼包 90201's count as the catches made). The first step adds the
+    /// row (add), later ones update it (update), with the count and whether the target is reached.
     /// </summary>
     private void DoStep(TaskInfo taskInfo, TaskInfo myInfo, int nCount, bool bFinished, bool bReset, int nValue,
                         Action<int, bool> add, Action<int, bool> update)
     {
-        if (taskInfo == null || (bFinished && !bReset) || nCount == nValue)
+        if (taskInfo == null || (bFinished && !bReset && nValue >= 0) || nCount == nValue)
         {
             return;
         }
@@ -236,7 +239,7 @@ public class GameInfoManager
         }
         else
         {
-            update(nCount, nCount >= taskInfo.TargetValue1);
+            update(nCount, (bFinished && !bReset) || nCount >= taskInfo.TargetValue1);
         }
     }
 
@@ -413,8 +416,9 @@ public class GameInfoManager
 
     /// <summary>
     /// Buys nCount of a shop prop for lAllPrice in 金币, 钻石 or 声望: too little gives a tip and
-    /// false. 精灵雷达 and 冒险证书 move up their price tiers (BuyPropCount1/2). The player's row and the
-    /// prop are saved; the prop's reply closes the shop's prop popup.
+    /// false. 精灵雷达 and 冒险证书 move up their price tiers (BuyPropCount1/2) and raise by one a unit
+    /// MonsterMax and the forest's SearchPointMax. The player's row and the prop are saved; the
+    /// prop's reply closes the shop's prop popup.
     /// </summary>
     public bool BuyProp(int nPropID, string strName, string strIntro, long lPrice, int nCount, string strPriceType, long lAllPrice)
     {
@@ -455,10 +459,12 @@ public class GameInfoManager
         if (strName.Equals("精灵雷达"))
         {
             userInfo.BuyPropCount1 += nCount;
+            userInfo.MonsterMax += nCount;
         }
         else if (strName.Equals("冒险证书"))
         {
             userInfo.BuyPropCount2 += nCount;
+            userInfo.SearchPointMax += nCount;
         }
         AVOSCloudReq.instance.UpdateUserInfo(userInfo);
 

@@ -116,6 +116,39 @@ public class PetTests
         Assert.All(run.Rows("PropInfo").Where(p => (int)p["ID"] >= 50500), p => Assert.Equal(0, (int)p["Count"]));
     }
 
+    [Fact]
+    public void TheStoredBattleCountIsTheRostersFromCreationAndAfterAFree()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("fay");
+        AddPet(run, 4, 2, 1, "水滴龟");
+        string forest = "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/ForestBgSprite/ForestSprite";
+        string count = "show UI Root/ForestPanel/MainPanel/UIContainer/TopContainer/BattleRoleCountLabel";
+        // the hero and the starter are in battle; 水滴龟 goes to battle and is set free
+        var o = run.Run(Cmds(enter, forest, "wait 2", count, "tap UI Root/ForestPanel/MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", OpenRoster,
+            "tap " + Rows + "PetItemContainer1/IsBattleBtSprite", "wait 0.5", "tap " + Rows + "PetItemContainer1/DelBtSprite", "tap " + Roster + "FreePetPopupPanel/ConfirmBtSprite", "wait 1",
+            "tap " + Roster + "MainPanel/UIContainer/TopContainer/BackBtSprite", "wait 2", forest, "wait 2", count));
+        Assert.Contains("\"2 / 5\"", o[9]);
+        Assert.Contains("\"2 / 5\"", o[^2]);
+        Assert.Null(Role(run, "水滴龟"));
+    }
+
+    [Fact]
+    public void AtTheTopTrainingLevelThePopupsTrainButtonIsOff()
+    {
+        var run = new PlayerRun();
+        var enter = run.NewVeteran("top");
+        Materials(run, 20, 10);
+        run.SetRoles("Train", 19);
+        run.SetUser("Coin", 20000);
+        run.SetUser("Diamond", 1500);
+        string popup = Pet + "TrainPopupPanel/";
+        var o = run.Run(Cmds(enter, OpenRoster, "tap " + Rows + "PetItemContainer0/FaceSprite", "wait 1", "tap " + Pet + "MainPanel/UIContainer/InfoContainer/TrainBgSprite/TrainBtSprite",
+            "tap " + popup + "fullButton", "tap " + popup + "trainButton", "wait 1", "show " + popup + "trainButton"));
+        Assert.Equal(20, (int)Role(run, "火花鼠")["Train"]);
+        Assert.Contains("trainButton [off]", o[^2]);
+    }
+
     static readonly string[] OpenRoster = { "tap UI Root/MainPanel/MainPanel/UIContainer/BottomContainer/Table/RoleListBgSprite/RoleListSprite", "wait 2" };
 
     /// <summary>A resting pet row, as AVOSCloudReq.AddRoleInfo writes one.</summary>
