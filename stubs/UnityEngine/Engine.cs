@@ -598,7 +598,8 @@ namespace UnityEngine
 
         static readonly MethodInfo CloneMember = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        // References into the copied tree point at the copies; lists are copied, as serialization would.
+        // References into the copied tree point at the copies; lists are copied, as serialization would;
+        // delegates (UIEventListener's handlers) are not serialized, so a copy has none.
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type type = c.GetType(); type != null && type != typeof(Component); type = type.BaseType)
@@ -607,7 +608,8 @@ namespace UnityEngine
                     object v = f.GetValue(c);
                     Object o = v as Object;
                     Object n;
-                    if (o is object && map.TryGetValue(o, out n)) f.SetValue(c, n);
+                    if (v is Delegate) f.SetValue(c, null);
+                    else if (o is object && map.TryGetValue(o, out n)) f.SetValue(c, n);
                     else if (v is IList && v.GetType().IsGenericType && !f.IsInitOnly)
                     {
                         IList copy = (IList)Activator.CreateInstance(v.GetType());
