@@ -58,7 +58,7 @@ namespace UnityEngine
 
     public static class Engine
     {
-        public const float Step = 1f / 32f;
+        internal const float Step = 1f / 32f;
 
         internal static readonly List<Transform> roots = new List<Transform>();
         static readonly List<Component> scripts = new List<Component>();
@@ -81,19 +81,19 @@ namespace UnityEngine
         internal static bool quit;
 
         /// <summary>For a level name, the lines "path: Script Script" of the objects it holds.</summary>
-        public static Func<string, string[]> LevelTable;
+        internal static Func<string, string[]> LevelTable;
         /// <summary>For a prefab path, the lines "childPath: Script Script" of what it carries (root is "").</summary>
-        public static Func<string, string[]> PrefabTable;
+        internal static Func<string, string[]> PrefabTable;
         /// <summary>Folder that holds Resources/ (the data the game loads).</summary>
-        public static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        internal static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+        internal static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static bool QuitRequested { get { return quit; } }
+        internal static bool QuitRequested { get { return quit; } }
 
         // ---------------------------------------------------------------- frames
 
         /// <summary>Runs one frame under the frame scheduler, then the task continuations it queued.</summary>
-        public static void RunFrame()
+        internal static void RunFrame()
         {
             scheduler.thread = Thread.CurrentThread;
             Task t = Task.Factory.StartNew(Frame, CancellationToken.None, TaskCreationOptions.None, scheduler);
@@ -102,7 +102,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs an action on the frame loop (so its tasks continue there), then the continuations.</summary>
-        public static void RunOnLoop(Action action)
+        internal static void RunOnLoop(Action action)
         {
             scheduler.thread = Thread.CurrentThread;
             Task t = Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.None, scheduler);
@@ -195,7 +195,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls game code from the player (a touch handler, say), logging what it throws.</summary>
-        public static void Safe(Action action)
+        internal static void Safe(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -524,7 +524,7 @@ namespace UnityEngine
             }
         }
 
-        public static Type FindType(string name)
+        internal static Type FindType(string name)
         {
             Type type;
             if (types.TryGetValue(name, out type)) return type;

@@ -1,6 +1,6 @@
 // Stand-in for the NGUI plug-in (global namespace): widgets hold their values, buttons, listeners and
-// toggles call their handlers on a touch (the "OnClick" message the player sends), tweens move to
-// their end value over their duration and then fire onFinished. Nothing is drawn.
+// toggles call their handlers on a touch (the "OnClick" message the player sends), tweens run for
+// their duration and then fire onFinished. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +9,6 @@ public class EventDelegate
 {
     public delegate void Callback();
     readonly Callback callback;
-    public bool oneShot;
 
     public EventDelegate(Callback call) { callback = call; }
 
@@ -20,7 +19,7 @@ public class EventDelegate
         return d;
     }
 
-    public static void Execute(List<EventDelegate> list)
+    internal static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         foreach (EventDelegate d in list.ToArray())
@@ -35,7 +34,7 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+    public enum AspectRatioSource { BasedOnWidth = 1, BasedOnHeight }
 
     public Color color = Color.white;
     public int depth;
@@ -82,7 +81,7 @@ public class UIButtonColor : UIWidgetContainer { }
 
 public class UIButton : UIButtonColor
 {
-    public static UIButton current;
+    static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
     bool mEnabled = true;
     string mNormalSprite;
@@ -137,7 +136,7 @@ public class UIGrid : UIWidgetContainer
     /// <summary>Takes the child out of the grid's layout; it stays parented, as in NGUI.</summary>
     public bool RemoveChild(Transform t) { return t != null && t.parent == transform; }
 
-    public void Reposition() { repositionNow = false; }
+    void Reposition() { repositionNow = false; }
 
     void Update() { if (repositionNow) Reposition(); }
 }
@@ -185,7 +184,6 @@ public class UIScrollView : MonoBehaviour
 
 public class UIToggle : UIWidgetContainer
 {
-    public static UIToggle current;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     bool mValue;
 
@@ -196,10 +194,7 @@ public class UIToggle : UIWidgetContainer
         {
             if (mValue == value) return;
             mValue = value;
-            UIToggle before = current;
-            current = this;
-            try { EventDelegate.Execute(onChange); }
-            finally { current = before; }
+            EventDelegate.Execute(onChange);
         }
     }
 
@@ -224,7 +219,7 @@ public class UITweener : MonoBehaviour
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
-    public void Play(bool forward)
+    void Play(bool forward)
     {
         mAmountPerDelta = Math.Abs(mAmountPerDelta) * (forward ? 1 : -1);
         enabled = true;
@@ -237,25 +232,14 @@ public class UITweener : MonoBehaviour
         if (mFactor > 1f || mFactor < 0f || duration == 0f)
         {
             mFactor = Mathf.Clamp01(mFactor);
-            Sample(mFactor);
             enabled = false;
-            List<EventDelegate> list = onFinished;
-            onFinished = new List<EventDelegate>();
-            EventDelegate.Execute(list);
-            foreach (EventDelegate d in list)
-                if (!d.oneShot) onFinished.Add(d);
+            EventDelegate.Execute(onFinished);
         }
-        else Sample(mFactor);
     }
-
-    protected virtual void Sample(float factor) { }
 }
 
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
-    public float value { get; set; } = 1f;
-
-    protected override void Sample(float factor) { value = from + (to - from) * factor; }
 }

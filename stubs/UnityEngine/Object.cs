@@ -41,8 +41,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         Transform m_transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -59,7 +57,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public bool activeSelf { get { return m_active; } }
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get { return m_active && !isAsset && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); }
         }
@@ -82,7 +80,7 @@ namespace UnityEngine
             return c as T;
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return Find(type) ?? AddComponent(type);
         }
@@ -105,9 +103,9 @@ namespace UnityEngine
 
         public static GameObject Find(string name) { return Engine.FindActive(name); }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        internal void SendMessage(string methodName) { SendMessage(methodName, null); }
 
-        public void SendMessage(string methodName, object value)
+        internal void SendMessage(string methodName, object value)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour && !c.destroyed) Engine.Call(c, methodName, value);
@@ -125,11 +123,9 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return m_go.GetComponent<T>(); }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return m_go.Find(typeof(Collider)) as Collider; } }
-        public void SendMessage(string methodName) { m_go.SendMessage(methodName, null); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -179,8 +175,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     public class Behaviour : Component

@@ -19,12 +19,11 @@ public class tk2dSprite : tk2dBaseSprite { }
 
 public class tk2dSpriteAnimationClip
 {
-    public enum WrapMode { Loop, LoopSection, Once, PingPong, RandomFrame, RandomLoop, Single }
-    public string name;
+    public enum WrapMode { Loop, Once }
     public WrapMode wrapMode = WrapMode.Loop;
 }
 
-/// <summary>Plays a clip by name: the clip is remembered, nothing is drawn.</summary>
+/// <summary>Plays a clip by name: a blank clip becomes the current one, nothing is drawn.</summary>
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimationClip CurrentClip { get; private set; }
@@ -32,17 +31,15 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public void Play(string name)
     {
-        tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip();
-        clip.name = name;
-        CurrentClip = clip;
+        CurrentClip = new tk2dSpriteAnimationClip();
     }
 }
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum Ease { Linear, InOutSine }
+    public enum PathType { CatmullRom }
+    public enum PathMode { Full3D }
 
     public class Tween
     {
@@ -94,17 +91,17 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.Add(target, endValue - (target.position - target.localPosition), duration, false);
         }
 
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             return DOTween.Add(target, path.Length > 0 ? path[path.Length - 1] : target.localPosition, duration, false);
         }
 
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             return DOTween.Add(target, punch, duration, true);
         }
