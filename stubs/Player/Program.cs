@@ -140,7 +140,6 @@ static class Program
         foreach (Component c in go.components)
         {
             if (c is UIEventListener && ((UIEventListener)c).onClick != null) return true;
-            if (c is UIButton && ((UIButton)c).onClick.Count > 0) return true;
             if (c is UIToggle) return true;
             if (c is MonoBehaviour && c.GetType().Assembly != typeof(Engine).Assembly && Engine.Method(c.GetType(), "OnClick") != null) return true;
         }

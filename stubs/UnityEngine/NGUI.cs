@@ -1,6 +1,6 @@
-// Stand-in for the NGUI plug-in (global namespace): widgets hold their values, buttons, listeners and
-// toggles call their handlers on a touch (the "OnClick" message the player sends), tweens run for
-// their duration and then fire onFinished. Nothing is drawn.
+// Stand-in for the NGUI plug-in (global namespace): widgets hold their values, listeners and toggles
+// call their handlers on a touch (the "OnClick" message the player sends), tweens run for their
+// duration and then fire onFinished. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +10,7 @@ public class EventDelegate
     public delegate void Callback();
     readonly Callback callback;
 
-    public EventDelegate(Callback call) { callback = call; }
+    internal EventDelegate(Callback call) { callback = call; }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
@@ -81,8 +81,6 @@ public class UIButtonColor : UIWidgetContainer { }
 
 public class UIButton : UIButtonColor
 {
-    static UIButton current;
-    public List<EventDelegate> onClick = new List<EventDelegate>();
     bool mEnabled = true;
     string mNormalSprite;
 
@@ -99,14 +97,6 @@ public class UIButton : UIButtonColor
             UISprite sprite = gameObject.Find(typeof(UISprite)) as UISprite;
             if (sprite != null) sprite.spriteName = value;
         }
-    }
-
-    void OnClick()
-    {
-        if (current != null || !isEnabled) return;
-        current = this;
-        try { EventDelegate.Execute(onClick); }
-        finally { current = null; }
     }
 }
 

@@ -212,6 +212,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException(string message) : base(message) { }
+        internal UnityException(string message) : base(message) { }
     }
 }

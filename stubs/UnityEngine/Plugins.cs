@@ -117,7 +117,7 @@ namespace PathologicalGames
 {
     public class PrefabPool
     {
-        public Transform prefab;
+        internal Transform prefab;
         public int preloadAmount = 1;
         public bool limitInstances;
         public bool limitFIFO;
@@ -166,7 +166,7 @@ public class Syvenex_LoopItemData { }
 
 public class Syvenex_LoopItemData1 : Syvenex_LoopItemData
 {
-    public string name;
+    internal string name;
     public Syvenex_LoopItemData1(string name) { this.name = name; }
 }
 
