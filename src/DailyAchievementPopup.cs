@@ -364,31 +364,29 @@ public class DailyAchievementPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// 领取每日任务奖励：按钮只在完成且未领取时可按
+    /// 领取当前页签（每日任务或成就）的奖励：按钮只在完成且未领取时可按
     /// </summary>
-    private void OnDailyTaskGetClick(GameObject go)
+    private void OnGetClick(GameObject go)
     {
 		GameObject containerGo = go.transform.parent.gameObject;
-		TaskInfo taskInfo = TaskInfoManager.getInstance().GetInfoByID(int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text));
-		MyTaskInfo myTaskInfo = MyTaskInfoManager.getInstance().GetInfoByID(taskInfo.TaskID);
+		int nTaskID = int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text);
+		bool bTask = CurrentTAB == TAB.TAB_DAILY_TASK;
+		TaskInfo taskInfo = bTask ? TaskInfoManager.getInstance().GetInfoByID(nTaskID) : AchievementInfoManager.getInstance().GetInfoByID(nTaskID);
 		GameInfoManager.getInstance().GetTaskReward(taskInfo);
-		myTaskInfo.IsGet = true;
-		AVOSCloudReq.instance.UpdateTaskInfo(myTaskInfo);
-		UpdateContainer(containerGo, taskInfo);
-    }
-
-    /// <summary>
-    /// 领取成就奖励
-    /// </summary>
-    private void OnAchievementGetClick(GameObject go)
-    {
-		GameObject containerGo = go.transform.parent.gameObject;
-		AchievementInfo achievementInfo = AchievementInfoManager.getInstance().GetInfoByID(int.Parse(containerGo.transform.FindChild("TaskIDLabel").GetComponent<UILabel>().text));
-		MyAchievementInfo myAchievementInfo = MyAchievementInfoManager.getInstance().GetInfoByID(achievementInfo.TaskID);
-		GameInfoManager.getInstance().GetTaskReward(achievementInfo);
-		myAchievementInfo.IsGet = true;
-		AVOSCloudReq.instance.UpdateAchievementInfo(myAchievementInfo);
-		UpdateContainer(containerGo, achievementInfo);
+		if (bTask)
+		{
+			MyTaskInfo myTaskInfo = MyTaskInfoManager.getInstance().GetInfoByID(nTaskID);
+			myTaskInfo.IsGet = true;
+			AVOSCloudReq.instance.UpdateTaskInfo(myTaskInfo);
+			UpdateContainer(containerGo, taskInfo);
+		}
+		else
+		{
+			MyAchievementInfo myAchievementInfo = MyAchievementInfoManager.getInstance().GetInfoByID(nTaskID);
+			myAchievementInfo.IsGet = true;
+			AVOSCloudReq.instance.UpdateAchievementInfo(myAchievementInfo);
+			UpdateContainer(containerGo, (AchievementInfo)taskInfo);
+		}
     }
 
     /// <summary>
@@ -610,7 +608,7 @@ public class DailyAchievementPopup : MonoBehaviour
 	    // Claim state is applied last so it overrides the prefab's default visibility for this
 	    // reused widget.
 	    dailyTaskContainerGo = UpdateContainer(dailyTaskContainerGo, taskInfo);
-	    UIEventListener.Get(dailyTaskContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnDailyTaskGetClick;
+	    UIEventListener.Get(dailyTaskContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnGetClick;
 
     }
 
@@ -780,7 +778,7 @@ public class DailyAchievementPopup : MonoBehaviour
         }
 
         achievementContainerGo = UpdateContainer(achievementContainerGo, achievementInfo);
-        UIEventListener.Get(achievementContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnAchievementGetClick;
+        UIEventListener.Get(achievementContainerGo.transform.FindChild("GetBtSprite").gameObject).onClick = OnGetClick;
 
     }
 

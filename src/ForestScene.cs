@@ -442,7 +442,8 @@ public class ForestScene : MonoBehaviour {
     /// </summary>
     private void OnBattleClick(GameObject go)
     {
-        OpenPopup("ReadyBattlePopupPanel", SceneManager.UI.UI_FOREST_TYPE_READY_BATTLE);
+        GameInfoManager.getInstance().PopupPanel("UI Root/ForestPanel", "ReadyBattlePopupPanel");
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOREST_TYPE_READY_BATTLE;
         StartCoroutine(ReadyBattlePopup.instance.Init(GetReadyBattlePopupTitle(), SearchBossNumber));
     }
 
@@ -459,7 +460,8 @@ public class ForestScene : MonoBehaviour {
     /// </summary>
     private void OnResetClick(GameObject go)
     {
-        GameObject resetPopupGo = OpenPopup("ResetPopupPanel", SceneManager.UI.UI_FOREST_TYPE_RESET);
+        GameObject resetPopupGo = GameInfoManager.getInstance().PopupPanel("UI Root/ForestPanel", "ResetPopupPanel");
+        SceneManager.instance.CurrentUI = SceneManager.UI.UI_FOREST_TYPE_RESET;
         UIEventListener.Get(resetPopupGo.transform.FindChild("ConfirmBtSprite").gameObject).onClick = OnResetConfirmClick;
         UIEventListener.Get(resetPopupGo.transform.FindChild("CloseBtSprite").gameObject).onClick = OnResetCloseClick;
     }
@@ -484,16 +486,6 @@ public class ForestScene : MonoBehaviour {
     {
         Destroy(transform.FindChild("ResetPopupPanel").gameObject);
         SceneManager.instance.CurrentUI = SceneManager.UI.UI_NULL;
-    }
-
-    /// <summary>
-    /// 在森林面板下打开弹出框(Prefabs/名字3)
-    /// </summary>
-    private GameObject OpenPopup(string strName, SceneManager.UI currentUI)
-    {
-        GameObject popupGo = GameInfoManager.getInstance().PopupPanel("UI Root/ForestPanel", strName);
-        SceneManager.instance.CurrentUI = currentUI;
-        return popupGo;
     }
 
     /// <summary>

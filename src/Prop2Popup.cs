@@ -146,28 +146,7 @@ public class Prop2Popup : MonoBehaviour
 	/// </summary>
 	private void OnBuyClick (GameObject go)
 	{
-		// 球只按金币或钻石卖
-		UserInfo userInfo = UserInfoManager.getInstance ().GetInfo ();
-		bool bCoin = PriceType.Equals ("金币");
-		if ((bCoin ? userInfo.Coin : userInfo.Diamond) < AllPrice) {
-			TipManager.getInstance ().AddTip (Resources.Load ("Prefabs/TipLabel") as GameObject, GameObject.Find ("UI Root/TipPanel/TipLabelPivot"), PriceType + "不足");
-			return;
-		}
-		if (bCoin) {
-			userInfo.Coin -= (int)AllPrice;
-		} else {
-			userInfo.Diamond -= (int)AllPrice;
-		}
-		AVOSCloudReq.instance.UpdateUserInfo (userInfo, false);
-
-		MyPropInfo myPropInfo = MyPropInfoManager.getInstance ().GetInfoByID (ID);
-		if (myPropInfo != null) {
-			myPropInfo.Count += Count;
-			myPropInfo.AllCount += Count;
-			AVOSCloudReq.instance.UpdatePropInfo (myPropInfo);
-		} else {
-			AVOSCloudReq.instance.AddPropInfo (ID, 1, Name, Intro, Price, Count, 0, 0, 0, 0, 0, Count);
-		}
+		GameInfoManager.getInstance ().BuyProp (ID, Name, Intro, Price, Count, PriceType, AllPrice);
 	}
 
 	private void OnCloseClick (GameObject go)
