@@ -63,6 +63,10 @@ public class GameInfoManagerTests
             Assert.Equal(2, row.Get<int>("Count1"));
             Assert.True(row.Get<bool>("IsFinished"));
         }
+        // a finished row counts on (the catch tab shows 捉宠礼包's count as the catches made)
+        Engine.RunOnLoop(() => Game.DoActivityTask(90402, false));
+        Assert.Equal(3, Row("ActivityInfo", user, 90402).Get<int>("Count1"));
+        Assert.True(Row("ActivityInfo", user, 90402).Get<bool>("IsFinished"));
         // a missed login day starts the count again
         Engine.RunOnLoop(() => Game.DoTask(95102, true));
         Assert.Equal(1, Row("TaskInfo", user, 95102).Get<int>("Count1"));
@@ -72,17 +76,6 @@ public class GameInfoManagerTests
         Engine.RunOnLoop(() => { Game.DoAchievementTask(60201, false); Game.DoAchievementTask2(60001, 25); });
         Assert.Equal(1, Row("AchievementInfo", user, 60201).Get<int>("Count1"));
         Assert.True(Row("AchievementInfo", user, 60001).Get<bool>("IsFinished"));
-    }
-
-    [Fact]
-    public void AFinishedCatchGiftCountsOnWithEachCatch()
-    {
-        UserInfo user = NewPlayer();
-        Engine.RunOnLoop(() => Game.DoActivityTask(90201, false));
-        Engine.RunOnLoop(() => AVOSCloudReq.instance.GetActivityInfoList());
-        Engine.RunOnLoop(() => { Game.DoActivityTask(90201, false); Game.DoActivityTask(90201, false); });
-        Assert.Equal(3, Row("ActivityInfo", user, 90201).Get<int>("Count1"));
-        Assert.True(Row("ActivityInfo", user, 90201).Get<bool>("IsFinished"));
     }
 
     [Fact]

@@ -70,11 +70,12 @@ public class ShopTests
 public class ShopPriceTests
 {
     [Fact]
-    public void EachRadarBoughtRaisesThePriceOfTheNext()
+    public void EachRadarBoughtRaisesThePriceOfTheNextAndARadarOrCertificateItsMaximum()
     {
         UserInfo user = GameInfoManagerTests.NewPlayer();
         new GameObject("UI Root").transform.FindChild("TipPanel/TipLabelPivot");
-        user.Diamond = 200;
+        user.Diamond = 250;
+        int monsterMax = user.MonsterMax, searchPointMax = user.SearchPointMax;
         PropPopup popup = new GameObject("PropPopupPanel").AddComponent<PropPopup>();
         popup.Count = 2;
         Assert.Equal(150, popup.UpdatePropPrice("精灵雷达"));
@@ -82,6 +83,9 @@ public class ShopPriceTests
         Engine.RunOnLoop(() => bought = GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 2, "钻石", popup.AllPrice));
         Assert.True(bought);
         Assert.Equal(2, user.BuyPropCount1);
+        Assert.Equal(monsterMax + 2, user.MonsterMax);
+        Engine.RunOnLoop(() => GameInfoManager.getInstance().BuyProp(50603, "冒险证书", "", 50, 1, "钻石", 50));
+        Assert.Equal(searchPointMax + 1, user.SearchPointMax);
         Assert.Equal(50, user.Diamond);
         popup.Count = 1;
         Assert.Equal(200, popup.UpdatePropPrice("精灵雷达"));
@@ -89,16 +93,5 @@ public class ShopPriceTests
         Assert.False(bought);
         Assert.Equal(2, user.BuyPropCount1);
         Assert.Equal(50, user.Diamond);
-    }
-
-    [Fact]
-    public void ARadarAndACertificateBoughtRaiseTheirMaximums()
-    {
-        UserInfo user = GameInfoManagerTests.NewPlayer();
-        user.Diamond = 300;
-        int monsterMax = user.MonsterMax, searchPointMax = user.SearchPointMax;
-        Engine.RunOnLoop(() => { GameInfoManager.getInstance().BuyProp(50602, "精灵雷达", "", 50, 2, "钻石", 150); GameInfoManager.getInstance().BuyProp(50603, "冒险证书", "", 50, 1, "钻石", 50); });
-        Assert.Equal(monsterMax + 2, user.MonsterMax);
-        Assert.Equal(searchPointMax + 1, user.SearchPointMax);
     }
 }
