@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
 
 public class ArenaTests : IClassFixture<TwoPlayers>
@@ -55,20 +53,12 @@ public class ArenaTests : IClassFixture<TwoPlayers>
         Assert.Equal(new[] { "ann 10001", "bob 10000" }, run.Rows("UserInfo").Select(u => u["UserName"] + " " + u["Rank"]).OrderBy(s => s));
     }
 
-    // sets each named player's rank in the store (as the cloud's ReplaceUserRank or the operator would)
-    static void SetRanks(PlayerRun run, params object[] nameRanks)
-    {
-        JsonNode root = JsonNode.Parse(File.ReadAllText(run.Store));
-        foreach (JsonNode u in root["classes"]["UserInfo"].AsArray())
-            for (int i = 0; i < nameRanks.Length; i += 2) if ((string)u["UserName"] == (string)nameRanks[i]) u["Rank"] = (int)nameRanks[i + 1];
-        File.WriteAllText(run.Store, root.ToJsonString());
-    }
-
     [Fact]
     public void TheTopThreeShowAndARankFourPlayerSeesTheRankThreeAbove()
     {
         var run = two.Copy(TimeSpan.Zero);
-        SetRanks(run, "ann", 3, "bob", 4);
+        run.SetUser("Rank", 3, "ann");
+        run.SetUser("Rank", 4, "bob");
         var o = run.Run(InArena(i => new string[0]).ToArray());
         string list = o[two.Enter.Length + 2];
         string hp = run.Rows("UserInfo").First(u => (string)u["UserName"] == "ann")["AllHP"].ToString();
@@ -86,7 +76,8 @@ public class ArenaTests : IClassFixture<TwoPlayers>
         c.AddRange(new[] { "wait 3", "tap UI Root/BattlePanel/BattleSuccessPopupPanel/CloseBtSprite", "wait 2" });
         run.Run(c.ToArray());
         // ann wins her rank back
-        SetRanks(run, "ann", 10000, "bob", 10001);
+        run.SetUser("Rank", 10000, "ann");
+        run.SetUser("Rank", 10001, "bob");
         var o = run.Run(InArena(i => new string[0]).ToArray());
         Assert.Contains("MyRankLabel \"10001\"\n      MyRankMinLabel \"10000\"", o[two.Enter.Length + 2]);
     }

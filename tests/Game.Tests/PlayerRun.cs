@@ -67,10 +67,10 @@ public sealed class PlayerRun
         return Enter(name);
     }
 
-    /// <summary>Sets a column of the UserInfo rows in the store, as the operator would (a DateTime as the store's Date).</summary>
-    public void SetUser(string column, object value)
+    /// <summary>Sets a column of the UserInfo rows in the store (of the named player's only, where one is named), as the operator would (a DateTime as the store's Date).</summary>
+    public void SetUser(string column, object value, string userName = null)
     {
-        Set("UserInfo", column, value);
+        Set("UserInfo", column, value, userName);
     }
 
     /// <summary>Sets a column of the RoleInfo rows (the heroes and pets) in the store.</summary>
@@ -79,11 +79,11 @@ public sealed class PlayerRun
         Set("RoleInfo", column, value);
     }
 
-    void Set(string table, string column, object value)
+    void Set(string table, string column, object value, string userName = null)
     {
         JsonNode root = JsonNode.Parse(File.ReadAllText(Store));
         foreach (JsonNode row in root["classes"][table].AsArray())
-            row[column] = value is DateTime d ? new JsonObject { ["__type"] = "Date", ["iso"] = d.ToUniversalTime().ToString("o") } : JsonValue.Create(value);
+            if (userName == null || (string)row["UserName"] == userName) row[column] = value is DateTime d ? new JsonObject { ["__type"] = "Date", ["iso"] = d.ToUniversalTime().ToString("o") } : JsonValue.Create(value);
         File.WriteAllText(Store, root.ToJsonString());
     }
 
