@@ -213,7 +213,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -238,7 +238,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
         if (strResult != null && strResult.Contains("0#"))
@@ -288,7 +288,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
         Debug.Log(strResult);
@@ -313,12 +313,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -349,7 +352,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -361,7 +364,7 @@ public class HttpReq : MonoBehaviour
         string strUrl = URL;
         string strUri = "UserInfo.aspx";
         string strParameters = "?act=new&GameID=" + GameInfoManager.getInstance().GetInfo().ID + "&ServerID=" + ServerID +
-                               "&ID=" + UserID + "&UserName=" + UserName + "&Password=" + Password;
+                               "&ID=" + UserID + "&UserName=" + Uri.EscapeDataString(UserName) + "&Password=" + Uri.EscapeDataString(Password);
         WWW www = new WWW(strUrl + strUri + strParameters);
         yield return www;
 
@@ -369,7 +372,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -392,8 +395,8 @@ public class HttpReq : MonoBehaviour
         string strUrl = URL;
         string strUri = "UserInfo.aspx";
         string strParameters = "?act=edit&mgameid=" + GameInfoManager.getInstance().GetInfo().ID + "&mserverid=" + ServerID + "&mid=" + UserID +
-                               "&VersionID=" + VersionID + "&VipID=" + VipID + "&VipLeftDay=" + VipLeftDay + "&UserName=" + UserName +
-                               "&Password=" + Password + "&Tel=" + Tel + "&Email=" + Email + "&Coin=" + Coin + "&Diamond=" + Diamond + "&Fame=" + Fame +
+                               "&VersionID=" + VersionID + "&VipID=" + VipID + "&VipLeftDay=" + VipLeftDay + "&UserName=" + Uri.EscapeDataString(UserName) +
+                               "&Password=" + Uri.EscapeDataString(Password) + "&Tel=" + Tel + "&Email=" + Email + "&Coin=" + Coin + "&Diamond=" + Diamond + "&Fame=" + Fame +
                                "&Rank=" + Rank + "&TodayChallengeTimes=" + TodayChallengeTimes + "&ChallengeTimesMax=" + ChallengeTimesMax + "&ChallengeLeftTime=" + ChallengeLeftTime +
                                "&AllHP=" + AllHP + "&ExtraHP=" + ExtraHP + "&BattleRoleCount=" + BattleRoleCount + "&BattleRoleCountMax=" + BattleRoleCountMax + "&MapID=" + MapID +
                                "&SelectedMapID=" + SelectedMapID + "&IsNewMapOpen=" + IsNewMapOpen + "&Power=" + Power + "&BossTimer=" + BossTimer +
@@ -418,7 +421,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -430,7 +433,7 @@ public class HttpReq : MonoBehaviour
         string strUrl = URL;
         string strUri = "UserInfo.aspx";
         string strParameters = "?act=edit&mgameid=" + GameInfoManager.getInstance().GetInfo().ID + "&mserverid=" + info.ServerID + "&mid=" + info.ID +
-                               "&VersionID=" + info.VersionID + "&VipID=" + info.VipID + "&VipLeftDay=" + info.VipLeftDay + "&UserName=" + info.UserName +
+                               "&VersionID=" + info.VersionID + "&VipID=" + info.VipID + "&VipLeftDay=" + info.VipLeftDay + "&UserName=" + Uri.EscapeDataString(info.UserName) +
                                "&Password=" + "" + "&Tel=" + info.Tel + "&Email=" + info.Email + "&Coin=" + info.Coin + "&Diamond=" + info.Diamond + "&Fame=" + info.Fame +
                                "&Rank=" + info.Rank + "&TodayChallengeTimes=" + info.TodayChallengeTimes + "&ChallengeTimesMax=" + info.ChallengeTimesMax + "&ChallengeLeftTime=" + info.ChallengeLeftTime +
                                "&AllHP=" + info.AllHP + "&ExtraHP=" + info.ExtraHP + "&BattleRoleCount=" + info.BattleRoleCount + "&BattleRoleCountMax=" + info.BattleRoleCountMax + "&MapID=" + info.MapID +
@@ -460,7 +463,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
     }
@@ -470,7 +473,7 @@ public class HttpReq : MonoBehaviour
         string strUrl = URL;
         string strUri = "UserInfo.aspx";
         string strParameters = "?act=list&GameID=" + GameInfoManager.getInstance().GetInfo().ID + "&ServerID=" + ServerID +
-                               "&UserName=" + UserName + "&Password=" + Password;
+                               "&UserName=" + Uri.EscapeDataString(UserName) + "&Password=" + Uri.EscapeDataString(Password);
         WWW www = new WWW(strUrl + strUri + strParameters);
         yield return www;
 
@@ -478,12 +481,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -515,12 +521,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -552,12 +561,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -589,12 +601,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -646,7 +661,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -672,7 +687,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -697,7 +712,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -716,7 +731,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -747,7 +762,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -777,7 +792,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -805,7 +820,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -830,12 +845,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -868,12 +886,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -910,7 +931,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -935,7 +956,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -959,7 +980,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -989,7 +1010,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1014,12 +1035,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -1053,7 +1077,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1074,7 +1098,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1082,6 +1106,9 @@ public class HttpReq : MonoBehaviour
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -1110,7 +1137,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1132,7 +1159,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1152,7 +1179,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1172,7 +1199,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1194,7 +1221,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1214,7 +1241,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1233,7 +1260,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1255,7 +1282,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1277,7 +1304,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1298,7 +1325,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
     }
@@ -1315,12 +1342,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -1346,7 +1376,7 @@ public class HttpReq : MonoBehaviour
                         {
                             DateTime loginTime = GameInfoManager.getInstance().GetInfo().LastLoginTime;
 
-                            DateTime exitTime = DateTime.Parse(userInfo.ExitTime);
+                            DateTime exitTime = string.IsNullOrEmpty(userInfo.ExitTime) ? loginTime : DateTime.Parse(userInfo.ExitTime);
                             DateTime currentTime = DateTime.Parse(Data["Time"].ToString());
 
                             exitTime = loginTime > exitTime ? loginTime : exitTime;
@@ -1378,7 +1408,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1407,7 +1437,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1436,7 +1466,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
@@ -1460,7 +1490,7 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
     }
@@ -1478,12 +1508,15 @@ public class HttpReq : MonoBehaviour
         if (www.error != null)
         {
             strResult = www.error;
-            yield return null;
+            yield break;
         }
         strResult = www.text;
 
         if (strResult != null)
         {
+            this.mainCmdType = MainCmdType.MAIN_CMD_NULL;
+            this.subCmdType = SubCmdType.SUB_CMD_NULL;
+
             if (strResult.Contains("0#"))
             {
                 strResult = strResult.Replace("0#", string.Empty);
@@ -1672,7 +1705,7 @@ public class HttpReq : MonoBehaviour
                     myPetInfo.Intro = petInfo.Intro;
                     myPetInfo.Level = petInfo.Level;
                     myPetInfo.Lv = Lv;
-                    switch (nLevel)
+                    switch (Level)
                     {
                         case 1:
                             myPetInfo.HP = Lv * Mathf.Pow(myPetInfo.Gro, (float)1.2) + petInfo.HP;
