@@ -162,6 +162,11 @@ public class AVOSCloudReq : MonoBehaviour
     {
         AVUser.Query.WhereEqualTo("username", UserName).FindAsync().ContinueWith(t =>
         {
+            if (t.IsFaulted || t.IsCanceled)
+            {
+                strResult = t.Exception.Message;
+                return;
+            }
             IEnumerable<AVUser> users = t.Result;
             if (users.Count() > 0)
             {
@@ -663,22 +668,24 @@ public class AVOSCloudReq : MonoBehaviour
         dict.Add("ServerID", UserInfoManager.getInstance().GetInfo().ServerID);
         dict.Add("UserID1", userInfo1.ObjectID);
         dict.Add("UserID2", userInfo2.ObjectID);
-        Task<string> t = AVCloud.CallFunctionAsync<string>("ReplaceUserRank", dict);
-        if (t.IsFaulted || t.IsCanceled)
+        AVCloud.CallFunctionAsync<string>("ReplaceUserRank", dict).ContinueWith(t =>
         {
-            string err_code = t.Exception.Message;
-            if (GameManager.IsDebug)
+            if (t.IsFaulted || t.IsCanceled)
             {
-                Debug.Log(err_code);
+                string err_code = t.Exception.Message;
+                if (GameManager.IsDebug)
+                {
+                    Debug.Log(err_code);
+                }
             }
-        }
-        else if (t.IsCompleted)
-        {
-            if (GameManager.IsDebug)
+            else if (t.IsCompleted)
             {
-                Debug.Log("成功替换用户排名");
+                if (GameManager.IsDebug)
+                {
+                    Debug.Log("成功替换用户排名");
+                }
             }
-        }
+        });
     }
 
     /// <summary>
@@ -797,7 +804,7 @@ public class AVOSCloudReq : MonoBehaviour
                 mainCmdType = MainCmdType.MAIN_CMD_UPDATE_PROPINFO;
                 this.subCmdType = subCmdType;
                 MessageInfo msgInfo = new MessageInfo();
-                msgInfo.MainCmdType = mainCmdType;
+                msgInfo.MainCmdType = MainCmdType.MAIN_CMD_UPDATE_PROPINFO;
                 msgInfo.SubCmdType = subCmdType;
                 MessageManager.getInstance().AddInfo(msgInfo);
             }
@@ -969,7 +976,7 @@ public class AVOSCloudReq : MonoBehaviour
 
                 newObj.SaveAsync().ContinueWith(tt =>
                 {
-                    if (tt.IsCompleted)
+                    if (!tt.IsFaulted && !tt.IsCanceled)
                     {
                         mainCmdType = MainCmdType.MAIN_CMD_ADD_ACTIVITYINFO;
                         MessageInfo msgInfo = new MessageInfo();
@@ -1075,7 +1082,7 @@ public class AVOSCloudReq : MonoBehaviour
 
                 newObj.SaveAsync().ContinueWith(tt =>
                 {
-                    if (tt.IsCompleted)
+                    if (!tt.IsFaulted && !tt.IsCanceled)
                     {
                         mainCmdType = MainCmdType.MAIN_CMD_ADD_TASKINFO;
                         MessageInfo msgInfo = new MessageInfo();
@@ -1181,7 +1188,7 @@ public class AVOSCloudReq : MonoBehaviour
 
                 newObj.SaveAsync().ContinueWith(tt =>
                 {
-                    if (tt.IsCompleted)
+                    if (!tt.IsFaulted && !tt.IsCanceled)
                     {
                         mainCmdType = MainCmdType.MAIN_CMD_ADD_ACHIEVEMENTINFO;
                         MessageInfo msgInfo = new MessageInfo();
@@ -1358,7 +1365,7 @@ public class AVOSCloudReq : MonoBehaviour
             {
                 mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO;
                 MessageInfo msgInfo = new MessageInfo();
-                msgInfo.MainCmdType = mainCmdType;
+                msgInfo.MainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO;
                 msgInfo.SubCmdType = subCmdType;
                 MessageManager.getInstance().AddInfo(msgInfo);
             }
@@ -1402,7 +1409,7 @@ public class AVOSCloudReq : MonoBehaviour
                 {
                     mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO;
                     MessageInfo msgInfo = new MessageInfo();
-                    msgInfo.MainCmdType = mainCmdType;
+                    msgInfo.MainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO;
                     msgInfo.SubCmdType = subCmdType;
                     MessageManager.getInstance().AddInfo(msgInfo);
                 }
@@ -1461,7 +1468,7 @@ public class AVOSCloudReq : MonoBehaviour
                 break;
             case 2:
                 query = query.OrderByDescending("Level");
-                query = query.OrderByDescending("Lv");
+                query = query.ThenByDescending("Lv");
                 break;
             case 3:
                 query = query.OrderByDescending("Gro");
@@ -1519,7 +1526,7 @@ public class AVOSCloudReq : MonoBehaviour
                 break;
             case 2:
                 query = query.OrderByDescending("Level");
-                query = query.OrderByDescending("Lv");
+                query = query.ThenByDescending("Lv");
                 break;
             case 3:
                 query = query.OrderByDescending("Gro");
@@ -3200,7 +3207,7 @@ public class AVOSCloudReq : MonoBehaviour
         if (info != null && myHeroInfo != null)
         {
             ServerInfo serverInfo = ServerInfoManager.getInstance().GetInfoByID(info.ServerID);
-            string data = "{\"sceneValue\":\"" + sceneValue + "\",\"roleCTime\":\"" + (myHeroInfo.CreateTime.Ticks - 621355968000000000) / 10000000 + "\",\"ingot\":\"" + info.Coin + "\",\"playerId\":\"" + myHeroInfo.ObjectID + "\",\"factionName\":\"无\",\"vipLevel\":\"" + info.VipID + "\",\"serverName\":\"" + (serverInfo != null ? serverInfo.Name : string.Empty) + "\",\"playerLevel\":\"" + ((myHeroInfo.Level - 1) * 100 + myHeroInfo.Lv) + "\",\"serverId\":\"" + info.ServerID + "\",\"playerName\":\"" + myHeroInfo.Name + "\",\"campId\":\"\",\"roleSex\":\"" + (myHeroInfo.Sex.Equals("男") ? 0 : 1) + "\",\"careerId\":\"" + 0 + "\",\"experience\":\"" + myHeroInfo.Exp + "\",\"coin\":\"" + info.Diamond + "\",\"payment\":\"" + info.Cash + "\"}";
+            string data = "{\"sceneValue\":\"" + sceneValue + "\",\"roleCTime\":\"" + (myHeroInfo.CreateTime.Ticks - 621355968000000000) / 10000000 + "\",\"ingot\":\"" + info.Coin + "\",\"playerId\":\"" + myHeroInfo.ObjectID + "\",\"factionName\":\"无\",\"vipLevel\":\"" + info.VipID + "\",\"serverName\":\"" + (serverInfo != null ? serverInfo.Name : string.Empty) + "\",\"playerLevel\":\"" + ((myHeroInfo.Level - 1) * 100 + myHeroInfo.Lv) + "\",\"serverId\":\"" + info.ServerID + "\",\"playerName\":" + new JsonData(myHeroInfo.Name).ToJson() + ",\"campId\":\"\",\"roleSex\":\"" + (myHeroInfo.Sex.Equals("男") ? 0 : 1) + "\",\"careerId\":\"" + 0 + "\",\"experience\":\"" + myHeroInfo.Exp + "\",\"coin\":\"" + info.Diamond + "\",\"payment\":\"" + info.Cash + "\"}";
 
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");

@@ -11,8 +11,7 @@ namespace AVOSCloud
     {
         readonly string className;
         readonly List<Func<Row, bool>> where = new List<Func<Row, bool>>();
-        string orderKey;
-        bool orderDescending;
+        readonly List<KeyValuePair<string, bool>> order = new List<KeyValuePair<string, bool>>();
         int limit = 100; // the server's default
 
         public AVQuery(string className) { this.className = className; }
@@ -40,14 +39,14 @@ namespace AVOSCloud
             return With(r => Value(r, key) is long n && n < Convert.ToInt64(value));
         }
 
-        // Each call replaces any earlier ordering.
-        public AVQuery<T> OrderBy(string key) { return Order(key, false); }
-        public AVQuery<T> OrderByDescending(string key) { return Order(key, true); }
+        // OrderBy replaces any earlier ordering; ThenBy orders the ties by one more key.
+        public AVQuery<T> OrderBy(string key) { order.Clear(); return ThenBy(key, false); }
+        public AVQuery<T> OrderByDescending(string key) { order.Clear(); return ThenBy(key, true); }
+        public AVQuery<T> ThenByDescending(string key) { return ThenBy(key, true); }
 
-        AVQuery<T> Order(string key, bool desc)
+        AVQuery<T> ThenBy(string key, bool desc)
         {
-            orderKey = key;
-            orderDescending = desc;
+            order.Add(new KeyValuePair<string, bool>(key, desc));
             return this;
         }
 
@@ -73,12 +72,15 @@ namespace AVOSCloud
         List<T> Run(int max)
         {
             IEnumerable<Row> rows = Store.Rows(className).Where(Matches);
-            if (orderKey != null)
+            // numbers and bools (IsBattle) are sorted; a missing column comes first; ties keep the store's order
+            IOrderedEnumerable<Row> sorted = null;
+            foreach (KeyValuePair<string, bool> o in order)
             {
-                // numbers and bools (IsBattle) are sorted; a missing column comes first; ties keep the store's order
-                Func<Row, double> key = r => Value(r, orderKey) == null ? double.MinValue : Convert.ToDouble(Value(r, orderKey));
-                rows = orderDescending ? rows.OrderByDescending(key) : rows.OrderBy(key);
+                string k = o.Key;
+                Func<Row, double> key = r => Value(r, k) == null ? double.MinValue : Convert.ToDouble(Value(r, k));
+                sorted = sorted == null ? (o.Value ? rows.OrderByDescending(key) : rows.OrderBy(key)) : (o.Value ? sorted.ThenByDescending(key) : sorted.ThenBy(key));
             }
+            if (sorted != null) rows = sorted;
             return rows.Take(max).Select(r => (T)AVObject.FromRow(className, r)).ToList();
         }
 
