@@ -390,10 +390,16 @@ public class ArenaScene : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// AddNpc runs before the counts are read, so its entries are part of the candidates.
+	/// AddNpc runs before the counts are read, so its entries are part of the candidates. All five
+	/// items are shown again first; a shorter list hides the ones past its count.
 	/// </summary>
 	private void InitMyTop5UserInfoList(){
 		UserInfoManager.getInstance().AddNpc(); //测试
+		top5Item1Go.SetActive(true);
+		top5Item2Go.SetActive(true);
+		top5Item3Go.SetActive(true);
+		top5Item4Go.SetActive(true);
+		top5Item5Go.SetActive(true);
 		
 		int[] rankArr = new int[5];
 		string[] strPetTeam = new string[]{string.Empty, string.Empty, string.Empty, string.Empty, string.Empty};

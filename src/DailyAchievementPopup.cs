@@ -557,10 +557,11 @@ public class DailyAchievementPopup : MonoBehaviour
 
 	    //显示任务奖励
 	    UILabel rewardLabel1 = dailyTaskContainerGo.transform.FindChild("RewardLabel1").GetComponent<UILabel>();
-	    // When no reward applies, the sprite keeps whatever name the reused widget last had.
+	    // When no reward applies, the reused widget's sprite is left blank.
 	    UISprite rewardSprite1 = dailyTaskContainerGo.transform.FindChild("RewardSprite1").GetComponent<UISprite>();
 	    //Label、Sprite构造逻辑
 	    rewardLabel1.text ="奖励 ";
+	    rewardSprite1.spriteName = "";
 	    if(userInfo != null)
 	    {
 			// VIP counts only with a nonzero VipID and at least one day left; a VIP reward is used
@@ -737,6 +738,7 @@ public class DailyAchievementPopup : MonoBehaviour
         UISprite rewardSprite1 = achievementContainerGo.transform.FindChild("RewardSprite1").GetComponent<UISprite>();
         //Label、Sprite构造逻辑
         rewardLabel1.text = "奖励 ";
+        rewardSprite1.spriteName = "";
         if (userInfo != null)
         {
             if (userInfo.VipID != 0 && userInfo.VipLeftDay > 0)

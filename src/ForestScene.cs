@@ -909,9 +909,10 @@ public class ForestScene : MonoBehaviour {
                 // 300下一个boss
                 else if (userInfo.SearchBoss1Lv >= 300)
                 {
-                    // 等级为100的整数倍时
+                    // 等级为100的整数倍时（找到怪物之王后普通怪物升一级，下次探索照常）
                     if (userInfo.SearchBoss1Lv % 100 == 0)
                     {
+                        userInfo.SearchBoss1Lv++;
                         userInfo.SearchBoss4Lv++;
                         if (userInfo.SearchBoss4Lv > 50)
                         {

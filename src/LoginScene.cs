@@ -47,7 +47,7 @@ public class LoginScene : MonoBehaviour {
     /// </summary>
     void FixedUpdate() {
         fTimer += Time.deltaTime * fTimeSpeed;
-        if (fTimer >= fTime) {
+        if (fTimeSpeed > 0 && fTimer >= fTime) {
             UpdateFgAnim();
             fTimer = 0f;
         }

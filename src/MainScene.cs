@@ -1372,9 +1372,9 @@ public class MainScene : MonoBehaviour
 
         pet.RoleGo.transform.DOMove(new Vector3(targetPosition.x, targetPosition.y, targetPosition.z), fMoveTime).SetEase(Ease.Linear);
 
-        // path is a single shared list. It is cleared and refilled each time a coroutine reaches
-        // this point, and ToArray below takes its own copy for the tween.
-        path.Clear();
+        // Each monster's coroutine keeps its own path, so monsters spawned together each hop back
+        // along their own points after the wait.
+        List<Vector3> path = new List<Vector3>();
         path.Add(new Vector3(targetPosition.x, targetPosition.y, targetPosition.z));
         // The return path hops right four times by fOffX, peaking fOffY higher on the odd points.
         // For example, fOffX 0.5 and fOffY 0.2 go from x to x+2.0 with bumps at x+0.5 and x+1.5.

@@ -24,7 +24,8 @@ public class NewSceneTest : MonoBehaviour {
         DrawAnimation(animations);
     }
     void Update () {
-        if (Input.GetMouseButtonDown(0))
+        time += Time.deltaTime;
+        if (Input.GetMouseButtonDown(0) && async == null)
         {
             StartCoroutine(loadScene());
         }
@@ -44,7 +45,6 @@ public class NewSceneTest : MonoBehaviour {
     }
     private void DrawAnimation(Texture2D[] tex)
     {
-        time += Time.deltaTime;
         // Advances one frame every 1/fps seconds, so at fps 1 that is once a second. Resetting to
         // zero drops any overshoot.
         if (time>=1d/fps)

@@ -140,6 +140,7 @@ public class SceneManager : MonoBehaviour
                 case UI.UI_ARENA_TYPE_SHOP:
                 case UI.UI_ARENA_TYPE_RULE:
                 case UI.UI_ARENA_TYPE_CHALLENGETIMES:
+                case UI.UI_ARENA_TYPE_ENEMY_BATTLE_ROLE:
                 case UI.UI_FOREST_TYPE_READY_BATTLE:
                 case UI.UI_FOREST_TYPE_RESET:
                 case UI.UI_BATTLE_TYPE_BATTLE_SUCCESS:

@@ -410,14 +410,13 @@ public class ShopPopup : MonoBehaviour
 						}
 					}
 					
-					// In the all grid, the first row with this name is rewritten. Its price type
-					// is set to diamonds even if that first row was made for another currency of
-					// the same name.
+					// In the all grid, the first diamond row with this name is rewritten; a row of
+					// the same name in another currency is left as it is.
 					for(int j = 0; j < allPropGridGo.transform.childCount; j ++)
 					{
 						GameObject allPropContainer = allPropGridGo.transform.GetChild(j).gameObject;
 						
-						if(allPropContainer != null && allPropContainer.transform.FindChild("NameLabel").GetComponent<UILabel>().text.Equals(info.Name))
+						if(allPropContainer != null && allPropContainer.transform.FindChild("NameLabel").GetComponent<UILabel>().text.Equals(info.Name) && allPropContainer.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text.Equals("钻石"))
 						{
 							allPropContainer.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "钻石";
 							allPropContainer.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = i.ToString ();

@@ -257,7 +257,7 @@ public class ShopScene : MonoBehaviour
 		for (int index = 1; index < ShopPropInfoManager.getInstance().GetInfoCount(); index++) {
 			ShopPropInfo shopPropInfo = ShopPropInfoManager.getInstance().GetInfo(index);
 			if (shopPropInfo.CoinPrice != 9999999999) {
-				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo);
+				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo) { priceType = "金币" };
 				coinList.Add(itemData);
 				allList.Add(itemData);
 			}
@@ -287,18 +287,18 @@ public class ShopScene : MonoBehaviour
 				// A hidden diamond row is left out of both the diamond list and the all list. Its
 				// other currencies are still listed.
 				if (b) {
-					Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo);
+					Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo) { priceType = "钻石" };
 					diamondList.Add(itemData);
 					allList.Add(itemData);
 				}
 			}
 			if (shopPropInfo.FamePrice != 9999999999) {
-				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo);
+				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo) { priceType = "声望" };
 				fameList.Add(itemData);
 				allList.Add(itemData);
 			}
 			if (shopPropInfo.CashPrice != 9999999999) {
-				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo);
+				Syvenex_LoopItemData itemData = new PropItemData(index, shopPropInfo) { priceType = "现金" };
 				cashList.Add(itemData);
 				allList.Add(itemData);
 			}
@@ -425,9 +425,8 @@ public class ShopScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Callback for the all list. Each check below overwrites every field, so the last currency
-	/// that applies wins: cash over fame over diamond over coin. Example: an entry for an item with
-	/// coin and cash prices always shows the cash price, even on its coin entry.
+	/// Callback for the all list. Each entry shows the currency it was listed for, so an item with
+	/// coin and cash prices shows its coin price on its coin entry and its cash price on the other.
 	/// </summary>
 	public void OnAllPropItemInit(Syvenex_LoopItemObject item, Syvenex_LoopItemData data)
 	{
@@ -442,7 +441,7 @@ public class ShopScene : MonoBehaviour
 		itemContainerGo.transform.parent = allPropGridGo.transform;
 		itemContainerGo.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		itemContainerGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-		if (shopPropInfo.CoinPrice != 9999999999) {
+		if (itemData.priceType == "金币") {
 			itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "金币";
 			itemContainerGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = "" + i;
 			itemContainerGo.transform.FindChild("IDLabel").GetComponent<UILabel>().text = "" + shopPropInfo.ID;
@@ -451,7 +450,7 @@ public class ShopScene : MonoBehaviour
 			itemContainerGo.transform.FindChild("TypeSprite").GetComponent<UISprite>().spriteName = "icon_coin";
 			itemContainerGo.transform.FindChild("PriceLabel").GetComponent<UILabel>().text = "" + shopPropInfo.CoinPrice;
 		}
-		if (shopPropInfo.DiamondPrice != 9999999999) {
+		if (itemData.priceType == "钻石") {
 			itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "钻石";
 			itemContainerGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = "" + i;
 			itemContainerGo.transform.FindChild("IDLabel").GetComponent<UILabel>().text = "" + shopPropInfo.ID;
@@ -460,7 +459,7 @@ public class ShopScene : MonoBehaviour
 			itemContainerGo.transform.FindChild("TypeSprite").GetComponent<UISprite>().spriteName = "icon_diamond";
 			itemContainerGo.transform.FindChild("PriceLabel").GetComponent<UILabel>().text = "" + shopPropInfo.DiamondPrice;
 		}
-		if (shopPropInfo.FamePrice != 9999999999) {
+		if (itemData.priceType == "声望") {
 			itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "声望";
 			itemContainerGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = "" + i;
 			itemContainerGo.transform.FindChild("IDLabel").GetComponent<UILabel>().text = "" + shopPropInfo.ID;
@@ -469,7 +468,7 @@ public class ShopScene : MonoBehaviour
 			itemContainerGo.transform.FindChild("TypeSprite").GetComponent<UISprite>().spriteName = "icon_fame";
 			itemContainerGo.transform.FindChild("PriceLabel").GetComponent<UILabel>().text = "" + shopPropInfo.FamePrice;
 		}
-		if (shopPropInfo.CashPrice != 9999999999) {
+		if (itemData.priceType == "现金") {
 			itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "现金";
 			itemContainerGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = "" + i;
 			itemContainerGo.transform.FindChild("IDLabel").GetComponent<UILabel>().text = "" + shopPropInfo.ID;
@@ -481,8 +480,8 @@ public class ShopScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Callback for the hot list. It uses the same overwrite order as the all list, so a hot item
-	/// shows only its last applicable currency.
+	/// Callback for the hot list. Each check below overwrites every field, so the last currency
+	/// that applies wins: cash over fame over diamond over coin.
 	/// </summary>
 	public void OnHotPropItemInit(Syvenex_LoopItemObject item, Syvenex_LoopItemData data)
 	{
@@ -812,7 +811,7 @@ public class ShopScene : MonoBehaviour
 					}
 					for (int index = 0; index < allPropGridGo.transform.childCount; index++) {
 						GameObject itemContainerGo = allPropGridGo.transform.GetChild(index).gameObject;
-						if (itemContainerGo != null && itemContainerGo.transform.FindChild("NameLabel").GetComponent<UILabel>().text.Equals(shopPropInfo.Name)) {
+						if (itemContainerGo != null && itemContainerGo.transform.FindChild("NameLabel").GetComponent<UILabel>().text.Equals(shopPropInfo.Name) && itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text.Equals("钻石")) {
 							itemContainerGo.transform.FindChild("PriceTypeLabel").GetComponent<UILabel>().text = "钻石";
 							itemContainerGo.transform.FindChild("IndexLabel").GetComponent<UILabel>().text = "" + i;
 							itemContainerGo.transform.FindChild("IDLabel").GetComponent<UILabel>().text = "" + shopPropInfo.ID;

@@ -602,9 +602,9 @@ public class TweenManager : MonoBehaviour {
 			if(IsOnline)
 			{
 				GameObject offlinePopupPanelGo = GameObject.Find("UI Root/OfflinePopupPanel");
-				// The popup is created and faded in only when none exists under UI Root, so a
-				// second drop while it is still on screen does not make a duplicate. CurrentUI is
-				// set to offline even when the prefab fails to load.
+				// The popup is created only when none exists under UI Root, so a second drop does
+				// not make a duplicate: the one faded out when the network came back is faded in
+				// again. CurrentUI is set to offline even when the prefab fails to load.
 				if(offlinePopupPanelGo == null)
 				{
 					offlinePopupPanelGo = Instantiate(Resources.Load("Prefabs/OfflinePopupPanel"), Vector3.zero, Quaternion.identity) as GameObject;
@@ -619,6 +619,11 @@ public class TweenManager : MonoBehaviour {
 						
 					}
 					
+					SceneManager.instance.CurrentUI = SceneManager.UI.UI_ROOT_TYPE_OFFLINE;
+				}
+				else
+				{
+					StartCoroutine(instance.OnTweenOpen(offlinePopupPanelGo ,0 ,true));
 					SceneManager.instance.CurrentUI = SceneManager.UI.UI_ROOT_TYPE_OFFLINE;
 				}
 				

@@ -12,8 +12,8 @@ public class ForestTests
     public void AFindIsFoughtAndWonAndItsRewardsLand()
     {
         var run = new PlayerRun();
-        // normal-monster level 300 finds the monster king on every search; a strong team (no
-        // level-up to reset its attack) beats it
+        // normal-monster level 300 finds the monster king, once: the normal level goes on to 301;
+        // a strong team (no level-up to reset its attack) beats it
         List<string> c = Veteran(run, "finder", "SearchBoss1Lv", 300);
         run.SetRoles("ATC", 1000);
         run.SetRoles("Exp", -1000000);
@@ -28,6 +28,7 @@ public class ForestTests
         Assert.Contains("prop3Label \"+2\"", o[17]);
         Assert.Contains("SearchPointLabel \"9/10\"", o[20]);
         Assert.Contains("WindStoneLabel \"2\"", o[20]);
+        Assert.Contains("普通怪物等级：301", o[20]);
         Assert.Equal(9, (int)run.Rows("UserInfo")[0]["LeftSearchPoint"]);
         Assert.Equal(2, (int)run.Rows("PropInfo").First(r => (string)r["Name"] == "土之石")["Count"]);
     }

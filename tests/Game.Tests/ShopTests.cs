@@ -56,6 +56,19 @@ public class ShopTests
         Assert.InRange(power, 23500, 23600);
     }
 
+    [Fact]
+    public void TheShopScreensAllListShowsAnItemOnceInEachOfItsCurrencies()
+    {
+        var run = new PlayerRun();
+        List<string> c = new List<string>(run.NewVeteran("lister"));
+        c.AddRange(new[] { "tap " + Main + "MainPanel/UIContainer/BottomContainer/Table/ForestBgSprite/ForestSprite", "wait 2",
+            "tap UI Root/ForestPanel/MainPanel/UIContainer/ShopBtSprite", "wait 3", "tap UI Root/ShopPanel/allTabBgGo", "show UI Root/ShopPanel/allPropGridGo" });
+        var o = run.Run(c.ToArray());
+        // 大师球 sells for 50 diamonds or 500 fame
+        var entries = o[c.Count - 1].Split("PropItemContainer").Where(e => e.Contains("\"大师球\"")).Select(e => e.Split('"')[1] + " " + e.Split("PriceLabel \"")[1].Split('"')[0]);
+        Assert.Equal(new[] { "钻石 50", "声望 500" }, entries);
+    }
+
     // A player past the tutorial with 5000 coins and the power given (0: no idle income).
     static List<string> Veteran(PlayerRun run, string name, int power)
     {
