@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class AVOSCloudReq : MonoBehaviour
 {
-    public delegate void HttpHandler(MainCmdType commondType, SubCmdType subCmdType, string strResult);
+    public delegate void HttpHandler(MainCmdType mainCmdType, SubCmdType subCmdType, string strResult);
     public static event HttpHandler OnHttpEvent;
 
     public static AVOSCloudReq instance = null;

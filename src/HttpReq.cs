@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class HttpReq : MonoBehaviour
 {
-    public delegate void HttpHandler(MainCmdType commondType, SubCmdType subCmdType, string strResult);
+    public delegate void HttpHandler(MainCmdType mainCmdType, SubCmdType subCmdType, string strResult);
 
     public enum MainCmdType : int
     {
