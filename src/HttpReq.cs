@@ -103,8 +103,8 @@ public class HttpReq : MonoBehaviour
             MapInfo mapInfo = MapInfoManager.getInstance().GetInfo(MainScene.instance.SelectMapIndex);
             if (mapInfo != null && userInfo != null && userInfo.SelectedMapID > 0)
             {
-                int nTestValue = GameInfoManager.getInstance().GetInfo().PowerValue;
-                userInfo.Power -= nTestValue;
+                int nPowerValue = GameInfoManager.getInstance().GetInfo().PowerValue;
+                userInfo.Power -= nPowerValue;
                 if (userInfo.Power >= GameInfoManager.getInstance().GetInfo().PowerMax)
                 {
                     userInfo.Power = GameInfoManager.getInstance().GetInfo().PowerMax;
