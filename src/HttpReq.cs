@@ -1600,12 +1600,12 @@ public class HttpReq : MonoBehaviour
             tempExp += mapInfo.Exp * nOfflineTime / nRoleNumber;
         }
 
-        double nExtraExp = GameInfoManager.getInstance().GetInfo().ExtraExp;
-        if (nExtraExp > 0)
+        double dExtraExp = GameInfoManager.getInstance().GetInfo().ExtraExp;
+        if (dExtraExp > 0)
         {
-            GameInfoManager.getInstance().GetInfo().ExtraExp -= nExtraExp;
+            GameInfoManager.getInstance().GetInfo().ExtraExp -= dExtraExp;
 
-            tempExp += nExtraExp / nRoleNumber;
+            tempExp += dExtraExp / nRoleNumber;
         }
         tempExp += (float)mapInfo.Exp / (float)nRoleNumber;
         for (int i = 0; i < nHeroNumber; i++)
