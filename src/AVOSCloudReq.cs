@@ -2890,7 +2890,7 @@ public class AVOSCloudReq : MonoBehaviour
         }
     }
 
-    private double UpdateHiddenMapTimer(UserInfo userInfo, int nOfflineTime, int nCoin, int nDiamond, double dMaxExp, double dMaxMapExp, int nRoleCount, double dExp)
+    private double UpdateHiddenMapTimer(UserInfo userInfo, int nOfflineTime, int nCoin, int nDiamond, double dMapExp, double dMaxMapExp, int nRoleCount, double dExp)
     {
         bool bIsExit = false;
         if (nOfflineTime > 0 && !GameInfoManager.getInstance().GetInfo().IsUpdateHiddenMapLeftTime)
@@ -2956,7 +2956,7 @@ public class AVOSCloudReq : MonoBehaviour
                         if (nRoleCount > 0 && !GameInfoManager.getInstance().GetInfo().IsGetOfflineExp)
                         {
                             GameInfoManager.getInstance().GetInfo().IsGetOfflineExp = true;
-                            double dOfflineExp = dMaxExp * nTimer;
+                            double dOfflineExp = dMapExp * nTimer;
                             dExp += System.Math.Round(dOfflineExp / nRoleCount);
                             GameInfoManager.getInstance().GetInfo().OfflineExp = dOfflineExp;
                         }
