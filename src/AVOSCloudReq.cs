@@ -2352,7 +2352,7 @@ public class AVOSCloudReq : MonoBehaviour
                     myHeroInfo.Exp += dExp;
                     if (myHeroInfo.Exp >= dNeedExp)
                     {
-                        int LV = 0, LVV = 0;
+                        int nNewLevel = 0, nNewLv = 0;
 
                         nLv++;
                         if (nLv > 100)
@@ -2360,23 +2360,23 @@ public class AVOSCloudReq : MonoBehaviour
                             if (nLevel < 3)
                             {
                                 bIsLevelUp = true;
-                                LV = nLevel + 1;
-                                LVV = 1;
+                                nNewLevel = nLevel + 1;
+                                nNewLv = 1;
                             }
                             else
                             {
-                                LV = 3;
-                                LVV = 100;
+                                nNewLevel = 3;
+                                nNewLv = 100;
                             }
                         }
                         else
                         {
                             bIsLevelUp = true;
-                            LV = nLevel;
-                            LVV = nLv;
+                            nNewLevel = nLevel;
+                            nNewLv = nLv;
                         }
 
-                        HeroInfo heroInfo = HeroInfoManager.getInstance().GetInfo(LV, LVV);
+                        HeroInfo heroInfo = HeroInfoManager.getInstance().GetInfo(nNewLevel, nNewLv);
 
                         myHeroInfo.Level = heroInfo.Level;
                         myHeroInfo.Lv = heroInfo.Lv;
@@ -2419,7 +2419,7 @@ public class AVOSCloudReq : MonoBehaviour
                     myPetInfo.Exp += dExp;
                     if (myPetInfo.Exp >= dNeedExp)
                     {
-                        int LV = 0, LVV = 0;
+                        int nNewLevel = 0, nNewLv = 0;
                         int nNumberValue = 0;
 
                         nLv++;
@@ -2428,22 +2428,22 @@ public class AVOSCloudReq : MonoBehaviour
                             if (nLevel < nLevelMax)
                             {
                                 bIsLevelUp = true;
-                                LV = nLevel + 1;
-                                LVV = 1;
+                                nNewLevel = nLevel + 1;
+                                nNewLv = 1;
                                 nNumberValue = nNumber + 1;
                             }
                             else
                             {
-                                LV = nLevelMax;
-                                LVV = 100;
+                                nNewLevel = nLevelMax;
+                                nNewLv = 100;
                                 nNumberValue = nNumber;
                             }
                         }
                         else
                         {
                             bIsLevelUp = true;
-                            LV = nLevel;
-                            LVV = nLv;
+                            nNewLevel = nLevel;
+                            nNewLv = nLv;
                             nNumberValue = nNumber;
                         }
 
@@ -2457,9 +2457,9 @@ public class AVOSCloudReq : MonoBehaviour
                         myPetInfo.Name = petInfo.Name;
                         myPetInfo.Intro = petInfo.Intro;
                         myPetInfo.Level = petInfo.Level;
-                        myPetInfo.Lv = LVV;
+                        myPetInfo.Lv = nNewLv;
 
-                        PetInfo petLvInfo = PetInfoManager.getInstance().GetInfoByNumberLv(myPetInfo.Number, LVV, myPetInfo.Gro);
+                        PetInfo petLvInfo = PetInfoManager.getInstance().GetInfoByNumberLv(myPetInfo.Number, nNewLv, myPetInfo.Gro);
                         myPetInfo.HP = petLvInfo.HP;
                         myPetInfo.Atc = petLvInfo.Atc;
                         myPetInfo.Def = petLvInfo.Def;
