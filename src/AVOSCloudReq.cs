@@ -2280,8 +2280,7 @@ public class AVOSCloudReq : MonoBehaviour
         double dExtraExp = GameInfoManager.getInstance().GetInfo().ExtraExp;
         if (dExtraExp > 0)
         {
-            double dTempExp = System.Math.Round(dExtraExp / nRoleCount);
-            dExp += dTempExp;
+            dExp += System.Math.Round(dExtraExp / nRoleCount);
             GameInfoManager.getInstance().GetInfo().ExtraExp -= dExtraExp;
         }
 
@@ -2475,8 +2474,7 @@ public class AVOSCloudReq : MonoBehaviour
                         TrainInfo trainInfo = TrainInfoManager.getInstance().GetInfoByLv(myPetInfo.Train);
                         if (trainInfo != null)
                         {
-                            int extraHP = trainInfo.ExtraHP;
-                            fAllHP += myPetInfo.HP * (0.01f * extraHP);
+                            fAllHP += myPetInfo.HP * (0.01f * trainInfo.ExtraHP);
                         }
                     }
                 }
@@ -2701,8 +2699,7 @@ public class AVOSCloudReq : MonoBehaviour
                     if (nOfflineTime > 0 && !GameInfoManager.getInstance().GetInfo().IsUpdatePower)
                     {
                         GameInfoManager.getInstance().GetInfo().IsUpdatePower = true;
-                        int nTempInfoPower = nOfflineTime;
-                        userInfo.Power -= nTempInfoPower;
+                        userInfo.Power -= nOfflineTime;
                         if (userInfo.Power <= 0)
                         {
                             userInfo.Power = 0;
