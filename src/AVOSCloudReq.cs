@@ -1376,7 +1376,7 @@ public class AVOSCloudReq : MonoBehaviour
     /// <summary>
     /// 更新我的宠物信息
     /// </summary>
-    public void UpdateMyPetInfo(MyPetInfo info, int nIndex = -1)
+    public void UpdateMyPetInfo(MyPetInfo info, int nUpdateType = -1)
     {
         var query = new AVQuery<AVObject>("RoleInfo");
         query.GetAsync(info.ObjectID).ContinueWith(t =>
@@ -1405,7 +1405,7 @@ public class AVOSCloudReq : MonoBehaviour
         {
             if (t.IsCompleted)
             {
-                if (nIndex == -1)
+                if (nUpdateType == -1)
                 {
                     mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO;
                     MessageInfo msgInfo = new MessageInfo();
@@ -1413,7 +1413,7 @@ public class AVOSCloudReq : MonoBehaviour
                     msgInfo.SubCmdType = subCmdType;
                     MessageManager.getInstance().AddInfo(msgInfo);
                 }
-                else if (nIndex == 10000)
+                else if (nUpdateType == 10000)
                 {
                     mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO_TRAIN;
                     MessageInfo msgInfo = new MessageInfo();
@@ -1421,7 +1421,7 @@ public class AVOSCloudReq : MonoBehaviour
                     msgInfo.SubCmdType = subCmdType;
                     MessageManager.getInstance().AddInfo(msgInfo);
                 }
-                else if (nIndex == 20000)
+                else if (nUpdateType == 20000)
                 {
                     mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO_EVOLVE;
                     MessageInfo msgInfo = new MessageInfo();
@@ -1429,7 +1429,7 @@ public class AVOSCloudReq : MonoBehaviour
                     msgInfo.SubCmdType = subCmdType;
                     MessageManager.getInstance().AddInfo(msgInfo);
                 }
-                else if (nIndex == 5)
+                else if (nUpdateType == 5)
                 {
                     mainCmdType = MainCmdType.MAIN_CMD_UPDATE_ROLEINFO_REPLACE;
                     MessageInfo msgInfo = new MessageInfo();
