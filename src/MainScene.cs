@@ -1246,7 +1246,6 @@ public class MainScene : MonoBehaviour
 
 		MapItemContainer mapItemContainer = item.widget.GetComponent<MapItemContainer>();
 		GameObject go = mapItemContainer.gameObject;
-		UserInfo userInfo = itemData.userInfo;
 		MapInfo mapInfo = itemData.mapInfo;
 		int nIndex = itemData.i;
 		go.name = "MapItemContainer" + nIndex;
@@ -1466,8 +1465,7 @@ public class MainScene : MonoBehaviour
 
 				// Only one looping skill effect is kept at a time. It is spawned only while the
 				// skill container is empty.
-				int nChildCount1 = skillGo.transform.childCount;
-				if(nChildCount1 < 1) 
+				if(skillGo.transform.childCount < 1) 
 				{
 					StartCoroutine(UseSkill());
 				}
