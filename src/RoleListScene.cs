@@ -383,11 +383,10 @@ public class RoleListScene : MonoBehaviour
 
 					if (trainInfo != null)
 					{
-						int nExtraHP = trainInfo.ExtraHP;
 						// The training bonus is a percentage of base HP and is shown only, never
 						// stored. For example, HP 1000 with ExtraHP 15 displays 1000 + 1000 * 0.15
 						// = 1150.
-						fHP += myPet.HP * (0.01f * nExtraHP);
+						fHP += myPet.HP * (0.01f * trainInfo.ExtraHP);
 					}
 				}
 
@@ -556,8 +555,7 @@ public class RoleListScene : MonoBehaviour
 
 						if (trainInfo != null)
 						{
-							int nExtraHP = trainInfo.ExtraHP;
-							fHP += myPet.HP * (0.01f * nExtraHP);
+							fHP += myPet.HP * (0.01f * trainInfo.ExtraHP);
 						}
 					}
 
@@ -860,8 +858,7 @@ public class RoleListScene : MonoBehaviour
 
 						if (trainInfo != null)
 						{
-							int nExtraHP = trainInfo.ExtraHP;
-							fHP += myPet.HP * (0.01f * nExtraHP);
+							fHP += myPet.HP * (0.01f * trainInfo.ExtraHP);
 						}
 					}
 
