@@ -1900,7 +1900,7 @@ public class AVOSCloudReq : MonoBehaviour
                 {
                     ServerListScene.instance.InitLastServer();
                     ServerListScene.instance.InitAllServerListSv1();
-                    TweenManager.instance.ReleasseLoadingScene();
+                    TweenManager.instance.ReleaseLoadingScene();
                 }
                 break;
             case MainCmdType.MAIN_CMD_ADD_USERINFO:

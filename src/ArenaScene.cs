@@ -138,7 +138,7 @@ public class ArenaScene : MonoBehaviour {
 
 				// The loading screen is released after any user-list reply, not only the top-five
 				// one. A reply with another sub command still clears it.
-				TweenManager.instance.ReleasseLoadingScene();
+				TweenManager.instance.ReleaseLoadingScene();
 				break;
 			case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_ENEMYUSERINFO:
 	
@@ -194,7 +194,7 @@ public class ArenaScene : MonoBehaviour {
 			top5Item4Go.SetActive(false);
 			top5Item5Go.SetActive(false);
 
-			TweenManager.instance.ReleasseLoadingScene();
+			TweenManager.instance.ReleaseLoadingScene();
 		}
 
 		// These guide targets are looked up after the labels above are set. challengeLeftTimeLabel

@@ -51,7 +51,7 @@ public class BattleScene : MonoBehaviour {
         UpdateHP();
 
         yield return new WaitForSeconds(0f);
-        TweenManager.instance.ReleasseLoadingScene();
+        TweenManager.instance.ReleaseLoadingScene();
 
         StartCoroutine(Fight());
     }

@@ -66,7 +66,7 @@ public class FoodListScene : MonoBehaviour {
 		// Waits one second before resetting the scroll bar to 0 and releasing the loading screen.
 		yield return new WaitForSeconds(1f);
 		scrollViewGo.GetComponent<UIScrollView>().verticalScrollBar.value = 0;
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 	}
 
 	/// <summary>

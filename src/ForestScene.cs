@@ -394,7 +394,7 @@ public class ForestScene : MonoBehaviour {
         yield return new WaitForSeconds(0.0f);
 
         // 释放探索界面加载过渡动画
-        TweenManager.instance.ReleasseLoadingScene();
+        TweenManager.instance.ReleaseLoadingScene();
     }
 
     /// <summary>

@@ -91,7 +91,7 @@ public class HeroScene : MonoBehaviour {
         // A zero-second wait still defers the release to a later frame, after this frame's layout.
         yield return new WaitForSeconds(0f);
 
-        TweenManager.instance.ReleasseLoadingScene();
+        TweenManager.instance.ReleaseLoadingScene();
     }
 
     private void OnBackClick(GameObject go) {

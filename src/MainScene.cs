@@ -485,7 +485,7 @@ public class MainScene : MonoBehaviour
 		AVOSCloudReq.instance.GetActivityInfoList();
 		AVOSCloudReq.instance.GetAchievementInfoList();
 
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 
 		UpdateMapSlider();
 

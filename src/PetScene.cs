@@ -121,7 +121,7 @@ public class PetScene : MonoBehaviour
 		UIEventListener.Get (guide1066).onClick = OnEvolveClick;
 		UIEventListener.Get (guide1056).onClick = OnBackClick;
 		yield return new WaitForSeconds (0f);
-		TweenManager.instance.ReleasseLoadingScene ();
+		TweenManager.instance.ReleaseLoadingScene ();
 	}
 
 	void OnTrainClick (GameObject go)

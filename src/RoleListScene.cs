@@ -263,7 +263,7 @@ public class RoleListScene : MonoBehaviour
 
 		yield return new WaitForSeconds(1.0f);
 
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 	}
 
 	public void InitMyHeroInfo()

@@ -71,7 +71,7 @@ public class ServerScene : MonoBehaviour {
 		yield return new WaitForSeconds(0.0f);
 		// Runs after a one frame wait, so the loading screen is released only after the labels are
 		// set.
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 	}
 	
 	public void InitLastServer() {

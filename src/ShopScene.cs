@@ -140,7 +140,7 @@ public class ShopScene : MonoBehaviour
 
 		// The loading screen stays up one extra second after the lists are built.
 		yield return new WaitForSeconds (1f);
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 	}
 	
 	// Back to the screen the shop was opened from.

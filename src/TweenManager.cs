@@ -515,7 +515,7 @@ public class TweenManager : MonoBehaviour {
 		}
 		
 		// Only the Scene, UI and UI2 layers are drawn while the loading overlay is up, so TK2D and
-		// Animation content stays hidden behind it. ReleasseLoadingScene adds those two layers
+		// Animation content stays hidden behind it. ReleaseLoadingScene adds those two layers
 		// back, so the two masks have to be kept in step.
 		SceneManager.instance.CurrentUICamera.camera.cullingMask = (1<<LayerMask.NameToLayer("Scene")) | (1<<LayerMask.NameToLayer("UI")) | (1<<LayerMask.NameToLayer("UI2"));
 		GameObject loadedPanelGo = GameObject.Find ("UI Root/LoadedPanel");
@@ -535,7 +535,7 @@ public class TweenManager : MonoBehaviour {
 	/// <summary>
 	/// Removes the overlay if present and restores the full culling mask either way.
 	/// </summary>
-	public void ReleasseLoadingScene()
+	public void ReleaseLoadingScene()
 	{
 		
 		GameObject loadedPanelGo = GameObject.Find ("UI Root/LoadedPanel");

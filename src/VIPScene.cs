@@ -32,7 +32,7 @@ public class VIPScene : MonoBehaviour
 		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/TopContainer/BackBtSprite").gameObject).onClick = OnBackClick;
 		UIEventListener.Get(transform.FindChild("MainPanel/UIContainer/TopContainer/VipBtSprite").gameObject).onClick = OnVipClick;
 		InitRechargeInfoList();
-		TweenManager.instance.ReleasseLoadingScene();
+		TweenManager.instance.ReleaseLoadingScene();
 	}
 
 	public void InitRechargeInfoList()
