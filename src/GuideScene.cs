@@ -215,7 +215,7 @@ public class GuideScene : MonoBehaviour
         if (info != null)
         {
             int currentGuideIndex = -1;
-            GuideInfo currwntGuideInfo = GuideInfoManager.getInstance().GetInfoByStepID(info.GuideID, info.StepID, out currentGuideIndex);
+            GuideInfo currentGuideInfo = GuideInfoManager.getInstance().GetInfoByStepID(info.GuideID, info.StepID, out currentGuideIndex);
 
             // The index returned for the current step is advanced by one to point at the step that
             // follows it in the list.
@@ -223,14 +223,14 @@ public class GuideScene : MonoBehaviour
 
             // If this step was already recorded as the last one handled, the index moves one step
             // further so the same step is not repeated.
-            if (currwntGuideInfo.GuideID == GuideInfoManager.getInstance().currentGuideID && currwntGuideInfo.StepID == GuideInfoManager.getInstance().currentStepID)
+            if (currentGuideInfo.GuideID == GuideInfoManager.getInstance().currentGuideID && currentGuideInfo.StepID == GuideInfoManager.getInstance().currentStepID)
             {
                 currentGuideIndex += 1;//由于某种原因导致步骤引导跳过或快进
             }
             else
             {
-                GuideInfoManager.getInstance().currentGuideID = currwntGuideInfo.GuideID;
-                GuideInfoManager.getInstance().currentStepID = currwntGuideInfo.StepID;
+                GuideInfoManager.getInstance().currentGuideID = currentGuideInfo.GuideID;
+                GuideInfoManager.getInstance().currentStepID = currentGuideInfo.StepID;
             }
             
             // An index past the end of the list means the tutorial is finished, and both IDs are
