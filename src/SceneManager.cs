@@ -547,7 +547,7 @@ public class SceneManager : MonoBehaviour
         UserInfo userInfo = UserInfoManager.getInstance().GetInfo();
         if (userInfo != null)
         {
-            bool falg = false;
+            bool flag = false;
             int index = -1;
             GuideInfo guideInfo = null;
             // GuideID and StepID both zero marks a player who has not started the tutorial; they
@@ -600,16 +600,16 @@ public class SceneManager : MonoBehaviour
                             // is retried next frame.
                             if(go != null && go.activeSelf)
                             {
-                                falg = true;
+                                flag = true;
                             }
                         }
                     }
                     else
                     {
-                        falg = true;
+                        flag = true;
                     }
                     
-                    if(falg)
+                    if(flag)
                     {
                         StartCoroutine(GameInfoManager.getInstance().PopupGuidePanel(guideInfo.Scene, guideInfo.Type, guideInfo.Delay, go, guideInfo.Content, guideInfo.ContentY, 20));
                         // Cleared so Update stops polling while the guide panel is open.
