@@ -7,7 +7,7 @@ public class NewSceneTest : MonoBehaviour {
     private float fps = 1.0f;
     public Texture2D[] animations;
     
-    private int nowFram;
+    private int nowFrame;
     private AsyncOperation async;
     public UIProgressBar progressBar;
     private int progress;
@@ -49,14 +49,14 @@ public class NewSceneTest : MonoBehaviour {
         // zero drops any overshoot.
         if (time>=1d/fps)
         {
-            nowFram++;
+            nowFrame++;
             time = 0;
-            if (nowFram>=tex.Length)
+            if (nowFrame>=tex.Length)
             {
-                nowFram = 0;
+                nowFrame = 0;
             }
         }
         // tex must hold at least one texture.
-        GUI.DrawTexture(new Rect(100, 100, 100, 100), tex[nowFram]);
+        GUI.DrawTexture(new Rect(100, 100, 100, 100), tex[nowFrame]);
     }
 }
