@@ -181,11 +181,11 @@ public class HeroScene : MonoBehaviour {
                 }
             }
             if (hpLabel != null) {
-                hpLabel.text = "" + Mathf.Round((float)_info.HP);
+                hpLabel.text = "" + Mathf.Round(_info.HP);
             }
             if (expSlider != null) {
                 // From level 100 up the bar is pinned full. Below it, Exp 250 of 1000 gives 0.25.
-                expSlider.value = (_info.Lv < 100) ? (float)(_info.Exp / _fExp) : (float)1f;
+                expSlider.value = (_info.Lv < 100) ? (float)(_info.Exp / _fExp) : 1f;
             }
             if (expLabel != null) {
                 expLabel.text = _info.Exp.ToString("0") + "/" + _fExp.ToString("0");
