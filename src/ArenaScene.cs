@@ -405,7 +405,6 @@ public class ArenaScene : MonoBehaviour {
 		string[] strPetTeam = new string[]{string.Empty, string.Empty, string.Empty, string.Empty, string.Empty};
 
 		if(UserInfoManager.getInstance().GetMyTop5InfoCount() >= 5){
-			int i = 0;			
 			int nCnt = 0;
 			bool bFlag = false;
 			// Keep drawing random entries from the candidate list until five different ranks are
@@ -697,7 +696,6 @@ public class ArenaScene : MonoBehaviour {
 	}
 
 	public void Challenge(){
-		int nMyInfoCount = EnemyPetInfoManager.getInstance().GetInfoCount();
 		int nBattleInfoCount = EnemyPetInfoManager.getInstance().GetBattleInfoCount();
 		// A battle needs at least one enemy pet set for battle. Otherwise only a tip is shown and
 		// no challenge is counted.
