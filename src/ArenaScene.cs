@@ -138,7 +138,7 @@ public class ArenaScene : MonoBehaviour {
 
 				// The loading screen is released after any user-list reply, not only the top-five
 				// one. A reply with another sub command still clears it.
-				TweenManager.instance.ReleasseLoadingScene();
+				TweenManager.instance.ReleaseLoadingScene();
 				break;
 			case AVOSCloudReq.MainCmdType.MAIN_CMD_GET_ENEMYUSERINFO:
 	
@@ -194,7 +194,7 @@ public class ArenaScene : MonoBehaviour {
 			top5Item4Go.SetActive(false);
 			top5Item5Go.SetActive(false);
 
-			TweenManager.instance.ReleasseLoadingScene();
+			TweenManager.instance.ReleaseLoadingScene();
 		}
 
 		// These guide targets are looked up after the labels above are set. challengeLeftTimeLabel
@@ -405,7 +405,6 @@ public class ArenaScene : MonoBehaviour {
 		string[] strPetTeam = new string[]{string.Empty, string.Empty, string.Empty, string.Empty, string.Empty};
 
 		if(UserInfoManager.getInstance().GetMyTop5InfoCount() >= 5){
-			int i = 0;			
 			int nCnt = 0;
 			bool bFlag = false;
 			// Keep drawing random entries from the candidate list until five different ranks are
@@ -697,7 +696,6 @@ public class ArenaScene : MonoBehaviour {
 	}
 
 	public void Challenge(){
-		int nMyInfoCount = EnemyPetInfoManager.getInstance().GetInfoCount();
 		int nBattleInfoCount = EnemyPetInfoManager.getInstance().GetBattleInfoCount();
 		// A battle needs at least one enemy pet set for battle. Otherwise only a tip is shown and
 		// no challenge is counted.
