@@ -971,32 +971,32 @@ public class ActivityPopup : MonoBehaviour
         // the loop.
         for (int i = diamondGiftGridGo.transform.childCount, j = 0; j < i; j++)
         {
-            GameObject gameObject = diamondGiftGridGo.transform.GetChild(j).gameObject;
+            GameObject childGo = diamondGiftGridGo.transform.GetChild(j).gameObject;
             // The row is removed from the grid's list before it is destroyed, so the grid does not
             // keep a reference to a destroyed object.
-            diamondGiftGridGo.GetComponent<UIGrid>().RemoveChild(gameObject.transform);
-            Destroy(gameObject);
+            diamondGiftGridGo.GetComponent<UIGrid>().RemoveChild(childGo.transform);
+            Destroy(childGo);
         }
 
         for (int i = catchPetGiftGridGo.transform.childCount, j = 0; j < i; j++)
         {
-            GameObject gameObject = catchPetGiftGridGo.transform.GetChild(j).gameObject;
-            catchPetGiftGridGo.GetComponent<UIGrid>().RemoveChild(gameObject.transform);
-            Destroy(gameObject);
+            GameObject childGo = catchPetGiftGridGo.transform.GetChild(j).gameObject;
+            catchPetGiftGridGo.GetComponent<UIGrid>().RemoveChild(childGo.transform);
+            Destroy(childGo);
         }
 
         for (int i = evolveGiftGridGo.transform.childCount, j = 0; j < i; j++)
         {
-            GameObject gameObject = evolveGiftGridGo.transform.GetChild(j).gameObject;
-            evolveGiftGridGo.GetComponent<UIGrid>().RemoveChild(gameObject.transform);
-            Destroy(gameObject);
+            GameObject childGo = evolveGiftGridGo.transform.GetChild(j).gameObject;
+            evolveGiftGridGo.GetComponent<UIGrid>().RemoveChild(childGo.transform);
+            Destroy(childGo);
         }
 
         for (int i = loginGiftGridGo.transform.childCount, j = 0; j < i; j++)
         {
-            GameObject gameObject = loginGiftGridGo.transform.GetChild(j).gameObject;
-            loginGiftGridGo.GetComponent<UIGrid>().RemoveChild(gameObject.transform);
-            Destroy(gameObject);
+            GameObject childGo = loginGiftGridGo.transform.GetChild(j).gameObject;
+            loginGiftGridGo.GetComponent<UIGrid>().RemoveChild(childGo.transform);
+            Destroy(childGo);
         }
     }
 
@@ -1031,10 +1031,10 @@ public class ActivityPopup : MonoBehaviour
                     // "Title1" is shown.
                     for (int i = 0; i < titleBgGo.transform.childCount; i++)
                     {
-                        GameObject gameObject = titleBgGo.transform.GetChild(i).gameObject;
-                        if (gameObject.name.Contains("Title1"))
+                        GameObject childGo = titleBgGo.transform.GetChild(i).gameObject;
+                        if (childGo.name.Contains("Title1"))
                         {
-                            gameObject.SetActive(true);
+                            childGo.SetActive(true);
                         }
                     }
 
@@ -1055,10 +1055,10 @@ public class ActivityPopup : MonoBehaviour
 
                     for (int i = 0; i < titleBgGo.transform.childCount; i++)
                     {
-                        GameObject gameObject = titleBgGo.transform.GetChild(i).gameObject;
-                        if (gameObject.name.Contains("Title2"))
+                        GameObject childGo = titleBgGo.transform.GetChild(i).gameObject;
+                        if (childGo.name.Contains("Title2"))
                         {
-                            gameObject.SetActive(true);
+                            childGo.SetActive(true);
                         }
                     }
 
@@ -1077,10 +1077,10 @@ public class ActivityPopup : MonoBehaviour
 
                     for (int i = 0; i < titleBgGo.transform.childCount; i++)
                     {
-                        GameObject gameObject = titleBgGo.transform.GetChild(i).gameObject;
-                        if (gameObject.name.Contains("Title3"))
+                        GameObject childGo = titleBgGo.transform.GetChild(i).gameObject;
+                        if (childGo.name.Contains("Title3"))
                         {
-                            gameObject.SetActive(true);
+                            childGo.SetActive(true);
                         }
                     }
 
@@ -1099,10 +1099,10 @@ public class ActivityPopup : MonoBehaviour
 
                     for (int i = 0; i < titleBgGo.transform.childCount; i++)
                     {
-                        GameObject gameObject = titleBgGo.transform.GetChild(i).gameObject;
-                        if (gameObject.name.Contains("Title4"))
+                        GameObject childGo = titleBgGo.transform.GetChild(i).gameObject;
+                        if (childGo.name.Contains("Title4"))
                         {
-                            gameObject.SetActive(true);
+                            childGo.SetActive(true);
                         }
                     }
 
@@ -1153,8 +1153,8 @@ public class ActivityPopup : MonoBehaviour
         // Hides every title child, including any not handled by SwitchTab.
         for (int i = 0; i < titleBgGo.transform.childCount; i++)
         {
-            GameObject gameObject = titleBgGo.transform.GetChild(i).gameObject;
-            gameObject.SetActive(false);
+            GameObject childGo = titleBgGo.transform.GetChild(i).gameObject;
+            childGo.SetActive(false);
         }
 
         diamondGiftGridGo.SetActive(false);
