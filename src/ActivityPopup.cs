@@ -575,22 +575,19 @@ public class ActivityPopup : MonoBehaviour
                     {
                         // i is the task's index in ActivityInfoManager, not its position in this
                         // tab's list. The item callbacks use it to compute button depth.
-                        Syvenex_LoopItemData data = new GiftItemData(i, userInfo, activityInfo);
-                        activityCatchPetDatas.Add(data);
+                        activityCatchPetDatas.Add(new GiftItemData(i, userInfo, activityInfo));
 
                         break;
                     }
                 case "进化礼包":
                     {
-                        Syvenex_LoopItemData data = new GiftItemData(i, userInfo, activityInfo);
-                        activityEvolveDatas.Add(data);
+                        activityEvolveDatas.Add(new GiftItemData(i, userInfo, activityInfo));
 
                         break;
                     }
                 case "登录礼包":
                     {
-                        Syvenex_LoopItemData data = new GiftItemData(i, userInfo, activityInfo);
-                        activityLoginDatas.Add(data);
+                        activityLoginDatas.Add(new GiftItemData(i, userInfo, activityInfo));
 
                         break;
                     }
