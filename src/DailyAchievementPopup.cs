@@ -508,8 +508,7 @@ public class DailyAchievementPopup : MonoBehaviour
 				//每日任务
 				case "每日任务":
 				    {
-				        DailyTaskItemData data = new DailyTaskItemData(i, userInfo, taskInfo);
-			            datas.Add(data);
+				        datas.Add(new DailyTaskItemData(i, userInfo, taskInfo));
 
 				    }
 				    
@@ -695,8 +694,7 @@ public class DailyAchievementPopup : MonoBehaviour
         {
             AchievementInfo achievementInfo = AchievementInfoManager.getInstance().GetInfo(i);
 
-            AchievementItemData data = new AchievementItemData(i, userInfo, achievementInfo);
-            datas.Add(data);
+            datas.Add(new AchievementItemData(i, userInfo, achievementInfo));
         }
 
         //初始化样例滑动视图
