@@ -321,9 +321,9 @@ public class TrainPopup : MonoBehaviour
 				}
 				successRateLabel.text = AllSuccessRate + "%";
 
-				bool bPlus = instance.ChangePlusButtonStatus();
-				bool bReduce = instance.ChangeReduceButtonStatus();
-				bool bFull = instance.ChangeFullButtonStatus();
+				instance.ChangePlusButtonStatus();
+				instance.ChangeReduceButtonStatus();
+				instance.ChangeFullButtonStatus();
 			}
 		}
 	}
