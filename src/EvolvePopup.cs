@@ -181,7 +181,7 @@ public class EvolvePopup : MonoBehaviour
 				// An evolved pet is previewed at Lv 1 for the next HP.
 				nNextLv = 1;
 				
-				MyPropInfo ballInfo = MyPropInfoManager.getInstance().GetInfoByName("进化水晶");
+				MyPropInfo crystalInfo = MyPropInfoManager.getInstance().GetInfoByName("进化水晶");
 				MyPropInfo windStoneInfo = MyPropInfoManager.getInstance().GetInfoByName("风之石");
 				MyPropInfo waterStoneInfo = MyPropInfoManager.getInstance().GetInfoByName("水之石");
 				MyPropInfo fireStoneInfo = MyPropInfoManager.getInstance().GetInfoByName("火之石");
@@ -199,7 +199,7 @@ public class EvolvePopup : MonoBehaviour
 						waterStoneLabel.text = (waterStoneInfo != null ? waterStoneInfo.Count : 0)  + "/1";
 						fireStoneLabel.text = (fireStoneInfo != null ? fireStoneInfo.Count : 0)  + "/1";
 						soilStoneLabel.text = (soilStoneInfo != null ? soilStoneInfo.Count : 0)  + "/1";
-						crystalLabel.text = (ballInfo != null ? ballInfo.Count : 0) + "/10";
+						crystalLabel.text = (crystalInfo != null ? crystalInfo.Count : 0) + "/10";
 						break;
 					case 2:
 						currentLevelLabel.text = "2";
@@ -210,7 +210,7 @@ public class EvolvePopup : MonoBehaviour
 						waterStoneLabel.text = (waterStoneInfo != null ? waterStoneInfo.Count : 0)  + "/10";
 						fireStoneLabel.text = (fireStoneInfo != null ? fireStoneInfo.Count : 0)  + "/10";
 						soilStoneLabel.text = (soilStoneInfo != null ? soilStoneInfo.Count : 0)  + "/10";
-						crystalLabel.text = (ballInfo != null ? ballInfo.Count : 0) + "/100";
+						crystalLabel.text = (crystalInfo != null ? crystalInfo.Count : 0) + "/100";
 						break;
 					default:
 						break;
