@@ -93,28 +93,34 @@ public class HiddenMapPopup : MonoBehaviour {
     /// zero. Example: 3725 gives "01:02:05"; 125 gives "02:05".
     /// </summary>
     public string ParseTime(int nLeftTime) {
+        int _nHour = 0;
         int _nMinute = 0;
         int _nSecond = 0;
-        int _nMS = 0;
+        string _strHour = string.Empty;
         string _strMinute = string.Empty;
         string _strSecond = string.Empty;
-        string _strMS = string.Empty;
         string _strTime = string.Empty;
         // The smallest field is the remainder modulo 60; the rest is divided again so the middle
         // field is also modulo 60.
         if (nLeftTime >= 60) {
-            _nMS = nLeftTime % 60;
+            _nSecond = nLeftTime % 60;
             nLeftTime /= 60;
             if (nLeftTime >= 60) {
-                _nSecond = (nLeftTime % 60);
-                _nMinute = (nLeftTime / 60);
+                _nMinute = (nLeftTime % 60);
+                _nHour = (nLeftTime / 60);
             }
             else {
-                _nSecond = nLeftTime;
+                _nMinute = nLeftTime;
             }
         }
         else {
-            _nMS = nLeftTime;
+            _nSecond = nLeftTime;
+        }
+        if (_nHour < 10) {
+            _strHour = "0" + _nHour;
+        }
+        else {
+            _strHour = _nHour.ToString();
         }
         if (_nMinute < 10) {
             _strMinute = "0" + _nMinute;
@@ -128,15 +134,9 @@ public class HiddenMapPopup : MonoBehaviour {
         else {
             _strSecond = _nSecond.ToString();
         }
-        if (_nMS < 10) {
-            _strMS = "0" + _nMS;
-        }
-        else {
-            _strMS = _nMS.ToString();
-        }
-        _strTime = _strMinute + ":" + _strSecond + ":" + _strMS;
-        if (_strMinute == "00") {
-            _strTime = _strSecond + ":" + _strMS;
+        _strTime = _strHour + ":" + _strMinute + ":" + _strSecond;
+        if (_strHour == "00") {
+            _strTime = _strMinute + ":" + _strSecond;
         }
         return _strTime;
     }
