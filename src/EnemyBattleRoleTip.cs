@@ -101,10 +101,10 @@ public class EnemyBattleRoleTip : MonoBehaviour
 			{
 				if (myPetInfo.IsBattle)
 				{
-					int nPetIndex = myPetInfo.Number;
-					int nPetID = 1000 + nPetIndex;
+					int nPetNumber = myPetInfo.Number;
+					int nPetID = 1000 + nPetNumber;
 					
-					string strPetName = PetInfoManager.getInstance().GetInfoByNumber(nPetIndex).ResName;
+					string strPetName = PetInfoManager.getInstance().GetInfoByNumber(nPetNumber).ResName;
 					
 					// nIndex counts only battle pets, so slots fill in order with no gaps even
 					// when pets in between are not in battle.
