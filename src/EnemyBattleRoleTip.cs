@@ -104,14 +104,14 @@ public class EnemyBattleRoleTip : MonoBehaviour
 					int nPetNumber = myPetInfo.Number;
 					int nPetID = 1000 + nPetNumber;
 					
-					string strPetName = PetInfoManager.getInstance().GetInfoByNumber(nPetNumber).ResName;
+					string strResName = PetInfoManager.getInstance().GetInfoByNumber(nPetNumber).ResName;
 					
 					// nIndex counts only battle pets, so slots fill in order with no gaps even
 					// when pets in between are not in battle.
 					transform.FindChild("EnemyRoleBgSprite/FaceBgSprite" + nIndex).gameObject.SetActive(true);
 					transform.FindChild("EnemyRoleBgSprite/FaceBgSprite" + nIndex).GetComponent<UISprite>().spriteName = GetGroPicName(myPetInfo.Gro);
 					// The face sprite name is the three characters after the first one of ResName.
-					transform.FindChild("EnemyRoleBgSprite/FaceBgSprite" + nIndex + "/FaceSprite").GetComponent<UISprite>().spriteName = strPetName.Substring(1, 3);
+					transform.FindChild("EnemyRoleBgSprite/FaceBgSprite" + nIndex + "/FaceSprite").GetComponent<UISprite>().spriteName = strResName.Substring(1, 3);
 					
 					// Levels 1 to 3 light that many stars; any other level leaves the stars as
 					// they were.
