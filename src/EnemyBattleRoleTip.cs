@@ -102,7 +102,6 @@ public class EnemyBattleRoleTip : MonoBehaviour
 				if (myPetInfo.IsBattle)
 				{
 					int nPetNumber = myPetInfo.Number;
-					int nPetID = 1000 + nPetNumber;
 					
 					string strResName = PetInfoManager.getInstance().GetInfoByNumber(nPetNumber).ResName;
 					
