@@ -83,7 +83,7 @@ public class BattleSuccess2Popup : MonoBehaviour
 		// Adding 1000 pads the number to four digits so Substring(1, 3) yields a three-digit clip
 		// name, e.g. number 7 gives 1007 and clip "007". Numbers of 1000 or more would not fit
 		// this scheme.
-		int nGro = 1000 + Number;
+		int nAnimationName = 1000 + Number;
 		// Quality 50 is used here only to preview the skill; the real quality is rolled later in
 		// CatchSuccessPopup.
 		PetConfig petConfig = PetConfigManager.getInstance().GetInfoByID(Number, 50);
@@ -98,7 +98,7 @@ public class BattleSuccess2Popup : MonoBehaviour
 		if (petGo != null)
 		{
 			// Assumes the pet prefab carries a tk2dSpriteAnimator with a clip of that name.
-			petGo.GetComponent<tk2dSpriteAnimator>().Play(nGro.ToString().Substring(1, 3));
+			petGo.GetComponent<tk2dSpriteAnimator>().Play(nAnimationName.ToString().Substring(1, 3));
 			petGo.transform.parent = petSprite.transform;
 			// The 2D Toolkit sprite is scaled up by 50 so it reads at NGUI pixel scale, and moved
 			// onto the UI layer so the UI camera renders it.
