@@ -96,11 +96,11 @@ public class PetEvolveResultPopup : MonoBehaviour
 	public IEnumerator PlayCurrentLevelPet ()
 	{
 		// 动作名
-		int n = 1000 + nLastNumber;
+		int nAnimationName = 1000 + nLastNumber;
 		animGo = Instantiate (Resources.Load ("Prefabs/Role/Pet/" + GameInfoManager.getInstance ().GetNewPetPrefabName (nLastNumber)), Vector3.zero, Quaternion.identity)as GameObject;
 		if (animGo != null) {
 			animGo.name = GameInfoManager.getInstance ().GetNewPetPrefabName (nLastNumber);
-			animGo.GetComponent<tk2dSpriteAnimator> ().Play (n.ToString ().Substring (1, 3));
+			animGo.GetComponent<tk2dSpriteAnimator> ().Play (nAnimationName.ToString ().Substring (1, 3));
 			animGo.transform.parent = transform.FindChild ("MainPanel/UIContainer");
 			animGo.transform.localScale = new Vector3 (50f, 50f, 1f);
 			animGo.transform.localPosition = new Vector3 (0f, 0f, 0f);
@@ -121,11 +121,11 @@ public class PetEvolveResultPopup : MonoBehaviour
 			efGo2.SetActive (false);
 		}
 		// 动作名
-		int n = 1000 + Number;
+		int nAnimationName = 1000 + Number;
 		animGo = Instantiate (Resources.Load ("Prefabs/Role/Pet/" + GameInfoManager.getInstance ().GetNewPetPrefabName (Number)), Vector3.zero, Quaternion.identity)as GameObject;
 		if (animGo != null) {
 			animGo.name = GameInfoManager.getInstance ().GetNewPetPrefabName (nNumber);
-			animGo.GetComponent<tk2dSpriteAnimator> ().Play (n.ToString ().Substring (1, 3));
+			animGo.GetComponent<tk2dSpriteAnimator> ().Play (nAnimationName.ToString ().Substring (1, 3));
 			animGo.transform.parent = transform.FindChild ("MainPanel/UIContainer");
 			animGo.transform.localScale = new Vector3 (50f, 50f, 1f);
 			animGo.transform.localPosition = new Vector3 (0f, 0f, 0f);
