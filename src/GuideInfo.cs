@@ -13,7 +13,7 @@ public class GuideInfo
     private string popupName;
     private string tip;
     private float fDelay;
-    private string strHightLight;
+    private string strHighLight;
     private string strClick;
     private string strContent;
     /// <summary>
@@ -102,11 +102,11 @@ public class GuideInfo
     }
     #endregion
 
-    #region HightLight
-    public string HightLight
+    #region HighLight
+    public string HighLight
     {
-        get { return this.strHightLight; }
-        set { this.strHightLight = value; }
+        get { return this.strHighLight; }
+        set { this.strHighLight = value; }
     }
     #endregion
 
