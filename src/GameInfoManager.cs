@@ -31,7 +31,7 @@ public class GameInfoManager
     private string strTimeUserID;
 
     /// <summary>
-    /// Face sprite of the last pet reward GetRewardResName named, for GetPetAtlasName.
+    /// Face sprite of the last pet reward GetRewardResName named, for GetPetAtlas.
     /// </summary>
     private string strPetResName;
 
@@ -536,7 +536,7 @@ public class GameInfoManager
 
     /// <summary>
     /// A reward's sprite name, as the popups show it: props by their name, pets by their face
-    /// sprite (in the atlas GetPetAtlasName gives).
+    /// sprite (in the atlas GetPetAtlas gives).
     /// </summary>
     public string GetRewardResName(string strRewardType, int nRewardID)
     {
@@ -566,7 +566,7 @@ public class GameInfoManager
     /// <summary>
     /// The pet atlas holding the sprite of the last pet reward named (ten pets to an atlas).
     /// </summary>
-    public UIAtlas GetPetAtlasName()
+    public UIAtlas GetPetAtlas()
     {
         return Resources.Load("Atlas/PetAtlas" + (300 + (int.Parse(strPetResName) - 1) / 10), typeof(UIAtlas)) as UIAtlas;
     }

@@ -1760,7 +1760,7 @@ public class MainScene : MonoBehaviour
                     // current atlas and use a width of 60.
                     if (activityInfo.RewardType1.Equals("宠物")) 
                     {
-                        immediatRewardBtSprite.GetComponent<UISprite>().atlas = GameInfoManager.getInstance().GetPetAtlasName();
+                        immediatRewardBtSprite.GetComponent<UISprite>().atlas = GameInfoManager.getInstance().GetPetAtlas();
                     }
                     immediatRewardBtSprite.GetComponent<UISprite>().spriteName = strRewardResName.ToString();
                     immediatRewardBtSprite.GetComponent<UIButton>().normalSprite = strRewardResName.ToString();
