@@ -19,10 +19,9 @@ public class GameInfo
     private int nBossUpdateValue;
 
     /// <summary>
-    /// Unlike the fields beside it this holds a string, not a DateTime; the dt prefix does not mean
-    /// DateTime here.
+    /// Unlike the fields beside it this holds a string, not a DateTime.
     /// </summary>
-    private string dtSystemDateTime;
+    private string strSystemDateTime;
     private System.DateTime dtLastLoginTime;
     private System.DateTime dtLastExitTime;
     private System.DateTime dtCurrentTime;
@@ -30,8 +29,8 @@ public class GameInfo
     /// LoginTime and ExitTime are stored as strings, apart from the DateTime fields LastLoginTime
     /// and LastExitTime; nothing here keeps the two forms in step.
     /// </summary>
-    private string dtLoginTime;
-    private string dtExitTime;
+    private string strLoginTime;
+    private string strExitTime;
 
     private int nSystemTime;
     private int nOfflineTime;
@@ -147,20 +146,20 @@ public class GameInfo
 
     public string SystemDateTime
     {
-        set { this.dtSystemDateTime = value; }
-        get { return this.dtSystemDateTime; }
+        set { this.strSystemDateTime = value; }
+        get { return this.strSystemDateTime; }
     }
 
     public string LoginTime
     {
-        set { this.dtLoginTime = value; }
-        get { return this.dtLoginTime; }
+        set { this.strLoginTime = value; }
+        get { return this.strLoginTime; }
     }
 
     public string ExitTime
     {
-        set { this.dtExitTime = value; }
-        get { return this.dtExitTime; }
+        set { this.strExitTime = value; }
+        get { return this.strExitTime; }
     }
 
     public int SystemTime

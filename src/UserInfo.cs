@@ -112,8 +112,8 @@ public class UserInfo
     /// Login and exit times are kept as strings, so any parsing and format checks happen outside
     /// this class.
     /// </summary>
-    private string dtLoginTime;
-    private string dtExitTime;
+    private string strLoginTime;
+    private string strExitTime;
     private string strSex;
     /// <summary>
     /// Cash is long while the other currencies are int, so the two kinds do not share a range.
@@ -642,15 +642,15 @@ public class UserInfo
     // 登陆时间
     public string LoginTime
     {
-        get { return dtLoginTime; }
-        set { dtLoginTime = value; }
+        get { return strLoginTime; }
+        set { strLoginTime = value; }
     }
 
     // 退出时间
     public string ExitTime
     {
-        get { return dtExitTime; }
-        set { dtExitTime = value; }
+        get { return strExitTime; }
+        set { strExitTime = value; }
     }
 
     // 性别
