@@ -13,7 +13,7 @@ public class GuideInfo
     private string popupName;
     private string tip;
     private float fDelay;
-    private string strHighLight;
+    private string strHightLight;
     private string strClick;
     private string strContent;
     /// <summary>
@@ -102,11 +102,11 @@ public class GuideInfo
     }
     #endregion
 
-    #region HighLight
-    public string HighLight
+    #region HightLight
+    public string HightLight
     {
-        get { return this.strHighLight; }
-        set { this.strHighLight = value; }
+        get { return this.strHightLight; }
+        set { this.strHightLight = value; }
     }
     #endregion
 
