@@ -214,7 +214,7 @@ public class BattleSuccess2Popup : MonoBehaviour
 		}
 	}
 	
-	private UIAtlas GetAtlasName(string strSpriteName)
+	private UIAtlas GetAtlas(string strSpriteName)
 	{
 		// Ten pets per atlas, numbered from 300: sprite "1" to "10" give PetAtlas300, "11" gives
 		// PetAtlas301. Throws if the name is not an integer.

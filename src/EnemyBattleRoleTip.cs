@@ -177,7 +177,7 @@ public class EnemyBattleRoleTip : MonoBehaviour
 		return strPicName;
 	}
 
-	private UIAtlas GetAtlasName(string strSpriteName)
+	private UIAtlas GetAtlas(string strSpriteName)
 	{
 		return (UIAtlas)Resources.Load("Atlas/PetAtlas" + (300 + (int.Parse(strSpriteName.ToString()) - 1) / 10), typeof(UIAtlas));
 	}

@@ -267,7 +267,7 @@ public class EvolvePopup : MonoBehaviour
 		return strPicName;
 	}
 
-	private UIAtlas GetAtlasName(string strSpriteName)
+	private UIAtlas GetAtlas(string strSpriteName)
 	{
 		return (UIAtlas)Resources.Load("Atlas/PetAtlas" + (300 + (int.Parse(strSpriteName.ToString()) - 1) / 10), typeof(UIAtlas));
 	}

@@ -396,7 +396,7 @@ public class PetScene : MonoBehaviour
 		return strSpriteName;
 	}
 
-	UIAtlas GetAtlasName (string strSpriteName)
+	UIAtlas GetAtlas (string strSpriteName)
 	{
 		// Integer division groups ten pets per atlas: "1" to "10" give PetAtlas300, "11" gives
 		// 301, "25" gives 302. The name must parse as an int.

@@ -407,7 +407,7 @@ public class TrainPopup : MonoBehaviour
 		return strSpriteName;
 	}
 
-	private UIAtlas GetAtlasName(string strSpriteName)
+	private UIAtlas GetAtlas(string strSpriteName)
 	{
 		// Pets are grouped ten to an atlas: name "1" to "10" loads PetAtlas300, "11" loads
 		// PetAtlas301. A non-numeric name makes int.Parse throw.
